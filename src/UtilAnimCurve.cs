@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("Rg/UtilAnimCurve")]
+public class UtilAnimCurve : MonoBehaviour
+{
+	public AnimationCurve animationCurve;
+}
