@@ -1,0 +1,4 @@
+// Replacement for NGUI's UISlider: a progress bar the user can drag.
+public class UISlider : UIProgressBar
+{
+}

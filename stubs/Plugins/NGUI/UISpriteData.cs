@@ -1,0 +1,7 @@
+// Replacement for NGUI's UISpriteData: one sprite of an atlas, its name and size in pixels.
+public class UISpriteData
+{
+	public string name = "Sprite";
+	public int width = 0;
+	public int height = 0;
+}

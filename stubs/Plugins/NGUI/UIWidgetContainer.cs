@@ -1,0 +1,6 @@
+// Replacement for NGUI's UIWidgetContainer: the base of controls made of widgets.
+using UnityEngine;
+
+public abstract class UIWidgetContainer : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AnimationCurve.
+namespace UnityEngine
+{
+	public class AnimationCurve
+	{
+	}
+}

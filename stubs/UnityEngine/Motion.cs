@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Motion.
+namespace UnityEngine
+{
+	public class Motion : Object
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.RenderTexture.
+namespace UnityEngine
+{
+	public class RenderTexture : Texture
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.RuntimeAnimatorController.
+namespace UnityEngine
+{
+	public class RuntimeAnimatorController : Object
+	{
+	}
+}
