@@ -176,7 +176,7 @@ namespace mivitia.VeldeTor
 			mBrightSceneTween.brightness = _brightness;
 		}
 
-		public void SetSceneBrightnessTween(bool _toDark, float _time, MDele.MCallback _callback, float _toPre = .1f)
+		public void SetSceneBrightnessTween(bool _toDark, float _time, MDele.MCallback _callback = null, float _toPre = .1f)
 		{
 			mBrightSceneTween.enabled = true;
 			if (_toDark)
@@ -199,7 +199,7 @@ namespace mivitia.VeldeTor
 			mBrightUITween.brightness = _brightness;
 		}
 
-		public void SetUIBrightnessTween(bool _toDark, float _time, MDele.MCallback _callback, float _toPre = .1f)
+		public void SetUIBrightnessTween(bool _toDark, float _time, MDele.MCallback _callback = null, float _toPre = .1f)
 		{
 			mBrightUITween.enabled = true;
 			if (_toDark)
@@ -428,7 +428,7 @@ namespace mivitia.VeldeTor
 		/// <summary>
 		/// 移除摄像头的动画
 		/// </summary>
-		public void MoveOutCameraScene(bool _show)
+		public void MoveOutCameraScene(bool _show = false)
 		{
 			if (cameraScene != null)
 			{

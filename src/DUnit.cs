@@ -2,7 +2,6 @@ namespace mivitia.VeldeTor {
 	using System;
 	using System.Collections.Generic;
 	using UnityEngine;
-	using GfdGameAsset;
 
 	public class DUnit {
 		public Unit unit;

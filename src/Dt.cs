@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SimpleJson;
 using UnityEngine;
-using mivitia.Event;
-using RgAI;
 
 namespace mivitia.VeldeTor{
 public class Dt {

@@ -14,7 +14,7 @@ namespace mivitia.VeldeTor {
         private static Lang mInstance = null;
         public static Lang inst() {
             if (mInstance == null) {
-                mInstance = new ChineseTraditional();
+                mInstance = new ChineseSimple();
                 mInstance.Init();
             }
             return mInstance;
@@ -50,6 +50,11 @@ namespace mivitia.VeldeTor {
                 str = tempStr;
             }
             return str;
+        }
+
+        //引导文字(LangTypeG)
+        public string Get(int _guideIdx) {
+            return Get(4, _guideIdx);
         }
 
 

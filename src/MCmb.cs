@@ -1,4 +1,3 @@
-using mivitia.Event;
 using System.Collections.Generic;
 using UnityEngine;
 

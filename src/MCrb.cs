@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using RgAI;
-using mivitia.Event;
 using UnityEngine;
 
 namespace mivitia.VeldeTor{

@@ -1,5 +1,3 @@
-using SimpleJson;
-using RgAI;
 
 namespace mivitia.VeldeTor {
 	public class MCsb{

@@ -1,6 +1,4 @@
 using System;
-using SimpleJson;
-using RgAI;
 
 namespace mivitia.VeldeTor {
 	public class MCub

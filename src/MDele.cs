@@ -1,7 +1,5 @@
-using CsProtoBuf;
 using System.Collections;
 using System.Collections.Generic;
-using SimpleJson;
 using UnityEngine;
 
 

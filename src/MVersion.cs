@@ -1,7 +1,4 @@
-using SimpleJson;
 using UnityEngine;
-using RgAI;
-using mivitia.Event;
 
 namespace mivitia.VeldeTor {
 public class MVersion{

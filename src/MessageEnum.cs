@@ -2,6 +2,7 @@ namespace mivitia.VeldeTor
 {
     public enum MessageEnum
     {
+        Undefined = -1,
         Stand = 0,
         MoveTowardPos = 1,
         MoveTowardUnit = 2,

@@ -51,7 +51,7 @@ namespace mivitia.VeldeTor
 			return _newMsg;
 
 		}
-		public Message Create (MessageEnum _enum, float _delay, params object[] _deleParamList)
+		public Message Create (MessageEnum _enum, float _delay = 0, params object[] _deleParamList)
 		{
 			var _newMsg = new Message();
             _newMsg.msgEnum = _enum;

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using mivitia.VeldeTor;
-using lib.dataNum;
-using lib.mGraph;
 
 namespace mivitia.VeldeTor
 {

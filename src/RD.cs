@@ -1,6 +1,4 @@
-using CsProtoBuf;
 using System;
-using SimpleJson;
 
 namespace mivitia.VeldeTor {
 	[Serializable]

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SimpleJson;
 using Mono.Data.Sqlite;
 
 namespace mivitia.VeldeTor

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SimpleJson;
 using Mono.Data.Sqlite;
 namespace mivitia.VeldeTor{
 	public class RDBuild : RD{

@@ -1,7 +1,4 @@
-using CsProtoBuf;
 using System.Collections.Generic;
-using RgAI;
-using SimpleJson;
 using UnityEngine;
 
 namespace mivitia.VeldeTor {

@@ -154,7 +154,7 @@ namespace mivitia.VeldeTor{
 
         private RDSkill SkillDataReader(SqliteDataReader tSkillReader)
         {
-            return null;
+            return RDSkill.Read(tSkillReader);
         }
         /// <summary>
         /// 网络符文转为本地符文

@@ -103,7 +103,7 @@ namespace mivitia.VeldeTor
             }
         }
 
-        public void RegisterDelay(MDele.MCallback _callback, float _delayTime)
+        public void RegisterDelay(MDele.MCallback _callback, float _delayTime = 0)
         {
             TryAddRgMono();
             if (mRgMono == null)

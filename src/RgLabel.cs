@@ -169,7 +169,7 @@ namespace mivitia.VeldeTor
             mUILabel.effectColor = _color;
         }
 
-        public void SetShadow(uint _color, float _w = 1, float _h = 1)
+        public void SetShadow(uint _color = 0xFF, float _w = 1, float _h = 1)
         {
             Color tColor = NGUIMath.HexToColor(_color);
             SetShadow(tColor, _w, _h);
@@ -182,7 +182,7 @@ namespace mivitia.VeldeTor
             mUILabel.effectColor = _color;
         }
 
-        public void SetOutline(uint _color, float _w = 1, float _h = 1)
+        public void SetOutline(uint _color = 0xFF, float _w = 1, float _h = 1)
         {
             Color tColor = NGUIMath.HexToColor(_color);
             SetOutline(tColor, _w, _h);
@@ -200,10 +200,11 @@ namespace mivitia.VeldeTor
         /// 最大宽度 让高度自动换行
         /// </summary>
         /// <param name="_mw"></param>
-        public void SetMaxWidth(int _mw)
+        public RgLabel SetMaxWidth(int _mw)
         {
             mUILabel.overflowMethod = UILabel.Overflow.ResizeHeight;
             mUILabel.width = _mw;
+            return this;
         }
 
         public void SetMaxWidthAndHeight(int _mw, int _mh)

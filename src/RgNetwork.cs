@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using MonoBase;
 
 namespace mivitia.VeldeTor
 {
@@ -124,7 +123,7 @@ namespace mivitia.VeldeTor
 		}
 		#endregion state setting
 		#region network basic
-		public static void SendHttp(UMain _uMain, string _ac, string _param, int _actionCode)
+		public static void SendHttp(UMain _uMain, string _ac, string _param = "", int _actionCode = 0)
 		{
 			if(_ac == "scroll" || _ac == "towertips" || _ac == "running")
 			{

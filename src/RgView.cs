@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using DDS;
+using static mivitia.VeldeTor.DDS;
 
 using Object = UnityEngine.Object;
 using UnityEngine;
@@ -70,6 +70,7 @@ namespace mivitia.VeldeTor
         public GameObject go
         {
             get { return aod; }
+            protected set { aod = value; }
         }
 
         public Transform tf
@@ -223,11 +224,11 @@ namespace mivitia.VeldeTor
             SetColor(temp);
         }
 
-        public Collider GetCollider()
+        public BoxCollider GetCollider()
         {
             NGUITools.AddWidgetCollider(aod);
-            mCollider = aod.GetComponent<Collider>();
-            return mCollider;
+            mCollider = aod.GetComponent<BoxCollider>();
+            return mCollider as BoxCollider;
         }
 
         public Collider Get3DCollider()
@@ -403,7 +404,7 @@ namespace mivitia.VeldeTor
 
         }
 
-        public void SetPos(float _x, float _y, float _z, bool _world = false)
+        public void SetPos(float _x, float _y, float _z = 0, bool _world = false)
         {
             if (_world)
                 mTf.position = new Vector3(_x, _y, _z);

@@ -6,7 +6,7 @@ namespace mivitia.VeldeTor
     {
         public Unit unit = null;
         public StateMachine stateMachine = null;
-        public StateEnum stateEnum = StateEnum.Undefined;
+        public StateEnum stateEnum = StateEnum.Null;
         public bool isIn = false;
 
         public static T Create<T>(Unit _entity, StateMachine _stateMachine) where T : State, new()

@@ -29,7 +29,7 @@ namespace mivitia.VeldeTor
             public Unit unit = null;
 
             private Move(){}
-            public static Move Create(Unit _unit, MoveKindEnum _kindEnum, Vector3 _destination, MDele.MCallbackParams _callback)
+            public static Move Create(Unit _unit, MoveKindEnum _kindEnum, Vector3 _destination, MDele.MCallbackParams _callback = null)
             {
                 return new Move() {
                     unit = _unit,

@@ -432,12 +432,12 @@ namespace mivitia.VeldeTor {
 
 			mSeverList = UtilUI.CreateMask (
 				_parent: mLoginCont,
-				_pos: new Vector3 (0, -127f, 0f),
-				_posAndWidthHeight: new Vector4 (0, 0, 540, 230),
-				_depth: 1,
-				_coverDepth: 0,
-				_needCover: false,
-				_coverColor: default(Vector2));
+				_panelTfPos: new Vector3 (0, -127f, 0f),
+				_region: new Vector4 (0, 0, 540, 230),
+				_defaultDepth: 1,
+				_sortOrder: 0,
+				_static: false,
+				_offset: default(Vector2));
 
 			int svrTotalCount = Dt.inst.dVersion.ts.Length;
 			int resetHeight = 230;
@@ -712,7 +712,7 @@ namespace mivitia.VeldeTor {
 					mDbThread = null;
 				}
 				if (mELoadDB != null) {
-					Destroy (mELoadDB);
+					UnityEngine.Object.Destroy (mELoadDB);
 				}
 				RgAsset.dbLoadComplete = false;
 				RgAsset.dbCurrent = 0f;

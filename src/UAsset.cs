@@ -1,4 +1,3 @@
-using mivitia.Asset;
 using System;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using mivitia.Asset;
 
 namespace mivitia.VeldeTor
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using mivitia.Asset;
 
 namespace mivitia.VeldeTor
 {

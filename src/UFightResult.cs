@@ -314,7 +314,7 @@ namespace mivitia.VeldeTor {
 			mRt.RemoveWinSelectLevels ();
 			mRt.RemoveWorldMap ();
 			
-			mRt.RegisterFrameDelay (mRt.UpdateInitial, 1);
+			mRt.RegisterFrameDelay (() => mRt.UpdateInitial (), 1);
 			
 		}
 

@@ -370,7 +370,7 @@ public partial class UGuide : RgContainer
 	
 	#endregion
 	
-	void SetLabelPlayText(RgLabel label,string str,int len)
+	void SetLabelPlayText(RgLabel label,string str,int len = 0)
     {
         TxtCont.RegisterDelay(()=>{
             //刷新字符串

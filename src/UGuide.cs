@@ -2,11 +2,7 @@
 
 using System;
 using System.Collections.Generic;
-using mivitia.RgMap;
-using com.win.PopW;
 using System.Text;
-using com.win.RgData;
-using com.win.UI;
 using UnityEngine;
 
 #endregion

@@ -1,7 +1,7 @@
-using mivitia.u3d.cf;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using static mivitia.VeldeTor.MDele;
 using UI = mivitia.VeldeTor.UI;
 
 namespace mivitia.VeldeTor
@@ -128,12 +128,12 @@ namespace mivitia.VeldeTor
                 float xnum = 0;
                 if (Dt.inst.dCub.GetTipShow(20))
                 {
-                    RgSprite tMonthCard = RgCreator.CreateSprite(mHead, "internalNGUI/Atlas/Base/Base", "month_icon", 32 + xnum, 32, 3).SetScale(0.5f);
+                    RgSprite tMonthCard = RgCreator.CreateSprite(mHead, "internalNGUI/Atlas/Base/Base", "month_icon", 32 + xnum, 32, 3); tMonthCard.SetScale(0.5f);
                     xnum += tMonthCard.Width * 0.5f;
                 }
                 if (Dt.inst.dCub.GetTipShow(21))
                 {
-                    RgSprite tSeasonCard = RgCreator.CreateSprite(mHead, "internalNGUI/Atlas/Base/Base", "season_icon", 32 + xnum, 32, 3).SetScale(0.5f);
+                    RgSprite tSeasonCard = RgCreator.CreateSprite(mHead, "internalNGUI/Atlas/Base/Base", "season_icon", 32 + xnum, 32, 3); tSeasonCard.SetScale(0.5f);
                     xnum += tSeasonCard.Width * 0.5f;
                 }
                 if (Dt.inst.dCub.v >= 0)
@@ -290,7 +290,7 @@ namespace mivitia.VeldeTor
             }
 
             RgSprite tStatusBg = RgCreator.CreateSprite(tCont, "internalNGUI/Atlas/Base/Base", "status_bg", 0, 0, 1);
-            RgSprite tStatusIcon = RgCreator.CreateSprite(tCont, "internalNGUI/Atlas/Base/Base", UtilUI.GetPngByIdSmall(iconDepth), -60, 2, 2).SetScale(0.5f);
+            RgSprite tStatusIcon = RgCreator.CreateSprite(tCont, "internalNGUI/Atlas/Base/Base", UtilUI.GetPngByIdSmall(iconDepth), -60, 2, 2); tStatusIcon.SetScale(0.5f);
 
             return tCont;
         }

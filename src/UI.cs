@@ -1,7 +1,6 @@
 using UnityEngine;
 
 
-using TinyFrameWork;
 
 namespace mivitia.VeldeTor
 {

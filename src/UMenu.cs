@@ -250,7 +250,7 @@ namespace mivitia.VeldeTor {
             RgLabel tSubDescTxt = RgCreator.CreateText(_cont, "", -57, -13f, 53, 20, UIWidget.Pivot.TopLeft);
             tSubDescTxt.FontSize = 20;
             tSubDescTxt.SetMaxWidth(230);
-            tSubDescTxt.SetSpacling(xSpacling: 1);
+            tSubDescTxt.SpacingX = 1;
             tSubDescTxt.Text = _rdSkill.desc.Trim();
             tSubDescTxt.SetShadow();
         
@@ -642,7 +642,7 @@ namespace mivitia.VeldeTor {
                       RemoveFightSayCont(true, _tID);
                     }, _time, mIndex);
                     mIndex++;
-                    Cont.SetTweenPos(dx: 300, dy: 0, duration: tBGValue);
+                    Cont.SetTweenPos(_disX: 300, _disY: 0, duration: tBGValue);
                     mLeftId++;
                 } else {
                     if (mRightId > 2) {
@@ -664,7 +664,7 @@ namespace mivitia.VeldeTor {
                        RemoveFightSayCont(false, _tID);
                     }, _time, mIndex);
                     mIndex++;
-                    Cont.SetTweenPos(dx: -300, dy: 0, duration: tBGValue);
+                    Cont.SetTweenPos(_disX: -300, _disY: 0, duration: tBGValue);
                     mRightId++;
                 }
             } else if (_type == 2) {
@@ -698,7 +698,7 @@ namespace mivitia.VeldeTor {
                        RemoveFightSayCont(true, _tID);
                     }, _time, mIndex);
                     mIndex++;
-                    Cont.SetTweenPos(dx: 300, dy: 0, duration: tBGValue);
+                    Cont.SetTweenPos(_disX: 300, _disY: 0, duration: tBGValue);
                     mLeftId++;
                 } else {
                     if (mRightId > 2) {
@@ -722,7 +722,7 @@ namespace mivitia.VeldeTor {
                         RemoveFightSayCont(false, _tID);
                     }, _time, mIndex);
                     mIndex++;
-                    Cont.SetTweenPos(dx: -300, dy: 0, duration: tBGValue);
+                    Cont.SetTweenPos(_disX: -300, _disY: 0, duration: tBGValue);
                     mRightId++;
                 }
             }

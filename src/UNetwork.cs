@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using mivitia.Protocol;
-using LuaInterface;
 using UnityEngine;
 
 namespace mivitia.VeldeTor {

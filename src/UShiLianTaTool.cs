@@ -2,16 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime;
 using UnityEngine;
-using com.u3d.bases.consts;
-using com.u3d.bases.display.character;
-using com.u3d.bases.debug;
-using com.u3d.bases.display;
-using com.u3d.bases.display.vfx;
-using com.u3d.bases.entity;
-using com.u3d.bases.loader;
-using com.u3d.bases.locale;
-using com.u3d.bases.ui.circle;
-using com.u3d.bases.utils.unity3d;
 
 namespace mivitia.VeldeTor
 {
@@ -316,14 +306,14 @@ namespace mivitia.VeldeTor
 			{
 				RgContainer tContAdd = RgCreator.CreateContainer(mWinCont, "tBaoxiangCont", 0, 0, 50, 0);
 				tContAdd.RegisterDelay(
-					delegate {
+					delegate() {
 						GameObject go_ = Util3D.PlayParticleEffect(tContAdd.tf, "Effect/Rg/Prefab/_Xinzengchangjingtexiao20150513/baoxiangtexiao", new Vector3(0f   , 0f, 0f), -1f, -1f, true);
 						UtilG.SetTreeLayer(go_.transform, "Layer_UI");
 						RgTexture tTexBaoxiang = RgCreator.CreateTexture(tContAdd, "internalNGUI/Textures/victory_baoxiang_3", "victory_baoxiang_3", 0, 0, 3, UIWidget.Pivot.Center);
 						tContAdd.RegisterDelay(
-							delegate {
+							delegate() {
 								tContAdd.RegisterDelay(
-									delegate {
+									delegate() {
 										UWinTool.GetSpeacialAward(SpeacialAward.Tower,mRt.uWinShiLianTa.GetCurAward(),_cont);
 										tContAdd = UtilG.Destory(tContAdd);
 										mWinCont = UtilG.Destory(mWinCont);

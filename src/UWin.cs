@@ -26,9 +26,9 @@ namespace mivitia.VeldeTor
 		public virtual void showScale (RgContainer _container)
 		{
 			_container.SetScale (0.8f);
-			RegisterDelay (delegate {
+			RegisterDelay (delegate() {
 				_container.SetTweenTowardScale(1.2f, 0.2f, UITweener.Style.Once);
-				RegisterDelay (delegate {
+				RegisterDelay (delegate() {
 					_container.SetTweenTowardScale(1, 0.1f, UITweener.Style.Once);
 				}, 0.2f);
 			}, 0.2f);

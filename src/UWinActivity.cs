@@ -487,7 +487,7 @@ namespace mivitia.VeldeTor
             RgTexture texBg1 = RgCreator.CreateTexture(mActCont, "internalNGUI/Textures/activity_summonbox_bg_1", "activity_summonbox_bg_1", 0, 0, 2, UIWidget.Pivot.Center);
             RgTexture tTexGold = RgCreator.CreateTexture(mActCont, "internalNGUI/Textures/activity_summonbox_bg_2", "activity_summonbox_bg_2", -140, 150, 3, UIWidget.Pivot.Center);
             tTexGold.SetScale(0.8f);
-            mGoBox = (GameObject)Instantiate(Resources.Load("Model/baoxiang/baoxiang", typeof(GameObject)));
+            mGoBox = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Model/baoxiang/baoxiang", typeof(GameObject)));
             UtilG.SetTreeLayer(mGoBox.transform, "Layer_UI");
             mGoBox.transform.parent = mActCont.tf;
             mGoBox.transform.localPosition = new Vector3(31f, -134f, -234f);
@@ -997,7 +997,7 @@ namespace mivitia.VeldeTor
                 RgLabel tLevel = RgCreator.CreateText(tCont, "Lv." + tSingleData.l, -350, 44, 3, 25, UIWidget.Pivot.Left, 0, 0xfaecbbff);
                 tLevel.SetColor(Color.yellow);
                 RgContainer tBtnCont = RgCreator.CreateContainer(tCont, "tBtnCont", 265, -25, 0);
-                RgSprite tBtnBg = RgCreator.CreateSprite(tBtnCont, "internalNGUI/Atlas/Base/Base", "bg_3", 0, 0, 2, UIWidget.Pivot.Center, 0);
+                RgSprite tBtnBg1 = RgCreator.CreateSprite(tBtnCont, "internalNGUI/Atlas/Base/Base", "bg_3", 0, 0, 2, UIWidget.Pivot.Center, 0);
                 if (tSingleData.f == 0 || tData.flag == 0)
                 {//没达到条件，置灰button
                     RgSprite tBtnOk = RgCreator.CreateSprite(tBtnCont, "internalNGUI/Atlas/Text/Text", "lingqu_1", 0, 0, 4, UIWidget.Pivot.Center, 0);
@@ -1010,7 +1010,7 @@ namespace mivitia.VeldeTor
                     RgSprite tBtnBgPress = RgCreator.CreateSprite(tBtnCont, "internalNGUI/Atlas/Base/Base", "btn_3", 0, 0, 3, UIWidget.Pivot.Center, 0);
                     tBtnBgPress.active = false;
                     RgSprite tBtnOk = RgCreator.CreateSprite(tBtnCont, "internalNGUI/Atlas/Text/Text", "lingqu_1", 0, 0, 4, UIWidget.Pivot.Center, 0);
-                    UIEventListener tBtnLis = tBtnBg.GetEventLis(false, false);
+                    UIEventListener tBtnLis = tBtnBg1.GetEventLis(false, false);
                     tBtnLis.onPress += (GameObject _obj, bool _press) =>
                     {
                         tBtnBgPress.active = _press;
@@ -1028,7 +1028,7 @@ namespace mivitia.VeldeTor
                 else if (tSingleData.f == 2)
                 {
                     //已经领取
-                    tBtnBg.active = false;
+                    tBtnBg1.active = false;
                     RgSprite texOkTag = RgCreator.CreateSprite(tBtnCont, "internalNGUI/Atlas/Text/Text", "yilingqu", 0, 0, 4, UIWidget.Pivot.Center, 0);
                 }
                 if (!String.IsNullOrEmpty(tSingleData.id))

@@ -435,7 +435,7 @@ namespace mivitia.VeldeTor{
 				mPayMaskCont = RgCreator.CreateContainer(this, "mPayMaskCont", 0f, 0f);
 				mPayMaskCont.SetPanel(false).depth = 5;
 				mPayMaskCont.SetTweenTowardAlpha(0.01f, 20f, UITweener.Style.Once);
-				RegisterDelay(delegate{
+				RegisterDelay(delegate(){
 					mPayMaskCont = UtilG.Destory(mPayMaskCont);
 				}, 20.0f);
 				RgSprite maskBg = UtilUI.CreateCoverLayer(mPayMaskCont);
@@ -449,7 +449,7 @@ namespace mivitia.VeldeTor{
 			UtilG.Log("去掉支付遮罩层=====================");
 			if(mPayMaskCont != null){
 				mPayMaskCont.SetTweenTowardAlpha(0.01f, 4f, UITweener.Style.Once);
-				RegisterDelay(delegate{
+				RegisterDelay(delegate(){
 					mPayMaskCont = UtilG.Destory(mPayMaskCont);
 				}, 5.0f);
 			}

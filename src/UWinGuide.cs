@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using com.u3d.bases.debug;
-using com.u3d.bases.display;
-using com.u3d.bases.display.character;
-using mivitia.game.core;
 using mivitia.VeldeTor;
 
 namespace mivitia.VeldeTor

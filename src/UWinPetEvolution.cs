@@ -39,7 +39,7 @@ namespace mivitia.VeldeTor
         RgContainer mSkillUpdateIconCont;
         RgContainer mSkillUpdateNameCont;
         RgSprite tSkillBg;
-        List<RgSprite> skillUpdateList = new List<RgSprite>();
+        List<RDSkill> skillUpdateList = new List<RDSkill>();
 
         public override void Init(UMain _uMain)
         {
@@ -509,7 +509,7 @@ namespace mivitia.VeldeTor
                 //添加卡牌
                 for (int i = 0; i < tPetLeng; i++)
                 {
-                    tMask.RegisterDelay(delegate (params object[] _params)
+                    tMask.RegisterDelay(delegate (object[] _params)
                     {
                         int j = (int)_params[0];
                         RDUnit tUnit = mPetList[j];
@@ -675,7 +675,7 @@ namespace mivitia.VeldeTor
                                 {
                                     if (mStrengthContDic[key] == null)
                                     {
-                                        mStrengthContDic[key] = UtilIcon.GetUnitIconTwo(unit: tUnit, _parent: mWinPetEvolution, x: 76 + (key - 1) * 82, y: 104, z: 5, _scale: 1, tActionStyle: 0, tp_func: ClickPetIcon);
+                                        mStrengthContDic[key] = UtilIcon.GetUnitIconTwo(_unit: tUnit, _parent: mWinPetEvolution, _x: 76 + (key - 1) * 82, _y: 104, _depth: 5, _scale: 1, drag: 0, _func: ClickPetIcon);
                                         mPetPosDic.Add(tUnit.id, key);
                                         break;
                                     }
@@ -822,7 +822,7 @@ namespace mivitia.VeldeTor
             UtilUI.CreateCoverLayer(mEvolutionCover, 1	);
             GameObject tPar = Util3D.PlayParticleEffect(mWinPetEvolution.tf, "Effect/Rg/Prefab/hecheng", new Vector3(72, 196, 0));
             UtilG.SetTreeLayer(tPar.transform, "Layer_UI");
-            mWinPetEvolution.RegisterDelay(delegate
+            mWinPetEvolution.RegisterDelay(delegate()
             {
                 ESummon.Create(this, mRt, mSeletPetUnit, delegate//召唤界面
                 {
@@ -1007,7 +1007,7 @@ namespace mivitia.VeldeTor
             GameObject spxGo = Util3D.PlayParticleEffect(tf, "Effect/Rg/Prefab/_Xinzengchangjingtexiao20150513/shengxingtexiao", new Vector3(0, 180, 0));
             UtilG.SetTreeLayer(spxGo.transform, "Layer_UI");
             tStarCont.SetScale(0f);
-            tStarCont.RegisterDelay(delegate
+            tStarCont.RegisterDelay(delegate()
             {
                 TweenScale tTween = tStarCont.SetTweenTowardScale(1, 0.2f, UITweener.Style.Once);
                 tTween.method = UITweener.Method.EaseIn;
@@ -1119,7 +1119,7 @@ namespace mivitia.VeldeTor
             TweenScale tIconScale = mSkillUpdateIconCont.SetTweenTowardScale(1f, 0.3f, UITweener.Style.Once);
             EventDelegate.Add(tIconScale.onFinished, delegate
             {
-                mSkillUpdateIconCont.RegisterDelay(delegate
+                mSkillUpdateIconCont.RegisterDelay(delegate()
                 {
                     tSkillLvFor = UtilG.Destory(tSkillLvFor);
                     tSkillLvBack = RgCreator.CreateText(mSkillUpdateNameCont, "[fff000]" + (_skill.lv + 1) + "[-]", -(12.5f) * (_skill.name.Length - 1), 0, 2, 25, UIWidget.Pivot.Center, 0, 0xfaecbbff);
@@ -1131,7 +1131,7 @@ namespace mivitia.VeldeTor
                         EventDelegate.Add(tTweenScale1.onFinished, delegate
                         {
                             skillUpdateList.Remove(_skill);
-                            mSkillUpdateIconCont.RegisterDelay(delegate
+                            mSkillUpdateIconCont.RegisterDelay(delegate()
                             {
                                 if (skillUpdateList.Count > 0)
                                 {
@@ -1255,7 +1255,7 @@ namespace mivitia.VeldeTor
                 {
                     mStarListCont[i].SetTweenPos(-3 + (2 - i) * starW, tTweenY, 1f, UITweener.Style.Once);
                 }
-                mStar.RegisterDelay(delegate
+                mStar.RegisterDelay(delegate()
                 {
                     tStarCont = UtilG.Destory(tStarCont);
                     tStarCont = RgCreator.CreateContainer(mStar, tfn: "tStarCont");
@@ -1268,7 +1268,7 @@ namespace mivitia.VeldeTor
                     tStarCont.SetTweenPos(-3 - tTweenX, -tTweenY, 1f, UITweener.Style.Once);
 
                     mStar.RegisterDelay(
-                        delegate
+                        delegate()
                         {
                             mStar = UtilG.Destory(mStar);
                             mEvolutionCover = UtilG.Destory(mEvolutionCover);
@@ -1288,7 +1288,7 @@ namespace mivitia.VeldeTor
 
                 mStarTemCont.SetTweenPos(0, -tTweenY, 1f, UITweener.Style.Once);
 
-                mStar.RegisterDelay(delegate
+                mStar.RegisterDelay(delegate()
                 {
                     mStar = UtilG.Destory(mStar);
                     mEvolutionCover = UtilG.Destory(mEvolutionCover);

@@ -1357,7 +1357,7 @@ namespace mivitia.VeldeTor
 		public string BuffStyle(int count)
 		{
 			string tStr = string.Empty;
-			RDPVPUser rData = RDPVPUser.GetById(count);
+			RDPVPUser.RDPVPBuff rData = RDPVPUser.GetById(count);
 			int tNum = 0;
 			if(rData.hpRate != 0)
 			{

@@ -1048,7 +1048,7 @@ namespace mivitia.VeldeTor
 							UtilG.SetTreeLayer(tEffect.transform , "Layer_UI");
 							this.mEvloveBlack.active = true;
 							
-							this.mWinStrength.RegisterDelay(delegate {
+							this.mWinStrength.RegisterDelay(delegate() {
 								if (strengthUnitList [0] != null) {
 									this.mCurLv = strengthUnitList [0].unit.lv;
 								}
@@ -1062,7 +1062,7 @@ namespace mivitia.VeldeTor
 						UnityEngine.GameObject tEffect = Util3D.PlayParticleEffect (this.mWinStrength.tf, "Effect/Rg/Prefab/hecheng", new UnityEngine.Vector3 (75, 190, 0), -1, -1, true);
 						UtilG.SetTreeLayer(tEffect.transform , "Layer_UI");
 						this.mEvloveBlack.active = true;
-						this.mWinStrength.RegisterDelay(delegate {
+						this.mWinStrength.RegisterDelay(delegate() {
 							if (strengthUnitList [0] != null) {
 								this.mCurLv = strengthUnitList [0].unit.lv;
 							}
@@ -1081,7 +1081,7 @@ namespace mivitia.VeldeTor
 							UtilG.SetTreeLayer(tEffect.transform , "Layer_UI");
 							
 							this.mEvloveBlack.active = true;
-							this.mWinStrength.RegisterDelay(delegate {
+							this.mWinStrength.RegisterDelay(delegate() {
 								if (strengthUnitList [0] != null) {
 									this.mCurLv = strengthUnitList [0].unit.lv;
 								}
@@ -1096,7 +1096,7 @@ namespace mivitia.VeldeTor
 						UtilG.SetTreeLayer(tEffect.transform , "Layer_UI");
 						
 						this.mEvloveBlack.active = true;
-						this.mWinStrength.RegisterDelay(delegate {
+						this.mWinStrength.RegisterDelay(delegate() {
 							if (strengthUnitList [0] != null) {
 								this.mCurLv = strengthUnitList [0].unit.lv;
 							}
@@ -1651,7 +1651,7 @@ namespace mivitia.VeldeTor
 			TweenScale tTempIcon = mSkillUpdateIconCont.SetTweenTowardScale (1, 0.3f, UITweener.Style.Once);
 			
 			EventDelegate.Add (tTempIcon.onFinished, delegate {
-				mSkillUpdateIconCont.RegisterDelay(delegate {
+				mSkillUpdateIconCont.RegisterDelay(delegate() {
 					tSkillLvFor = tSkillLvFor.Destory();
 					RgLabel tSkillLvBack = RgCreator.CreateText(mSkillUpdateNameCont,"[fff000]"+(_skill.lv+1)+"[-]",-12.5f*(_skill.name.Length-1),0,2,25,UIWidget.Pivot.Center);
 					tSkillLvBack.SetScale(0.1f);
@@ -1660,7 +1660,7 @@ namespace mivitia.VeldeTor
 						TweenScale tTweenScale3 = tSkillLvBack.SetTweenTowardScale(1,0.5f,UITweener.Style.Once);
 						EventDelegate.Add(tTweenScale1.onFinished,delegate{
 							skillUpdateList.Remove(_skill);
-							mSkillUpdateIconCont.RegisterDelay(delegate {
+							mSkillUpdateIconCont.RegisterDelay(delegate() {
 								if(skillUpdateList.Count>0){
 									SkillUpdateEffect(skillUpdateList[0]);
 								}else{

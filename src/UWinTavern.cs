@@ -1,9 +1,4 @@
 using System.Collections.Generic;
-using mivitia.language;
-using mivitia.net;
-using mivitia.playerdata;
-using mivitia.utils;
-using mivitia.floor;
 using UnityEngine;
 
 namespace mivitia.VeldeTor

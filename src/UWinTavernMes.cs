@@ -1,7 +1,3 @@
-using mivitia.utils;
-using mivitia.playerdata;
-using mivitia.language;
-using mivitia.net;
 using UnityEngine;
 
 

@@ -1882,17 +1882,17 @@ namespace mivitia.VeldeTor
         /**开战前的VS动画，结束后回调*/
         public void vsAn(MDele.MCallback _call)
         {
-            RegisterDelay(delegate
+            RegisterDelay(delegate()
             {
                 float tflt = 0.7f;
                 TweenScale ts = vsSp.SetTweenTowardScale(5f, tflt, UITweener.Style.Once);
                 RgView.SetTweenMethod(ts, UITweener.Method.EaseIn);
-                RegisterDelay(delegate
+                RegisterDelay(delegate()
                 {
                     vsSp.SetTweenTowardAlpha(0.01f, tflt, UITweener.Style.Once);
                     mVsBg.active = true;
                     mVsBg.SetTweenTowardAlpha(1f, tflt, UITweener.Style.Once);
-                    RegisterDelay(delegate
+                    RegisterDelay(delegate()
                     {
                         _call();
                     }, tflt);
@@ -2392,7 +2392,7 @@ namespace mivitia.VeldeTor
                 }
             }
             mIsFightClick = false;
-            RegisterDelay(delegate
+            RegisterDelay(delegate()
             {
                 mIsFightClick = true;
             }, 1.5f);
@@ -2408,7 +2408,7 @@ namespace mivitia.VeldeTor
             RgAnimation tAnim = RgCreator.CreateAnimation(tAnimCont, "internalNGUI/Atlas/Anim/Saodang/Saodang", 0f, 0f, 10, UIWidget.Pivot.Center);
             tAnim.Play(RgAnimation.WrapMode.Loop, 30);
             Sound.instance.Play("internalSound/Effect/saodang");
-            tAnimCont.RegisterDelay(delegate
+            tAnimCont.RegisterDelay(delegate()
             {
                 if (_finish != null)
                 {

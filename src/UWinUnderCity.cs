@@ -2,9 +2,8 @@ namespace mivitia.VeldeTor
 {
 	using System;
 	using System.Collections.Generic;
-	using libx;
 	using UnityEngine;
-	using MDele;
+	using static mivitia.VeldeTor.MDele;
 
 	/// <summary>
 	/// 城市界面

@@ -18,9 +18,10 @@ using mivitia.VeldeTor;
  * */
 public static class UtilG
 {
+	public const string LAYER_UI = "Layer_UI";
 	private static bool isBoolDebugLog = false;
 	
-	public static T Destory<T>(T _t) where T : RgView
+	public static T Destory<T>(this T _t) where T : RgView
 	{
 		if( _t == null ) {
 			return null;

@@ -174,7 +174,7 @@ namespace mivitia.VeldeTor
             }
         }
 
-        public static RgContainer GetItemIcon(RgContainer _parent, RDItem _item, float _x, float _y, int _depth, bool _frame = true, float _scale = 1f, bool _colorBg = true)
+        public static RgContainer GetItemIcon(RgContainer _parent, RDItem _item, float _x = 0, float _y = 0, int _depth = 0, bool _frame = true, float _scale = 1f, bool _colorBg = true)
         {
             RgContainer itemIcon = RgCreator.CreateContainer(_parent, "mItem", _x, _y, _depth);
             itemIcon.SetScale(_scale);
@@ -531,7 +531,7 @@ namespace mivitia.VeldeTor
 
 
         //资源Icon
-        public static RgLabel GetResourceIcon(RgContainer _parent, float _x, float _y, int _depth, Cf.ItemKindEnum _kind, Vector3 _worldPos, bool _anim = false)
+        public static RgLabel GetResourceIcon(RgContainer _parent, float _x, float _y, int _depth, Cf.ItemKindEnum _kind, Vector3 _worldPos = default(Vector3), bool _anim = false)
         {
             string[] cubNum = Dt.inst.dCub.p.Split('/');
             int curCubNum = int.Parse(cubNum[0]);
@@ -945,7 +945,7 @@ namespace mivitia.VeldeTor
         /// <param name="_param">父类参数</param>
         /// <param name="_lv">是否显示等级</param>
         /// <param name="_flag">是否显示类型</param>
-        public static RgContainer SkillCont(RgContainer _parent, RDSkill _skill, float _x, float _y, int _depth = 0, UIEventListener.VoidDelegate _func = null, object _param = null, bool _lv = true, bool _flag = true)
+        public static RgContainer SkillCont(RgContainer _parent, RDSkill _skill, float _x = 0, float _y = 0, int _depth = 0, UIEventListener.VoidDelegate _func = null, object _param = null, bool _lv = true, bool _flag = true)
         {
             RgContainer SkillCont = RgCreator.CreateContainer(_parent, "tSkillCont", _x, _y, _depth);
             if (_lv)

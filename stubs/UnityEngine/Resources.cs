@@ -15,7 +15,7 @@ namespace UnityEngine
 		{
 			string tKey = _type.FullName + ":" + _path;
 			Object tAsset;
-			if (!sLoaded.TryGetValue(tKey, out tAsset) || !tAsset) sLoaded[tKey] = tAsset = Placeholder(Path.GetFileName(_path), _type);
+			if (!sLoaded.TryGetValue(tKey, out tAsset) || !tAsset) sLoaded[tKey] = tAsset = Placeholder(_path, Path.GetFileName(_path), _type);
 			return tAsset;
 		}
 		public static Object LoadAssetAtPath(string _assetPath, Type _type) { return Load(_assetPath, _type); }
@@ -32,16 +32,42 @@ namespace UnityEngine
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { mProgress = 1f, mIsDone = true }; }
 
+		static List<string[]> sPrefabs;
+
 		// 预制体(GameObject，或预制体上的组件)不在场景里；其它类型是一个空白对象
-		internal static Object Placeholder(string _name, Type _type)
+		internal static Object Placeholder(string _name, Type _type) { return Placeholder(_name, _name, _type); }
+		static Object Placeholder(string _path, string _name, Type _type)
 		{
-			if (_type == typeof(Object) || _type == typeof(GameObject)) return new GameObject(_name, true);
+			if (_type == typeof(Object) || _type == typeof(GameObject))
+			{
+				GameObject tGo = new GameObject(_name, true);
+				foreach (string[] tPrefab in Prefabs())
+				{
+					if (_path.StartsWith(tPrefab[0])) tGo.AddComponentInternal(AndroidJavaObject.FindClass(tPrefab[1]), false);
+				}
+				return tGo;
+			}
 			if (typeof(Component).IsAssignableFrom(_type)) return new GameObject(_name, true).AddComponentInternal(_type, false);
 			Object tObj;
 			try { tObj = (Object)Activator.CreateInstance(_type, true); }
 			catch (MissingMethodException) { tObj = (Object)FormatterServices.GetUninitializedObject(_type); }
 			tObj.mName = _name;
 			return tObj;
+		}
+
+		// The game's prefabs are missing with the art: Resources.txt beside the program names, per path prefix, the component each prefab holds.
+		static List<string[]> Prefabs()
+		{
+			if (sPrefabs != null) return sPrefabs;
+			sPrefabs = new List<string[]>();
+			string tFile = Application.dataPath + "/Resources.txt";
+			if (!File.Exists(tFile)) return sPrefabs;
+			foreach (string tLine in File.ReadAllLines(tFile))
+			{
+				string[] tParts = tLine.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				if (tParts.Length == 2 && !tLine.StartsWith("#")) sPrefabs.Add(tParts);
+			}
+			return sPrefabs;
 		}
 
 		internal static void Reset() { sLoaded.Clear(); }

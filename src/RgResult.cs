@@ -1,0 +1,7 @@
+namespace mivitia.VeldeTor
+{
+	//回调 MDele.MCallbackResult 的结果
+	public class RgResult
+	{
+	}
+}
