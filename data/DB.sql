@@ -1,4 +1,4 @@
--- Stand-in for the game's DB.bytes (SQLite, read through DbAccessCommon): map, levels, buildings, items, essences, PvP, tavern, help and loading tips
+-- Stand-in for the game's DB.bytes (SQLite, read through DbAccessCommon): map, levels, buildings, items, essences, PvP, tavern, help, loading tips, scenes, tasks, PvP weekly awards and VIP
 CREATE TABLE config_loading (id INTEGER PRIMARY KEY, name TEXT, desc TEXT, imgId INTEGER);
 CREATE TABLE config_build (id INTEGER PRIMARY KEY, name TEXT, desc TEXT, info TEXT, unlockLv INTEGER, maxLv INTEGER, goldCost TEXT, gemCost TEXT, changeValue TEXT);
 CREATE TABLE config_build_update_effect (id INTEGER PRIMARY KEY, desc TEXT, buildName TEXT, buildLv INTEGER, buildId INTEGER, changeValue REAL);
@@ -15,6 +15,10 @@ CREATE TABLE config_pvp_buff (id INTEGER PRIMARY KEY, name TEXT, desc TEXT, hpRa
 CREATE TABLE config_pub (id INTEGER PRIMARY KEY, name TEXT, desc TEXT, iconName TEXT, atlasName TEXT, cntStr TEXT, bigIconName TEXT, bigAtlasName TEXT);
 CREATE TABLE config_pvp (id INTEGER PRIMARY KEY, name TEXT, desc TEXT, bossId INTEGER, bossName TEXT, lv INTEGER, teamList TEXT, unlockedLv INTEGER, pointCost INTEGER, chatStart TEXT, chatWin TEXT, chatLose TEXT, scene INTEGER, dropIdList TEXT, dropCntList TEXT, dropRateList TEXT, dropJudgeCntList TEXT, dropJudgeRateList TEXT, awardExp INTEGER, awardGem INTEGER, awardHonor INTEGER);
 CREATE TABLE config_rune (id INTEGER PRIMARY KEY, name TEXT, desc TEXT, kindId INTEGER, setId INTEGER, idx INTEGER, strenLv INTEGER, star INTEGER, quality INTEGER, removePrice INTEGER, salePrice INTEGER, mainProp TEXT, prefProp TEXT, extProp1 TEXT, extProp2 TEXT, extProp3 TEXT, extProp4 TEXT);
+CREATE TABLE config_scene (id INTEGER PRIMARY KEY, sceneName TEXT, bg TEXT, musicList TEXT, camRotation TEXT, camRelative TEXT, point0 TEXT, point1 TEXT, point2 TEXT, point3 TEXT, point4 TEXT, point5 TEXT, unitBrightness REAL);
+CREATE TABLE config_task (id INTEGER PRIMARY KEY, name TEXT, desc TEXT, max INTEGER, award TEXT);
+CREATE TABLE config_pvp_weekly_award (id INTEGER PRIMARY KEY, name TEXT, titleId INTEGER, lv INTEGER, star INTEGER, ranking TEXT, point TEXT, awardMny INTEGER, awardItem TEXT, awardUnit TEXT);
+CREATE TABLE config_vip (lv INTEGER PRIMARY KEY, openGold INTEGER, powerNum INTEGER, zhaocaimaoNum INTEGER, blockNum INTEGER, activityCityNum INTEGER, pubNum INTEGER, gemAddSpeed REAL, gemMax INTEGER, goldAddSpeed REAL, goldMax INTEGER, yushentanUpdateNum INTEGER, yushoubaoxiangBuyNum INTEGER, waterBuyNum INTEGER, content TEXT, originalPrice INTEGER, price INTEGER);
 
 INSERT INTO config_loading VALUES
 (1,'体力','体力每5分钟恢复1点，升级时会回满。',1),
@@ -312,3 +316,46 @@ INSERT INTO config_rune VALUES
 (90102,'永生符文','体力提升',1,1,2,0,1,1,100,50,'1,50','2,0.05','4,5','','',''),
 (90201,'猛袭符文','攻击提升',2,2,1,0,2,2,200,100,'3,20','4,0.05','1,30','5,2','',''),
 (91001,'嗜血符文','吸血',10,10,1,0,3,3,300,150,'3,30','10,0.05','1,40','5,3','6,5','');
+INSERT INTO config_scene VALUES
+(1,'Map_Home','Bg_Home','home_1;home_2','','','','','','','','',1),
+(2,'Map_JJC','Bg_Arena01','fight_jjc','25,180,0','-4,0,0','70,0,12','60,0,12','40,0,12','20,0,12','0,0,12','-20,0,12',1),
+(11,'Map_Forest','Bg_Forest','fight_1;fight_2','25,180,0','-4,0,0','70,0,12','60,0,12','40,0,12','20,0,12','0,0,12','-20,0,12',1),
+(12,'Map_Ruins','Bg_Ruins','fight_1;fight_2','25,180,0','-4,0,0','70,0,12','60,0,12','40,0,12','20,0,12','0,0,12','-20,0,12',0.9),
+(13,'Map_Cave','Bg_Cave','fight_1;fight_2','25,180,0','-4,0,0','70,0,12','60,0,12','40,0,12','20,0,12','0,0,12','-20,0,12',0.8),
+(14,'Map_Tower','Bg_Tower','fight_2','25,180,0','-4,0,0','70,0,12','60,0,12','40,0,12','20,0,12','0,0,12','-20,0,12',1),
+(15,'Map_Shrine','Bg_Arena01','fight_jjc','25,180,0','-4,0,0','70,0,12','60,0,12','40,0,12','20,0,12','0,0,12','-20,0,12',1),
+(18,'Map_Boss','Bg_Boss','fight_boss','25,180,0','-4,0,0','70,0,12','60,0,12','40,0,12','20,0,12','0,0,12','-20,0,12',0.9);
+INSERT INTO config_task VALUES
+(101,'每日登录','今天登录游戏。',1,'2002,5000'),
+(102,'冒险之旅','完成3次冒险关卡。',3,'2003,20'),
+(103,'竞技切磋','在竞技场挑战2次。',2,'2006,20'),
+(104,'式神强化','在聚灵塔强化式神1次。',1,'2002,3000;50001,1'),
+(201,'初出茅庐','通关翠绿森林的7个关卡。',7,'2001,50'),
+(202,'式神收藏家','拥有10个式神。',10,'20001,1'),
+(203,'试炼之路','通关试炼塔第1层。',10,'2001,100;50001,2'),
+(301,'竞技新星','在竞技场胜利10次。',10,'2006,100'),
+(302,'连胜之王','在竞技场达成5连胜。',5,'2001,100'),
+(303,'荣誉满载','累计获得1000荣誉。',1000,'20002,1');
+INSERT INTO config_pvp_weekly_award VALUES
+(1,'神话',1,0,0,'10','3000',500,'20002,3;50002,2','200019,1'),
+(2,'王者',2,3,3,'50','2600',400,'20002,2;50002,1','100049,1'),
+(3,'王者',2,2,2,'100','2300',350,'20002,2;50001,2','100003,1'),
+(4,'王者',2,1,1,'','2000',300,'20002,1;50001,2','200003,1'),
+(5,'钻石',3,3,3,'','1700',250,'20002,1;50001,1',''),
+(6,'钻石',3,2,2,'','1500',220,'20002,1;50001,1',''),
+(7,'钻石',3,1,1,'','1300',200,'20002,1',''),
+(8,'黄金',4,3,3,'','1100',170,'20001,2',''),
+(9,'黄金',4,2,2,'','900',150,'20001,2',''),
+(10,'黄金',4,1,1,'','750',130,'20001,1',''),
+(11,'白银',5,3,3,'','600',100,'20001,1',''),
+(12,'白银',5,2,2,'','450',80,'2002,3000',''),
+(13,'白银',5,1,1,'','300',60,'2002,2000',''),
+(14,'青铜',6,0,0,'','0',30,'2002,1000','');
+INSERT INTO config_vip VALUES
+(0,0,1,1,3,0,1,0,50,0,10000,1,1,1,'',0,0),
+(1,60,2,2,4,0,1,0.05,55,0.05,11000,2,2,2,'20002,1;1002,10000',200,100),
+(2,300,3,3,5,1,2,0.1,60,0.1,12000,3,3,3,'20002,2;1002,20000',400,200),
+(3,1000,4,4,6,1,2,0.15,65,0.15,13000,4,4,4,'20002,3;1002,30000',600,300),
+(4,3000,5,5,7,2,3,0.2,70,0.2,14000,5,5,5,'20002,4;1002,40000',800,400),
+(5,6000,6,6,8,2,3,0.25,75,0.25,15000,6,6,6,'20002,5;1002,50000',1000,500),
+(6,10000,8,8,10,3,4,0.3,80,0.3,16000,8,8,8,'20002,6;1002,60000',1200,600);

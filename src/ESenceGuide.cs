@@ -61,7 +61,7 @@ namespace mivitia.VeldeTor
 				}
 				if (mPet != null)
 				{
-					Destroy(mPet.go);
+					mPet.Dispose();
 				}
 				Destroy(gameObject);
 			}

@@ -79,7 +79,7 @@ namespace mivitia.VeldeTor
 		public int openCondition;//开启需要的星级, 99 觉醒后开启
 		public int consumption;//技能卡消耗的灵力
 		public float cd;//自身冷却秒数
-		public int useTimes = -1;//每场可用次数, -1 不限
+		public int useTimes = -1;//每场可用次数, -1 不限 (技能卡总是一次)
 		public Side targetSide = Side.Enemy;
 		public int targetCount = 1;//0 全体
 		public List<RDUnitAnim> animList = new List<RDUnitAnim>();
@@ -112,7 +112,7 @@ namespace mivitia.VeldeTor
 		public static RDSkill GetCombineNet(DNetSkill _net)
 		{
 			RDSkill tSkill = GetByIdFromDb(_net.id);
-			if (tSkill != null && _net.lv > 0)
+			if (tSkill != null)
 			{
 				tSkill.lv = _net.lv;
 			}

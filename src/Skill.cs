@@ -44,7 +44,7 @@ namespace mivitia.VeldeTor
 			Skill t = new Skill();
 			t.rdSkill = _rdSkill;
 			t.dUnit = _dUnit;
-			t.mCanUseTimes = _rdSkill.useTimes;
+			t.mCanUseTimes = _rdSkill.kind == RDSkill.Kind.Initiative ? 1 : _rdSkill.useTimes;//技能卡用一次
 			t.sub = new Sub(t);
 			return t;
 		}

@@ -7,22 +7,22 @@ public class TWAndroid : BaseAndroid
     public override string getPhpMemberFile()
     {
         string url = "http://game2.z2tw.example/rghero/tw_member/member.php";
-        return url;
+        return Addr(url);
     }
     public override string getNoticeUrl()
     {
         string url = "http://board2.z2tw.example/rg_manage_z2/game/rg_hero/board_tw.txt";
-        return url;
+        return Addr(url);
     }
     public override string getBaseResUrl()
     {
         string url = "http://res-cdn.example/Res/Online4/" + mivitia.VeldeTor.Cf.GetPlatFlag() + "/";
-        return url;
+        return Addr(url);
     }
     public override string getUskPwdUrl()
     {
         string url = "http://res-cdn.example/Res/Pwd/" + mivitia.VeldeTor.Cf.GetPlatFlag() + "/";
-        return url;
+        return Addr(url);
     }
 
     public override int getVersionCode()

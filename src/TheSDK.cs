@@ -100,7 +100,7 @@ public abstract class TheSDK : MonoBehaviour
     public virtual string getPhpMemberFile()
     {
         string url = "http://203.0.113.10/game_beta/rghoscard/rk_member/member.php";
-        return url;
+        return Addr(url);
     }
 
     /// <summary>
@@ -110,7 +110,7 @@ public abstract class TheSDK : MonoBehaviour
     public virtual string getNoticeUrl()
     {
         string url = "http://203.0.113.10/game_beta/rghoscard/manage/game/rg_hero/board_60.txt";
-        return url;
+        return Addr(url);
     }
 
     /// <summary>
@@ -121,14 +121,21 @@ public abstract class TheSDK : MonoBehaviour
     {
         string url = "http://res-cdn.example/Res/Online3/" + mivitia.VeldeTor.Cf.GetPlatFlag() + "/";
 
-        return url;
+        return Addr(url);
     }
 
+
+    /// <summary>设置了 RG_SERVER_URL 时，固定地址(保留路径)指向它</summary>
+    public static string Addr(string _url)
+    {
+        string tBase = Environment.GetEnvironmentVariable("RG_SERVER_URL");
+        return string.IsNullOrEmpty(tBase) ? _url : tBase.TrimEnd('/') + new Uri(_url).AbsolutePath;
+    }
 
     public virtual string getUskPwdUrl()
     {
         string url = "http://203.0.113.10/game_beta/rghoscard/Res/Pwd/" + mivitia.VeldeTor.Cf.GetPlatFlag() + "/";
-        return url;
+        return Addr(url);
     }
 
     ///<summary>当前客户端版本号(无终端区分)</summary>
@@ -581,7 +588,8 @@ public abstract class TheSDK : MonoBehaviour
         TheSDK obj = null;
 
         UtilG.Log("SDK TWANDROID");
-        obj = go.AddComponent<TWAndroid>();
+        if (Environment.GetEnvironmentVariable("RG_SDK") == "self") obj = go.AddComponent<RgSelf>();
+        else obj = go.AddComponent<TWAndroid>();
 
         if (obj.GetElmeroSDKID() == "9")
         {

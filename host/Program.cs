@@ -1,0 +1,39 @@
+// The console of the player: `tap NAME`, `type NAME TEXT`, `wait SECONDS`, `look`, `quit`; frames run between the commands.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+	public static void Main()
+	{
+		BlockingCollection<string> tLines = new BlockingCollection<string>();
+		new Thread(() => { string tLine; while ((tLine = Console.ReadLine()) != null) tLines.Add(tLine); tLines.CompleteAdding(); }) { IsBackground = true }.Start();
+		Player.Start();
+		float tWaitUntil = 0f;
+		while (!Engine.QuitRequested)
+		{
+			Engine.Frame();
+			if (Time.time < tWaitUntil) continue;
+			string tCmd;
+			if (!tLines.TryTake(out tCmd))
+			{
+				if (tLines.IsCompleted) break;
+				Thread.Sleep((int)(Engine.FrameTime * 1000));
+				continue;
+			}
+			string[] tArgs = tCmd.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+			if (tArgs.Length == 0) continue;
+			switch (tArgs[0])
+			{
+				case "tap": Console.WriteLine(tArgs.Length > 1 && Player.Tap(tArgs[1]) ? "> tapped " + tArgs[1] : "> nothing to tap of that name"); break;
+				case "type": Console.WriteLine(tArgs.Length > 2 && Player.TypeText(tArgs[1], tArgs[2]) ? "> typed" : "> no input of that name"); break;
+				case "wait": tWaitUntil = Time.time + (tArgs.Length > 1 ? float.Parse(tArgs[1]) : 1f); break;
+				case "look": Console.WriteLine(Player.Look()); break;
+				case "quit": return;
+				default: Console.WriteLine("> tap NAME | type NAME TEXT | wait SECONDS | look | quit"); break;
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace mivitia.VeldeTor
+{
+	//科技 (Dt.dTech), 客户端尚无读写
+	public class RDTech
+	{
+	}
+}

@@ -1,0 +1,868 @@
+// Plain stand-in for the game server's answers: the ac values and the action keys, computed on the player and the game's data.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using J = System.Collections.Generic.Dictionary<string, object>;
+using Q = GameServer.Server.Q;
+
+namespace GameServer
+{
+	public partial class Player
+	{
+		//本服全部玩家 (sguid -> 玩家), 聊天与跑马灯
+		public static readonly Dictionary<string, Player> all = new Dictionary<string, Player>();
+		static readonly List<J> sChat = new List<J>();
+		static readonly List<string> sRunning = new List<string>();
+		static int sChatId;
+
+		public static Player ByName(string _name) { return all.Values.FirstOrDefault(_p => _p.name == _name); }
+		Player Other(string _uid) { Player p; return all.TryGetValue(_uid ?? "", out p) && p != this ? p : null; }
+
+		static readonly string[] sNameA = { "风", "雪", "月", "星", "云", "夜", "霜", "岚", "樱", "焰" };
+		static readonly string[] sNameB = { "之", "间", "野", "川", "原", "宫", "森", "" };
+		static readonly string[] sNameC = { "守", "鸣", "羽", "歌", "舞", "影", "刃", "灵" };
+		public static string RandomName()
+		{
+			string tName;
+			do tName = sNameA[rnd.Next(sNameA.Length)] + sNameB[rnd.Next(sNameB.Length)] + sNameC[rnd.Next(sNameC.Length)] + rnd.Next(100);
+			while (ByName(tName) != null);
+			return tName;
+		}
+
+		static J Fail(string _stat) { return new J { { "rs", "0" }, { "stat", _stat } }; }
+		J Ok(params object[] _kv)
+		{
+			J tJ = new J { { "rs", "1" }, { "cub", Cub() } };
+			for (int i = 0; i + 1 < _kv.Length; i += 2) tJ[(string)_kv[i]] = _kv[i + 1];
+			return tJ;
+		}
+
+		#region ac
+		public J Ac(string _ac, Q q)
+		{
+			switch (_ac)
+			{
+				case "home":
+					J tHome = Home();
+					tHome["guidearea1"] = TaskArea(1);
+					tHome["guidearea2"] = TaskArea(2);
+					return tHome;
+				case "guide":
+					guides = string.Join(";", guides.Split(';').Where(_g => _g.Length > 0 && _g.Split(',')[0] != q.S("a")));
+					return new J { { "guide", Guide() }, { "build", Build() } };
+				case "build": return new J { { "build", Build() } };
+				case "map": return new J { { "map", Map() } };
+				case "summon": return new J { { "summon", Summon() } };
+				case "essence": return new J { { "essence", Essence() } };
+				case "pub": return new J { { "pub", Pub() } };
+				case "image": return new J { { "image", new J { { "cids", string.Join(",", kinds) } } } };
+				case "convert": return new J { { "convert", Convert() }, { "cub", Cub() }, { "bag", Bag() } };
+				case "mail": return new J { { "mail", MailJson(q.I("a")) } };
+				case "pvp": return new J { { "pvp", Pvp() } };
+				case "pvpsys": return new J { { "pvpsys", PvpSys() } };
+				case "fdefence":
+					Player tOther = Other(q.S("fid"));
+					return new J { { "fdefence", new J { { "defence", tOther == null ? "" : string.Join(",", tOther.pets.Where(_p => _p.defence > 0).Select(_p => _p.ki)) } } } };
+				case "fhome":
+					Player tHost = Other(q.S("fid")) ?? this;
+					return new J { { "fhome", new J { { "ts", tHost.pets.Where(_p => _p.defence > 0).Select(tHost.PetJson).ToList() }, { "build", tHost.Build() }, { "exp", "" } } } };
+				case "friendlist": return new J { { "friendlist", FriendList() } };
+				case "friendinvite": return new J { { "friendinvite", FriendInvite() } };
+				case "friendadd": return new J { { "friendadd", FriendAdd() } };
+				case "friendpet": return new J { { "friendpet", FriendPet() } };
+				case "scroll": return new J { { "scroll", Scroll() } };
+				case "running": return new J { { "running", Running(q.I("a")) } };
+				case "towertips": return new J { { "towertips", "" } };
+				case "signin": return new J { { "signin", Signin() } };
+				case "timing": return new J { { "timing", new J { { "rtime", Math.Max(0, (int)(mTimingAt - Now)) } } } };
+				case "levelup": return new J { { "levelup", LevelUpAward() } };
+				case "payratio": return new J { { "payratio", PayRatio() } };
+				case "tower": return new J { { "tower", Tower() } };
+				case "stageaward": return new J { { "stageaward", StageAward() } };
+				case "towerank": return new J { { "towerank", TowerRank() } };
+				case "matchaward": return new J { { "matchaward", new J { { "p", 0 }, { "t", (int)(604800 - Now % 604800) }, { "ts", new List<J>() } } } };
+				case "honorshop": return new J { { "honorshop", HonorShop() } };
+				case "magicshop": return new J { { "magicshop", MagicShop() }, { "cub", Cub() } };
+				case "plutus": return new J { { "plutus", Plutus() }, { "cub", Cub() } };
+				case "online": return new J { { "online", Online() } };
+				case "dayline": return new J { { "dayline", Dayline() } };
+				case "activitynews": return new J { { "activitynews", new J { { "ts", new List<J>() } } } };
+				case "paycard": return new J { { "paycard", new J { { "fs", new List<J>() } } } };
+				case "firstpaybag": return new J { { "firstpaybag", new J { { "f", mFirstBag ? 2 : paid > 0 ? 1 : 0 }, { "id", FIRST_BAG } } } };
+				case "growth": return new J { { "growth", Growth() } };
+				case "share": return new J { { "share", Share() } };
+				case "saleact": return new J { { "saleact", SaleAct() } };
+				case "dailypay": return new J { { "dailypay", DailyPay() } };
+			}
+			return new J { { "stat", "" } };
+		}
+		#endregion
+
+		#region action
+		public J Action(string _key, Q q)
+		{
+			int a = q.I("a");
+			switch (_key)
+			{
+				case "a1": return new J { { "n", RandomName() } };
+				case "a2":
+					string tName = q.S("b").Trim();
+					if (tName.Length == 0 || ByName(tName) != null) return Fail("名字已被使用");
+					name = tName;
+					return Ok();
+				case "h3":
+					if (!kinds.Contains(a)) return Fail("还没有这个式神");
+					img = a;
+					return Ok();
+				case "b1": Collect(true); return Ok("csb", Csb());
+				case "b2": Collect(false); return Ok("csb", Csb());
+				case "b3": return BuildUp(a);
+				case "b4":
+					if (!PayGem(50)) return Fail("幻神石不足");
+					slot += 5;
+					return Ok("pet", Pets());
+				case "h5": return ChapterAward();
+				case "h8": return TaskAward(a, q.I("c"));
+				case "d1":
+					Pet tPet = FindPet(a);
+					if (tPet == null) return Fail("式神不存在");
+					if (q.I("c") == 1) foreach (Pet p in pets) p.leader = p == tPet ? 1 : 0;
+					tPet.locked = q.I("e");
+					return Ok("pet", Pets());
+				case "d2": return Sell(PetsOf(q.S("a")));
+				case "d3": return Wake(FindPet(a));
+				case "e1": return Strengthen(FindPet(a), PetsOf(q.S("b")));
+				case "e2": return Evolve(FindPet(a), PetsOf(q.S("b")));
+				case "r2": return Exchange(a);
+				case "r3": return Dissolve(PetsOf(q.S("b")));
+				case "r4": return RefreshConvert(a);
+				case "h1": return Compound(a);
+				case "c1": return SummonDraw(a, q.I("c") == 1 ? 10 : 1);
+				case "h2": return PubDraw();
+				case "f3": case "f4": return PreFight(a, q.I("c") > 0 && _key == "f3" ? q.I("c") : 1, q.S("b"));
+				case "f6": return Sweep(a, Math.Max(1, q.I("c")), q.S("b"));
+				case "f1": case "f2": return FightEnd(q.I("r") == 1, a, q.S("d"), q.S("drop"));
+				case "g2": return PvpRefresh();
+				case "g6":
+					List<Pet> tDef = PetsOf(q.S("a"));
+					if (tDef.Count == 0) return Fail("请选择防守式神");
+					foreach (Pet p in pets) { p.defence = tDef.Contains(p) ? 1 : 0; p.defenceSort = tDef.IndexOf(p) + 1; }
+					return Ok("pet", Pets(), "stat", "防守阵容已保存");
+				case "g7":
+					Player tFoe = Other(q.S("fid"));
+					return new J { { "pvppet", new J { { "ts", tFoe == null ? new List<J>() : tFoe.pets.Where(_p => _p.defence > 0).Select(tFoe.PetJson).ToList() } } } };
+				case "g8": case "g9": case "g10": return PvpStart(_key, q);
+				case "g1": case "g4": case "g5": return PvpEnd(_key, q.I("r") == 1, q);
+				case "h4": return Chat(q.I("c"), q.S("b"));
+				case "h6": return Cdkey(q.S("b"));
+				case "k4": case "k5": return MailTake(_key == "k4" ? a : 0);
+				case "o3": return TimingAward();
+				case "o4": return LevelUpTake(a);
+				case "o8": return SignToday();
+				case "l1": case "l2": case "l3": case "l4": case "l5": case "l6": case "l7": return FriendAction(_key, q);
+				case "p3": return Order(a);
+				case "p4": case "p6": return Paid(q.S("p") + q.S("b"));
+				case "q1": return TowerTake(a);
+				case "q2": return StageTake(a);
+				case "i1": case "i2": case "i3": case "i4": return RuneAction(_key, a, q.I("b"));
+				case "j1": case "j2": case "j3": return MagicAction(_key, a);
+				case "j4": case "j5": return ShopBuy(_key == "j4", a);
+				case "j6":
+					if (!PayGem(50)) return Fail("幻神石不足");
+					P += 60;
+					return Ok();
+				case "o1": return PlutusTake();
+				case "o2": return OnlineTake(a);
+				case "o5": return DaylineTake(a);
+				case "o10": case "o11": return GrowthAction(_key == "o10", a);
+				case "o12":
+					if (paid <= 0 || mFirstBag) return Fail("还不能领取");
+					mFirstBag = true;
+					return Ok("firstpaybag", new J { { "f", 2 }, { "id", FIRST_BAG } }, "receive", GrantAll(FIRST_BAG));
+				case "o14": case "o15": return SaleTake(_key == "o14", a);
+				case "o16": return ShareTake(a);
+				case "o17": return DailyPayTake(a);
+				case "o13": return VipBox(a);
+			}
+			return new J { { "stat", "" } };
+		}
+		#endregion
+
+		#region 建筑与主线
+		J BuildUp(int _id)
+		{
+			var r = data.Row("DB", "config_build", "id", _id);
+			if (r == null) return Fail("建筑不存在");
+			int tLv = Count(builds, _id);
+			if (tLv >= Data.I(r, "maxLv")) return Fail("已经是最高等级");
+			if (_id != 1 && tLv >= Count(builds, 1)) return Fail("请先升级神殿");
+			if (Data.I(r, "unlockLv") > lv) return Fail("等级不足");
+			int tGold = Data.Ints(Data.S(r, "goldCost"), ';')[tLv - 1], tGem = Data.Ints(Data.S(r, "gemCost"), ';')[tLv - 1];
+			if (s < tGold || g < tGem) return Fail("铜币或幻神石不足");
+			s -= tGold;
+			PayGem(tGem);
+			Collect(_id == 5);
+			builds[_id] = tLv + 1;
+			return Ok("build", Build(), "csb", Csb());
+		}
+
+		int mChapter;
+		//主线章节: 领取区块通关奖励 (掉落串 '#' 前的 "id{数量,类型")
+		J ChapterAward()
+		{
+			List<int> tBlocks = BlockIds();
+			if (mChapter >= tBlocks.Count) return Fail("没有可领取的奖励");
+			var b = data.Row("DB", "config_block", "id", tBlocks[mChapter]);
+			if (!progress.ContainsKey(tBlocks[mChapter]) || Data.Ints(Data.S(b, "levelsListNormal"), ';').Last() > progress[tBlocks[mChapter]]) return Fail("还没有完成");
+			J tReceive = new J();
+			foreach (string t in Data.S(b, "dropListNormal").Split('#')[0].Split(';'))
+			{
+				string[] tIdNum = t.Split(',')[0].Split('{');
+				if (tIdNum.Length > 1) Grant(int.Parse(tIdNum[0]), int.Parse(tIdNum[1]), tReceive);
+			}
+			mChapter++;
+			return Ok("receive", tReceive, "build", Build());
+		}
+
+		//符文任务 (1) 与召唤任务 (2): config_function 里 1001.. / 2001.. 的 "通关<关卡名>，领取..."
+		readonly HashSet<int> mTaskDone = new HashSet<int>();
+		string TaskArea(int _type)
+		{
+			foreach (var r in data.Rows("DB_Res", "SELECT * FROM config_function WHERE id>" + _type * 1000 + " AND id<" + (_type + 1) * 1000 + " ORDER BY id"))
+			{
+				int tId = Data.I(r, "id");
+				if (mTaskDone.Contains(tId)) continue;
+				return tId + "," + (TaskReached(r) ? 1 : 0);
+			}
+			return "0";
+		}
+		bool TaskReached(Dictionary<string, object> _task)
+		{
+			string tDesc = Data.S(_task, "desc");
+			int tAt = tDesc.IndexOf("通关"), tEnd = tDesc.IndexOf('，');
+			if (Data.I(_task, "unlockLv") > lv || tAt < 0 || tEnd < tAt) return false;
+			var l = data.Rows("DB", "SELECT id FROM config_levels WHERE name='" + tDesc.Substring(tAt + 2, tEnd - tAt - 2).Replace("'", "") + "'");
+			if (l.Count == 0) return false;
+			int tDegree, tLevel = Data.I(l[0], "id"), tOwner = Owner(tLevel, out tDegree);
+			return progress.ContainsKey(tOwner) && progress[tOwner] >= tLevel;
+		}
+		J TaskAward(int _type, int _id)
+		{
+			var r = data.Row("DB_Res", "config_function", "id", _id);
+			if (r == null || mTaskDone.Contains(_id) || !TaskReached(r)) return Fail("还没有完成");
+			mTaskDone.Add(_id);
+			J tReceive = new J();
+			if (_type == 1)
+			{
+				var tRunes = data.Rows("DB", "SELECT id FROM config_rune");
+				Grant(Data.I(tRunes[rnd.Next(tRunes.Count)], "id"), 1, tReceive);
+			}
+			else Grant(Data.I(data.Rows("DB", "SELECT id FROM config_item WHERE kind=6 ORDER BY id")[0], "id"), 1, tReceive);
+			return Ok("receive", tReceive, "guidearea1", TaskArea(1), "guidearea2", TaskArea(2));
+		}
+		#endregion
+
+		#region 式神: 出售, 觉醒, 强化, 进化, 兑换与拆解, 精华
+		J Sell(List<Pet> _list)
+		{
+			if (_list.Count == 0 || _list.Any(_p => _p.leader > 0 || _p.locked > 0 || _p.defence > 0)) return Fail("主角、上锁和上阵的式神不能出售");
+			foreach (Pet p in _list)
+			{
+				s += Data.I(data.Base(p.ki), "sell");
+				pets.Remove(p);
+			}
+			return Ok("pet", Pets());
+		}
+
+		//觉醒: 消耗 wakeneed1..5 的精华, 变成 wakekindId
+		J Wake(Pet _p)
+		{
+			var b = _p == null ? null : data.Base(_p.ki);
+			if (b == null || Data.I(b, "wakeable") != 1 || Data.I(b, "wakekindId") == 0) return Fail("不能觉醒");
+			List<int[]> tNeed = new List<int[]>();
+			for (int k = 1; k <= 5; k++)
+			{
+				string[] t = Data.S(b, "wakeneed" + k).Split(',');
+				if (t.Length == 2) tNeed.Add(new[] { int.Parse(t[0]), int.Parse(t[1]) });
+			}
+			if (tNeed.Any(_n => Count(essence, _n[0]) < _n[1])) return Fail("勾玉不足");
+			foreach (int[] n in tNeed) essence[n[0]] -= n[1];
+			_p.ki = Data.I(b, "wakekindId");
+			_p.wake++;
+			kinds.Add(_p.ki);
+			return Ok("pet", Pets(), "essence", Essence());
+		}
+
+		static Dictionary<string, object> Evolve(int _star) { return data.Row("DB_Unit", "config_unit_evolve", "star", _star); }
+
+		J Strengthen(Pet _p, List<Pet> _food)
+		{
+			_food.Remove(_p);
+			if (_p == null || _food.Count == 0 || _food.Any(_f => _f.leader > 0 || _f.locked > 0 || _f.defence > 0)) return Fail("请选择可以吃掉的式神");
+			int tCost = 0, tExp = 0, tPoint = 0;
+			foreach (Pet f in _food)
+			{
+				var e = data.Row("DB_Unit", "config_eat_exp", "star", f.star);
+				tExp += Data.I(e, "baseExp") + f.lv * Data.I(e, "addExp");
+				tPoint += Data.I(Evolve(f.star), "eatAddPoint");
+				tCost += Data.I(data.Row("DB_Res", "config_eat_cost", "star", _p.star), "star" + f.star);
+			}
+			string[] tRate = Data.S(data.Row("DB", "config_build", "id", 6), "changeValue").Split(';');
+			int tLv = Count(builds, 6);
+			if (tLv > 0 && tLv <= tRate.Length) tCost = tCost * (int)Data.F(data.Row("DB", "config_build_update_effect", "id", int.Parse(tRate[tLv - 1])), "changeValue") / 100;
+			if (!PayCoin(tCost)) return Fail("铜币不足");
+			foreach (Pet f in _food) pets.Remove(f);
+			AddPetExp(_p, tExp);
+			_p.spoint = Math.Min(_p.spoint + tPoint, Data.I(Evolve(_p.star), "needPoint"));
+			return Ok("pet", Pets(), "receive", new J { { "pet", new List<J> { PetJson(_p) } } });
+		}
+
+		//进化: 同星级材料 (数量=星级) 或 进化点数已满; 消耗进化丹与铜币, 星级+1
+		J Evolve(Pet _p, List<Pet> _mats)
+		{
+			_mats.Remove(_p);
+			var e = _p == null ? null : Evolve(_p.star);
+			if (e == null || Data.I(e, "needPoint") == 0) return Fail("不能进化");
+			if (_mats.Count > 0 ? _mats.Count != _p.star || _mats.Any(_m => _m.star != _p.star || _m.leader > 0 || _m.locked > 0 || _m.defence > 0) : _p.spoint < Data.I(e, "needPoint"))
+				return Fail("进化材料不足");
+			int[] tItems = Data.S(e, "needItemNum").Split(';').Select(_t => _t.Split(',')).Where(_t => _t.Length == 2).Select(_t => int.Parse(_t[1])).ToArray();
+			int tGold = Data.Ints(Data.S(data.Row("DB_Res", "config_petMoney", "id", 1), "value"), ',')[Math.Min(_p.star, 6) - 1];
+			if (Count(bag, 50001) < tItems[0] || Count(bag, 50002) < tItems[1] || s < tGold) return Fail("进化丹或铜币不足");
+			PayItem(50001, tItems[0]);
+			PayItem(50002, tItems[1]);
+			s -= tGold;
+			foreach (Pet m in _mats) pets.Remove(m);
+			_p.star++;
+			_p.spoint = 0;
+			return Ok("pet", Pets(), "receive", new J { { "pet", new List<J> { PetJson(_p) } } });
+		}
+
+		//御神坛: 记忆石 40005 兑换, 每天3次免费刷新
+		List<J> mConvert;
+		int mConvertCd = 3;
+		long mConvertDay;
+		J Convert()
+		{
+			if (mConvert == null || mConvertDay != Now / 86400) { mConvertDay = Now / 86400; mConvertCd = 3; RollConvert(); }
+			return new J { { "cd", mConvertCd }, { "fgold", 20 }, { "fnum", 1 }, { "time", (int)(86400 - Now % 86400) }, { "ts", mConvert } };
+		}
+		void RollConvert()
+		{
+			mConvert = new List<J>();
+			List<int> tKinds = SummonPool(3, 5, 0);
+			for (int k = 0; k < 6; k++)
+			{
+				int tKind = tKinds[rnd.Next(tKinds.Count)], tStar = Data.I(data.Base(tKind), "star");
+				mConvert.Add(new J { { "id", k + 1 }, { "kind", 2 }, { "iid", tKind }, { "gnum", 1 }, { "nnum", new[] { 0, 0, 0, 100, 400, 1200 }[tStar] }, { "flag", 0 } });
+			}
+		}
+		J Exchange(int _id)
+		{
+			Convert();
+			J c = mConvert.FirstOrDefault(_c => (int)_c["id"] == _id);
+			if (c == null || (int)c["flag"] == 1) return Fail("已经兑换过了");
+			if (!PayItem(40005, (int)c["nnum"])) return Fail("记忆石不足");
+			c["flag"] = 1;
+			J tReceive = new J();
+			Grant((int)c["iid"], (int)c["gnum"], tReceive);
+			return Ok("receive", tReceive, "convert", Convert(), "bag", Bag());
+		}
+		J RefreshConvert(int _way)
+		{
+			Convert();
+			if (mConvertCd <= 0) return Fail("今天的刷新次数已用完");
+			if (_way == 1 ? !PayGem(20) : !PayItem(40011, 1)) return Fail(_way == 1 ? "幻神石不足" : "记忆之石不足");
+			mConvertCd--;
+			RollConvert();
+			return Ok("convert", Convert(), "bag", Bag());
+		}
+		//拆解: 3星以上式神变成记忆石, 按星级花费铜币
+		J Dissolve(List<Pet> _list)
+		{
+			if (_list.Count == 0 || _list.Any(_p => _p.leader > 0 || _p.locked > 0 || _p.defence > 0 || Data.I(data.Base(_p.ki), "star") < 3)) return Fail("只能拆解3星以上, 未上阵未上锁的式神");
+			int tGold = _list.Sum(_p => new[] { 0, 0, 0, 5000, 10000, 25000, 50000, 100000 }[Math.Min(_p.star, 7)]);
+			if (!PayCoin(tGold)) return Fail("铜币不足");
+			int[] tBase = { 0, 0, 20, 50, 200, 600, 0 };
+			int tStones = _list.Sum(_p => tBase[Data.I(data.Base(_p.ki), "star") - 1] + 50 * (_p.star - Data.I(data.Base(_p.ki), "star")));
+			foreach (Pet p in _list) pets.Remove(p);
+			bag[40005] = Count(bag, 40005) + tStones;
+			return Ok("pet", Pets(), "bag", Bag(), "stat", "获得记忆石 x" + tStones);
+		}
+
+		//精华合成: compCnt 个本级合成1个 toId, 花费 compMny 铜币
+		J Compound(int _to)
+		{
+			var r = data.Rows("DB", "SELECT * FROM config_essence WHERE toId=" + _to);
+			if (r.Count == 0) return Fail("不能合成");
+			int tFrom = Data.I(r[0], "id"), tCnt = Data.I(r[0], "compCnt");
+			if (Count(essence, tFrom) < tCnt) return Fail("勾玉不足");
+			if (!PayCoin(Data.I(r[0], "compMny"))) return Fail("铜币不足");
+			essence[tFrom] -= tCnt;
+			essence[_to] = Count(essence, _to) + 1;
+			return Ok("essence", Essence());
+		}
+		#endregion
+
+		#region 召唤与酒馆
+		long mFreeAt;
+		static readonly int[] sScrollElement = { 0, 0, 1, 2, 3, 4, 5, -1 };
+		public J Summon()
+		{
+			List<J> tScroll = new List<J>();
+			foreach (var r in data.Rows("DB", "SELECT * FROM config_item WHERE kind=6 ORDER BY id"))
+			{
+				int tId = Data.I(r, "id");
+				tScroll.Add(new J { { "id", tId }, { "count", Count(bag, tId) }, { "cost", (float)Data.I(r, "sellPrice") }, { "num", tId }, { "lv", tId == 20001 ? "1,3" : "3,5" } });
+			}
+			return new J { { "costgold", 300 }, { "costfrd", 200 }, { "lvgold", "3,5" }, { "lvfrd", "1,3" }, { "scroll", tScroll }, { "timejesu", (int)Math.Max(0, mFreeAt - Now) } };
+		}
+
+		//召唤: 1 宝石, 2 友情点, 11 免费, 20001.. 召唤卷; 十连打九折
+		J SummonDraw(int _type, int _times)
+		{
+			int tMin = 3, tMax = 5, tElement = 0;
+			if (_type == 1) { if (!PayGem(_times == 1 ? 300 : 300 * _times * 9 / 10)) return Fail("幻神石不足"); }
+			else if (_type == 2) { tMin = 1; tMax = 3; if (frd < (_times == 1 ? 200 : 200 * _times * 9 / 10)) return Fail("友情点不足"); frd -= _times == 1 ? 200 : 200 * _times * 9 / 10; }
+			else if (_type == 11) { tMin = 1; tMax = 3; _times = 1; if (mFreeAt > Now) return Fail("免费召唤还在冷却"); mFreeAt = Now + 86400; }
+			else
+			{
+				var r = data.Item(_type);
+				if (r == null || Data.I(r, "kind") != 6) return Fail("召唤方式不存在");
+				int tCost = _times == 1 ? Data.I(r, "sellPrice") : Data.I(r, "sellPrice") * _times * 9 / 10;
+				if (Count(bag, _type) < _times || s < tCost) return Fail("召唤卷或铜币不足");
+				PayItem(_type, _times);
+				s -= tCost;
+				if (_type == 20001) { tMin = 1; tMax = 3; }
+				tElement = sScrollElement[Math.Min(_type - 20001, 7)];
+			}
+			if (pets.Count + _times > slot) return Fail("式神栏位已满");
+			J tReceive = new J();
+			for (int k = 0; k < _times; k++)
+			{
+				List<int> tPool = tElement >= 0 ? SummonPool(tMin, tMax, tElement) : SummonPool(tMin, tMax, 4).Concat(SummonPool(tMin, tMax, 5)).ToList();
+				if (tPool.Count == 0) tPool = SummonPool(1, 7, 0);
+				//高星更稀有: 每高一星概率减半
+				int tKind = tPool.OrderBy(_k => rnd.NextDouble() * Math.Pow(2, Data.I(data.Base(_k), "star"))).First();
+				Grant(tKind, 1, tReceive);
+			}
+			return Ok("summon", Summon(), "receive", tReceive);
+		}
+
+		int mPubNum = 3, mPubWin;
+		long mPubDay;
+		int PubFree() { if (mPubDay != Now / 86400) { mPubDay = Now / 86400; mPubNum = 3; } return mPubNum; }
+		public J Pub()
+		{
+			List<J> tTs = data.Rows("DB", "SELECT id FROM config_pub ORDER BY id").Select(_r => new J { { "i", Data.I(_r, "id") } }).ToList();
+			return new J { { "i", mPubWin }, { "cd", (int)(86400 - Now % 86400) }, { "g", 50 }, { "num", PubFree() }, { "ts", tTs } };
+		}
+		//许愿: 转盘随机一格, 按格子的名字找道具, "符文"/"式神"另发
+		J PubDraw()
+		{
+			if (PubFree() > 0) mPubNum--;
+			else if (!PayGem(50)) return Fail("幻神石不足");
+			var tAll = data.Rows("DB", "SELECT * FROM config_pub");
+			var r = tAll[rnd.Next(tAll.Count)];
+			mPubWin = Data.I(r, "id");
+			J tReceive = new J();
+			string tName = Data.S(r, "name");
+			int tNum = Math.Max(1, Data.I(r, "cntStr"));
+			if (tName == "符文")
+			{
+				var tRunes = data.Rows("DB", "SELECT id FROM config_rune");
+				Grant(Data.I(tRunes[rnd.Next(tRunes.Count)], "id"), tNum, tReceive);
+			}
+			else if (tName == "式神")
+			{
+				List<int> tPool = SummonPool(1, 3, 0);
+				Grant(tPool[rnd.Next(tPool.Count)], tNum, tReceive);
+			}
+			else
+			{
+				var tItem = data.Rows("DB", "SELECT id FROM config_item WHERE name='" + tName.Replace("'", "") + "'");
+				if (tItem.Count > 0) Grant(Data.I(tItem[0], "id"), tNum, tReceive);
+			}
+			return Ok("pub", Pub(), "receive", tReceive);
+		}
+		#endregion
+
+		#region 战斗: f3/f4 开战, f1/f2 结果, f6 扫荡
+		int mFightLevel, mFightTimes;
+		J PreFight(int _level, int _times, string _units)
+		{
+			var l = data.Level(_level);
+			if (l == null || !Unlocked(_level)) return Fail("关卡还没有开启");
+			if (PetsOf(_units).Count == 0) return Fail("请选择出战的式神");
+			if (Tries(_level) == 0) return Fail("今天的挑战次数已用完");
+			int tPower = Data.I(l, "power") * _times;
+			if (P < tPower) return Fail("体力不足");
+			P -= tPower;
+			mFightLevel = _level;
+			mFightTimes = _times;
+			return Ok("mcid", FixedAward(l, _times), "overnum", _level + "," + Tries(_level));
+		}
+
+		//关卡固定奖励 "id,数量,类型" -> "id,数量"
+		static string FixedAward(Dictionary<string, object> _level, int _times)
+		{
+			return string.Join(";", Data.S(_level, "item").Split(';').Select(_t => _t.Split(',')).Where(_t => _t.Length >= 2).Select(_t => _t[0] + "," + int.Parse(_t[1]) * _times));
+		}
+
+		//怪物身上可能掉的东西
+		static HashSet<int> Drops(Dictionary<string, object> _level)
+		{
+			HashSet<int> tIds = new HashSet<int>();
+			foreach (int tTeam in Data.Ints(Data.S(_level, "monster"), ';'))
+				foreach (int tUnit in Data.Ints(Data.S(data.Row("DB_Unit", "config_team", "id", tTeam), "monsIdList"), ';'))
+				{
+					var u = data.Row("DB_Unit", "config_unit", "id", tUnit);
+					foreach (int d in Data.Ints(Data.S(u, "dropIdList") + ";" + Data.S(u, "dropIdList2"), ';')) tIds.Add(d);
+				}
+			return tIds;
+		}
+
+		//出战式神按人数分经验: awardExp × 倍数 × 人数系数 / 没满级的人数 (同 UFightResult)
+		List<J> TeamExp(List<Pet> _team, int _exp, int _teamMax)
+		{
+			List<Pet> tGain = _team.Where(_p => _p.lv < PetMaxLv(_p)).ToList();
+			float[] tPrec = { 1f, 0.9f, 0.8f, 0.7f, 0.6f, 0f };
+			if (tGain.Count > 0) foreach (Pet p in tGain) AddPetExp(p, (int)(_exp * tPrec[Math.Max(0, Math.Min(5, _teamMax - tGain.Count))] / tGain.Count));
+			return _team.Select(PetJson).ToList();
+		}
+
+		J FightEnd(bool _win, int _level, string _units, string _drop)
+		{
+			var l = data.Level(_level);
+			if (l == null || _level != mFightLevel) return Fail("没有这场战斗");
+			mFightLevel = 0;
+			if (!_win) return new J { { "cub", Cub() } };
+			UseTry(_level);
+			Clear(_level);
+			J tReceive = GrantAll(FixedAward(l, 1), mFightTimes);
+			HashSet<int> tAllowed = Drops(l);
+			foreach (string t in _drop.Split(';'))
+			{
+				string[] tPart = t.Split(',');
+				int tId, tNum;
+				if (tPart.Length == 2 && int.TryParse(tPart[0], out tId) && int.TryParse(tPart[1], out tNum) && tAllowed.Contains(tId)) Grant(tId, tNum, tReceive);
+			}
+			List<J> tNew = tReceive.ContainsKey("pet") ? (List<J>)tReceive["pet"] : new List<J>();
+			tReceive["pet"] = TeamExp(PetsOf(_units), Data.I(l, "awardExp") * mFightTimes, Data.I(l, "teamMax")).Concat(tNew).ToList();
+			int tLv = AddExp(Data.I(l, "power") * mFightTimes);
+			J tAnswer = Ok("receive", tReceive, "map", Map(), "rate", 1.0, "overnum", _level + "," + Tries(_level), "guidearea1", TaskArea(1), "guidearea2", TaskArea(2));
+			if (tLv > 0) tAnswer["lv"] = tLv;
+			return tAnswer;
+		}
+
+		//扫荡: 已通关的关卡, 每次扣体力, 得固定奖励和经验
+		J Sweep(int _level, int _times, string _units)
+		{
+			var l = data.Level(_level);
+			int tDegree, tOwner = l == null ? 0 : Owner(_level, out tDegree);
+			if (tOwner == 0 || !progress.ContainsKey(tOwner) || progress[tOwner] < _level) return Fail("通关后才能扫荡");
+			if (Tries(_level) == 0) return Fail("今天的挑战次数已用完");
+			if (P < Data.I(l, "power") * _times) return Fail("体力不足");
+			P -= Data.I(l, "power") * _times;
+			UseTry(_level);
+			List<J> tClean = new List<J>();
+			for (int k = 0; k < _times; k++) tClean.Add(new J { { "coid", k + 1 }, { "receive", GrantAll(FixedAward(l, 1)) } });
+			J tReceive = new J { { "pet", TeamExp(PetsOf(_units), Data.I(l, "awardExp") * _times, Data.I(l, "teamMax")) } };
+			int tLv = AddExp(Data.I(l, "power") * _times);
+			J tAnswer = Ok("receive", tReceive, "cleanout", new J { { "ts", tClean } }, "bag", Bag(), "overnum", _level + "," + Tries(_level));
+			if (tLv > 0) tAnswer["lv"] = tLv;
+			return tAnswer;
+		}
+		#endregion
+
+		#region 竞技场
+		int mPvpPoint = 1000, mStreak;
+		List<string> mFoes = new List<string>();
+		readonly List<J> mRecord = new List<J>();
+		string mPvpFoe;
+
+		J PvpUser()
+		{
+			if (mFoes.Count == 0) mFoes = all.Keys.Where(_u => _u != uid).OrderBy(_u => rnd.Next()).Take(5).ToList();
+			List<J> tTs = mFoes.Where(all.ContainsKey).Select(_u => all[_u]).Select(f => new J {
+				{ "id", f.uid }, { "name", f.name }, { "lv", f.lv }, { "point", f.mPvpPoint }, { "headid", f.img }, { "honor", f.honor }, { "power", f.Power() }, { "atk", f.Power() },
+			}).ToList();
+			return new J { { "cnt", mStreak }, { "bufftime", 0 }, { "rftime", 0 }, { "rfgold", 10 }, { "ts", tTs } };
+		}
+		J PvpRank()
+		{
+			int k = 0;
+			return new J { { "ts", all.Values.OrderByDescending(_p => _p.mPvpPoint).Take(50).Select(p => new J {
+				{ "id", p.uid }, { "name", p.name }, { "lv", p.lv }, { "point", p.mPvpPoint }, { "rank", ++k }, { "ranking", k }, { "headid", p.img } }).ToList() } };
+		}
+		int Rank() { return all.Values.Count(_p => _p.mPvpPoint > mPvpPoint) + 1; }
+		J PvpSys() { return new J { { "ts", data.Rows("DB", "SELECT * FROM config_pvp ORDER BY id").Where(_r => Data.I(_r, "unlockedLv") <= lv).Select(_r => new J { { "id", Data.I(_r, "bossId") }, { "pid", Data.Ints(Data.S(_r, "teamList"), ';')[0] }, { "time", 0 } }).ToList() } }; }
+		J Pvp()
+		{
+			return new J {
+				{ "star", mStreak }, { "point", mPvpPoint }, { "rank", Rank() }, { "ranktime", (int)(604800 - Now % 604800) }, { "acost", 1 }, { "bcost", 1 }, { "cd", 0 },
+				{ "pvprank", PvpRank() }, { "pvpuser", PvpUser() }, { "pvpsys", PvpSys() }, { "pvprecord", new J { { "ts", mRecord } } },
+			};
+		}
+		J PvpRefresh()
+		{
+			if (!PayGem(10)) return Fail("幻神石不足");
+			mFoes.Clear();
+			return Ok("pvpuser", PvpUser());
+		}
+		//g8 打NPC (消耗体力), g9/g10 打玩家与复仇 (消耗竞技券)
+		J PvpStart(string _key, Q q)
+		{
+			if (_key == "g8")
+			{
+				var r = data.Rows("DB", "SELECT * FROM config_pvp WHERE bossId=" + q.I("a"));
+				var l = data.Level(q.I("c"));
+				if (r.Count == 0 || l == null || Data.I(r[0], "unlockedLv") > lv) return Fail("对手还没有开启");
+				if (P < Data.I(l, "power")) return Fail("体力不足");
+				P -= Data.I(l, "power");
+				mFightLevel = q.I("c");
+				mFightTimes = 1;
+				return Ok();
+			}
+			if (Other(q.S("fid")) == null) return Fail("对手不存在");
+			if (PP < 1) return Fail("挑战券不足");
+			PP -= 1;
+			mPvpFoe = q.S("fid");
+			return Ok();
+		}
+		J PvpEnd(string _key, bool _win, Q q)
+		{
+			if (_key == "g1")
+			{
+				var l = data.Level(q.I("c"));
+				var r = data.Rows("DB", "SELECT * FROM config_pvp WHERE bossId=" + q.I("a"));
+				if (l == null || r.Count == 0 || q.I("c") != mFightLevel) return Fail("没有这场战斗");
+				mFightLevel = 0;
+				if (!_win) return new J { { "cub", Cub() } };
+				J tReceive = GrantAll(FixedAward(l, 1));
+				Grant(2001, Data.I(r[0], "awardGem"), tReceive);
+				Grant(2006, Data.I(r[0], "awardHonor"), tReceive);
+				tReceive["pet"] = TeamExp(PetsOf(q.S("b")), Data.I(l, "awardExp"), Data.I(l, "teamMax"));
+				int tLv = AddExp(Data.I(r[0], "awardExp"));
+				J tAnswer = Ok("receive", tReceive);
+				if (tLv > 0) tAnswer["lv"] = tLv;
+				return tAnswer;
+			}
+			Player f = Other(mPvpFoe);
+			mPvpFoe = null;
+			if (f == null) return Fail("没有这场战斗");
+			int tPoint = _win ? 20 : -10;
+			mPvpPoint = Math.Max(0, mPvpPoint + tPoint);
+			f.mPvpPoint = Math.Max(0, f.mPvpPoint - tPoint / 2);
+			mStreak = _win ? Math.Min(mStreak + 1, 10) : 0;
+			f.mRecord.Insert(0, new J { { "rid", f.mRecord.Count + 1 }, { "id", uid }, { "name", name }, { "lv", lv }, { "def", _win ? 0 : 1 }, { "rev", 0 }, { "time", DateTime.Now.ToString("MM-dd HH:mm") }, { "headid", img }, { "honor", honor }, { "power", Power() } });
+			J tRec = new J();
+			if (_win) Grant(2006, 10 + mStreak * 2, tRec);
+			tRec["pet"] = new List<J>();
+			return Ok("receive", tRec, "pvp", Pvp());
+		}
+		#endregion
+
+		#region 好友与聊天
+		J FriendTs(Player _p, int _flag) { return new J { { "id", _p.uid }, { "name", _p.name }, { "lv", _p.lv }, { "headid", _p.img }, { "ltime", "" }, { "flag", _flag }, { "ranking", _p.Rank() }, { "point", _p.mPvpPoint }, { "star", _p.mStreak } }; }
+		J FriendList() { return new J { { "maxfri", 30 }, { "ts", friends.Where(all.ContainsKey).Select(_u => FriendTs(all[_u], 0)).ToList() } }; }
+		J FriendInvite() { return new J { { "invi", invites.Count }, { "ts", invites.Where(all.ContainsKey).Select(_u => FriendTs(all[_u], 2)).ToList() } }; }
+		J FriendAdd()
+		{
+			List<J> tTs = all.Values.Where(_p => _p != this && !friends.Contains(_p.uid)).OrderBy(_p => rnd.Next()).Take(8).Select(_p => FriendTs(_p, 1)).ToList();
+			return new J { { "ts", tTs }, { "fs", new List<J>() } };
+		}
+		List<J> FriendPet()
+		{
+			return all.Values.Where(_p => _p != this).OrderBy(_p => friends.Contains(_p.uid) ? 0 : 1).Take(10).Select(f => new J {
+				{ "uid", f.uid }, { "name", f.name }, { "flag", friends.Contains(f.uid) ? 0 : 1 }, { "fs", f.PetJson(f.pets.FirstOrDefault(_p => _p.leader > 0) ?? f.pets[0]) } }).ToList();
+		}
+		//l1 申请, l2 接受, l3 拒绝 (b=uid或all), l4 删除, l5 换一批, l6 送友情点, l7 按名字找
+		J FriendAction(string _key, Q q)
+		{
+			Player f = Other(q.S("fid"));
+			switch (_key)
+			{
+				case "l1":
+					if (f == null || friends.Contains(f.uid)) return Fail("不能添加这个玩家");
+					if (!f.invites.Contains(uid)) f.invites.Add(uid);
+					return Ok("friendadd", FriendAdd(), "stat", "申请已发送");
+				case "l2":
+					if (f == null || !invites.Remove(f.uid)) return Fail("申请不存在");
+					if (friends.Count >= 30) return Fail("好友已满");
+					friends.Add(f.uid);
+					if (!f.friends.Contains(uid)) f.friends.Add(uid);
+					return Ok("friendinvite", FriendInvite(), "stat", "已添加好友");
+				case "l3":
+					if (q.S("b") == "all") invites.Clear(); else invites.Remove(q.S("b"));
+					return Ok("friendinvite", FriendInvite());
+				case "l4":
+					if (f == null || !friends.Remove(f.uid)) return Fail("好友不存在");
+					f.friends.Remove(uid);
+					return Ok("friendlist", FriendList());
+				case "l5": return Ok("friendadd", FriendAdd());
+				case "l6":
+					if (f == null || !friends.Contains(f.uid)) return Fail("好友不存在");
+					if (mGiven.Contains(f.uid + "@" + Now / 86400)) return new J { { "friendlist", FriendList() }, { "stat", "今天已经送过了" } };
+					mGiven.Add(f.uid + "@" + Now / 86400);
+					f.frd += 10;
+					frd += 10;
+					return new J { { "friendlist", FriendList() }, { "cub", Cub() } };
+				case "l7":
+					Player tFound = ByName(q.S("b"));
+					return tFound == null || tFound == this ? Fail("找不到这个玩家") : new J { { "rs", tFound.uid } };
+			}
+			return Fail("");
+		}
+		readonly HashSet<string> mGiven = new HashSet<string>();
+
+		//聊天, 最新的在前; 系统公告放在 cs
+		J Scroll()
+		{
+			return new J { { "ts", Enumerable.Reverse(sChat).Take(30).ToList() }, { "cs", sRunning.Select(_c => new J { { "c", _c } }).ToList() } };
+		}
+		J Chat(int _tag, string _text)
+		{
+			if (_text.Trim().Length == 0) return Fail("不能发送空消息");
+			Pet tLeader = pets.FirstOrDefault(_p => _p.leader > 0) ?? pets[0];
+			sChat.Add(new J { { "i", ++sChatId }, { "t", _tag }, { "c", _text }, { "u", uid }, { "n", name }, { "l", lv }, { "m", img }, { "e", exp + "/" + NeedExp(lv) },
+				{ "mystar", tLeader.star }, { "leader", tLeader.ki }, { "lstar", tLeader.star }, { "wake", tLeader.wake }, { "chg", 0 } });
+			if (sChat.Count > 100) sChat.RemoveAt(0);
+			return Ok("scroll", Scroll());
+		}
+		//跑马灯: 比 _gid 新的系统公告
+		J Running(int _gid)
+		{
+			List<J> tNew = sRunning.Skip(Math.Max(0, Math.Min(_gid, sRunning.Count))).Select(_c => new J { { "c", _c } }).ToList();
+			return new J { { "gid", sRunning.Count }, { "sid", 0 }, { "gs", tNew }, { "ss", new List<J>() } };
+		}
+		#endregion
+
+		#region 邮件
+		public void SendMail(string _title, string _from, params int[] _idNum)
+		{
+			Mail m = new Mail { id = mails.Count + 1, title = _title, from = _from, day = DateTime.Now.ToString("yyyy-MM-dd") };
+			for (int i = 0; i + 1 < _idNum.Length; i += 2) m.items.Add(new[] { _idNum[i], _idNum[i + 1] });
+			if (m.items.Count > 0) { m.num = m.items[0][1]; m.cid = m.items[0][0] >= 100000 ? m.items[0][0] : 0; }
+			mails.Add(m);
+		}
+		//a=1 好友的信, 2 附带奖励的信
+		J MailJson(int _type)
+		{
+			List<Mail> tList = mails.Where(_m => (_m.items.Count > 0) == (_type != 1)).ToList();
+			return new J { { "fn", invites.Count }, { "gn", mails.Count(_m => _m.items.Count > 0) },
+				{ "ts", tList.Select(_m => new J { { "id", _m.id }, { "flag", _m.flag }, { "title", _m.title }, { "num", _m.num }, { "day", _m.day }, { "cid", _m.cid }, { "headid", _m.headid } }).ToList() } };
+		}
+		J MailTake(int _id)
+		{
+			List<Mail> tList = mails.Where(_m => _m.items.Count > 0 && (_id == 0 || _m.id == _id)).ToList();
+			if (tList.Count == 0) return Fail("没有可领取的附件");
+			J tReceive = new J();
+			foreach (Mail m in tList)
+			{
+				foreach (int[] t in m.items) Grant(t[0], t[1], tReceive);
+				mails.Remove(m);
+			}
+			return Ok("receive", tReceive, "mail", MailJson(2));
+		}
+		#endregion
+
+		#region 活动: 签到, 神秘召唤, 等级奖励, 兑换码
+		int mSignDays;
+		long mSignDay = -1, mTimingAt = Now + 3600;
+		bool SignedToday { get { return mSignDay == Now / 86400; } }
+		//每月签到奖励: 单日铜币, 双日幻神石, 每7天一个召唤卷
+		static string[] SignAward(int _day) { return _day % 7 == 0 ? new[] { "8", "20001,1" } : _day % 2 == 0 ? new[] { "5", "20" } : new[] { "6", (1000 * _day).ToString() }; }
+		public J Signin()
+		{
+			DateTime tNow = DateTime.Now;
+			if (mSignMonth != tNow.Month) { mSignMonth = tNow.Month; mSignDays = 0; }
+			List<J> tTs = new List<J>();
+			for (int d = 1; d <= DateTime.DaysInMonth(tNow.Year, tNow.Month); d++)
+			{
+				string[] tAward = SignAward(d);
+				tTs.Add(new J { { "i", d.ToString() }, { "t", tAward[0] }, { "c", tAward[1] }, { "f", d <= mSignDays ? "1" : "0" } });
+			}
+			return new J { { "e", DateTime.DaysInMonth(tNow.Year, tNow.Month) - tNow.Day + 1 }, { "m", tNow.Month }, { "flag", SignedToday ? 1 : 0 }, { "ts", tTs } };
+		}
+		int mSignMonth;
+		J SignToday()
+		{
+			Signin();
+			if (SignedToday) return Fail("今天已经签到过了");
+			mSignDay = Now / 86400;
+			mSignDays++;
+			string[] tAward = SignAward(mSignDays);
+			J tReceive = tAward[1].Contains(",") ? GrantAll(tAward[1]) : GrantAll((tAward[0] == "5" ? 2001 : 2002) + "," + tAward[1]);
+			return Ok("signin", Signin(), "receive", tReceive);
+		}
+
+		//神秘召唤: 每小时可领一个神秘召唤卷
+		J TimingAward()
+		{
+			if (mTimingAt > Now) return Fail("时间还没到");
+			mTimingAt = Now + 3600;
+			return Ok("timing", new J { { "rtime", 3600 } }, "receive", GrantAll("20002,1"));
+		}
+
+		//等级奖励: 每5级一档, 奖励幻神石
+		readonly HashSet<int> mLvTaken = new HashSet<int>();
+		J LevelUpAward()
+		{
+			List<J> tTs = new List<J>();
+			for (int l = 5; l <= 40; l += 5) tTs.Add(new J { { "l", l }, { "i", l / 5 }, { "f", mLvTaken.Contains(l / 5) ? 2 : lv >= l ? 1 : 0 }, { "id", "2001," + l * 10 }, { "des", "幻神石x" + l * 10 } });
+			return new J { { "ts", tTs }, { "g", "" } };
+		}
+		J LevelUpTake(int _i)
+		{
+			if (_i < 1 || _i > 8 || lv < _i * 5 || mLvTaken.Contains(_i)) return Fail("还不能领取");
+			mLvTaken.Add(_i);
+			return Ok("levelup", LevelUpAward(), "receive", GrantAll("2001," + _i * 50));
+		}
+
+		//兑换码: 每个码每人一次
+		readonly HashSet<string> mCodes = new HashSet<string>();
+		J Cdkey(string _code)
+		{
+			_code = _code.Trim().ToUpper();
+			if (_code != "VELDETOR" && _code != "WELCOME") return new J { { "stat", "兑换码无效" } };
+			if (!mCodes.Add(_code)) return new J { { "stat", "兑换码已经用过了" } };
+			return new J { { "receive", GrantAll("2001,100;2002,10000") }, { "cub", Cub() } };
+		}
+		#endregion
+
+		#region 充值与VIP: p3 建订单, 平台支付成功后 p4/p6 发幻神石 (见 Player.3.cs)
+		static readonly int[] sPacks = { 60, 300, 980, 1980, 3280, 6480 };
+		static readonly double[] sPrices = { 0.99, 4.99, 14.99, 29.99, 49.99, 99.99 };
+		static readonly int[] sVip = { 0, 60, 300, 1000, 3000, 6000, 10000 };
+		readonly HashSet<int> mVipTaken = new HashSet<int>();
+		J PayRatio()
+		{
+			List<J> tFs = new List<J>();
+			for (int k = 0; k < sPacks.Length; k++)
+				tFs.Add(new J { { "i", (k + 1).ToString() }, { "t", 0 }, { "r", sPrices[k] }, { "g", sPacks[k] }, { "it", "" }, { "b", sPacks[k] / 10 }, { "f", 0 }, { "a", 0 }, { "title", sPacks[k] + "幻神石" }, { "des", "赠送" + sPacks[k] / 10 }, { "s", "gem_" + (k + 1) } });
+			List<string> tFlags = new List<string>();
+			for (int l = 1; l < sVip.Length; l++) tFlags.Add(mVipTaken.Contains(l) ? "2" : v >= l ? "1" : "0");
+			return new J { { "rmb", 0.0 }, { "gold", paid }, { "vip", v }, { "vipmax", sVip.Length - 1 }, { "flag", 0 }, { "vflag", string.Join(",", tFlags) }, { "fs", tFs } };
+		}
+		readonly Dictionary<string, int> mOrders = new Dictionary<string, int>();
+		J Order(int _pack)
+		{
+			if (_pack < 1 || _pack > sPacks.Length) return Fail("商品不存在");
+			string tOrder = uid + "-" + (mOrders.Count + 1);
+			mOrders[tOrder] = _pack;
+			return new J { { "palipay", new J { { "d", sPacks[_pack - 1] + "幻神石" }, { "o", tOrder }, { "i", "gem_" + _pack }, { "p", sPrices[_pack - 1].ToString(System.Globalization.CultureInfo.InvariantCulture) }, { "c", 1 }, { "f", 0 }, { "s", "gem_" + _pack } } } };
+		}
+		//VIP礼包: 每级一次, 花费 等级×100 幻神石, 得该级的召唤卷与铜币
+		J VipBox(int _lv)
+		{
+			if (_lv < 1 || _lv > v || mVipTaken.Contains(_lv)) return Fail("还不能购买");
+			if (!PayGem(_lv * 100)) return Fail("幻神石不足");
+			mVipTaken.Add(_lv);
+			return Ok("receive", GrantAll("20002," + _lv + ";2002," + _lv * 10000));
+		}
+		#endregion
+
+		//巫女祈愿: 7种属性, 未开放时全为0级
+		public J Witchwish() { return new J { { "ts", Enumerable.Range(1, 7).Select(_i => new J { { "id", _i }, { "lv", 0 }, { "addvals", "1,2,3,4,5" } }).ToList() } }; }
+	}
+}
