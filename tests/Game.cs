@@ -1,0 +1,74 @@
+// Test helper: each test runs the game in a fresh AppDomain (the game keeps its state in statics), started as host/ starts it,
+// against the server stand-in on loopback, with a new account and a new data folder.
+using System;
+using System.IO;
+using System.Linq;
+using mivitia.VeldeTor;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Game
+{
+	static GameServer.Server sServer;
+	static string sUrl;
+
+	public static void Run(CrossAppDomainDelegate _body)
+	{
+		if (sServer == null)
+		{
+			int tPort = new System.Random().Next(20000, 40000);
+			sServer = new GameServer.Server();
+			sServer.Start(tPort, System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
+			sUrl = "http://127.0.0.1:" + tPort + "/";
+		}
+		Environment.SetEnvironmentVariable("RG_SERVER_URL", sUrl);
+		Environment.SetEnvironmentVariable("RG_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rg-" + Guid.NewGuid().ToString("N")));
+		Environment.SetEnvironmentVariable("RG_ACCOUNT", "t" + Guid.NewGuid().ToString("N").Substring(0, 10));
+		AppDomain tDomain = AppDomain.CreateDomain("game", null, AppDomain.CurrentDomain.SetupInformation);
+		try
+		{
+			tDomain.SetData("body", _body);
+			tDomain.DoCallBack(InDomain);
+			string tFail = (string)tDomain.GetData("fail");
+			if (tFail != null) Assert.Fail(tFail);
+		}
+		finally { AppDomain.Unload(tDomain); }
+	}
+
+	// xunit's exceptions don't cross AppDomains: the failure comes back as text.
+	static void InDomain()
+	{
+		try { ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("body"))(); }
+		catch (Exception e) { AppDomain.CurrentDomain.SetData("fail", e.ToString()); }
+	}
+
+	// Runs frames until the condition holds; fails after the given game seconds.
+	public static void Until(Func<bool> _cond, float _seconds = 30f)
+	{
+		Assert.True(Engine.RunUntil(_cond, (int)(_seconds / Engine.FrameTime)), "timed out; on screen:\n" + Player.Look());
+	}
+
+	public static void Tap(string _name)
+	{
+		Assert.True(Player.Tap(_name), "nothing to tap named " + _name + "; on screen:\n" + Player.Look());
+		Engine.Frame();
+	}
+
+	public static bool Shows(string _text) { return Player.Look().Contains(_text); }
+	public static bool Can(string _name) { return Player.Find(_name) != null; }
+
+	// J01-J08: from the start, past the notice and the login, a new role to the home screen.
+	public static void Home()
+	{
+		Player.Start();
+		Until(() => Can("btnSure"));
+		Tap("btnSure");
+		Until(() => Can("sanzi"));
+		Tap("sanzi");
+		Until(() => !Shows("请输入游戏昵称"));
+		Tap("bg_3");
+		Until(() => UI.instance.uMain.uHomeInfo != null && Can("Summon"), 120f);
+	}
+}
