@@ -13,40 +13,49 @@ namespace GameServer
 		//库名 -> 文件内容 (即 DB 包的内容)
 		public readonly Dictionary<string, byte[]> bytes = new Dictionary<string, byte[]>();
 		public readonly string dataDir;
-		readonly string mDir;
 		readonly Dictionary<string, SqliteConnection> mConn = new Dictionary<string, SqliteConnection>();
 		readonly Dictionary<string, Dictionary<string, object>> mRowCache = new Dictionary<string, Dictionary<string, object>>();
 
+		//每个库: 建成文件取其内容 (DB 包), 查询用同样 SQL 建的内存库
 		public Data(string _dataDir)
 		{
 			dataDir = _dataDir;
-			mDir = Path.Combine(Path.GetTempPath(), "veldetor-db-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(mDir);
-			foreach (string tDb in DBS)
+			string tDir = Path.Combine(Path.GetTempPath(), "veldetor-db-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(tDir);
+			try
 			{
-				string tPath = Path.Combine(mDir, tDb + ".bytes");
-				using (SqliteConnection tConn = new SqliteConnection("URI=file:" + tPath))
+				foreach (string tDb in DBS)
 				{
-					tConn.Open();
-					using (SqliteCommand tCmd = tConn.CreateCommand())
-					{
-						tCmd.CommandText = File.ReadAllText(Path.Combine(_dataDir, tDb + ".sql"));
-						tCmd.ExecuteNonQuery();
-					}
+					string tSql = File.ReadAllText(Path.Combine(_dataDir, tDb + ".sql"));
+					string tPath = Path.Combine(tDir, tDb + ".bytes");
+					using (SqliteConnection tConn = Exec("URI=file:" + tPath, tSql)) { }
+					bytes[tDb] = File.ReadAllBytes(tPath);
+					mConn[tDb] = Exec("Data Source=:memory:", tSql);
 				}
-				bytes[tDb] = File.ReadAllBytes(tPath);
-				SqliteConnection tRead = new SqliteConnection("URI=file:" + tPath);
-				tRead.Open();
-				mConn[tDb] = tRead;
 			}
+			finally
+			{
+				SqliteConnection.ClearAllPools();
+				Directory.Delete(tDir, true);
+			}
+		}
+
+		static SqliteConnection Exec(string _connStr, string _sql)
+		{
+			SqliteConnection tConn = new SqliteConnection(_connStr);
+			tConn.Open();
+			using (SqliteCommand tCmd = tConn.CreateCommand())
+			{
+				tCmd.CommandText = _sql;
+				tCmd.ExecuteNonQuery();
+			}
+			return tConn;
 		}
 
 		public void Close()
 		{
 			foreach (SqliteConnection tConn in mConn.Values) tConn.Close();
 			mConn.Clear();
-			SqliteConnection.ClearAllPools();
-			try { Directory.Delete(mDir, true); } catch (IOException) { }
 		}
 
 		//UtilHash 的写法: 每个字节的十六进制, 不补零

@@ -38,7 +38,7 @@ namespace GameServer
 		}
 
 		#region ac
-		public J Ac(string _ac, Q q)
+		public J Ac(string _ac, Q _q)
 		{
 			switch (_ac)
 			{
@@ -48,7 +48,7 @@ namespace GameServer
 					tHome["guidearea2"] = TaskArea(2);
 					return tHome;
 				case "guide":
-					guides = string.Join(";", guides.Split(';').Where(_g => _g.Length > 0 && _g.Split(',')[0] != q.S("a")));
+					guides = string.Join(";", guides.Split(';').Where(_g => _g.Length > 0 && _g.Split(',')[0] != _q.S("a")));
 					return new J { { "guide", Guide() }, { "build", Build() } };
 				case "build": return new J { { "build", Build() } };
 				case "map": return new J { { "map", Map() } };
@@ -57,26 +57,30 @@ namespace GameServer
 				case "pub": return new J { { "pub", Pub() } };
 				case "image": return new J { { "image", new J { { "cids", string.Join(",", kinds) } } } };
 				case "convert": return new J { { "convert", Convert() }, { "cub", Cub() }, { "bag", Bag() } };
-				case "mail": return new J { { "mail", MailJson(q.I("a")) } };
+				case "mail": return new J { { "mail", MailJson(_q.I("a")) } };
 				case "pvp": return new J { { "pvp", Pvp() } };
 				case "pvpsys": return new J { { "pvpsys", PvpSys() } };
 				case "fdefence":
-					Player tOther = Other(q.S("fid"));
+					Player tOther = Other(_q.S("fid"));
 					return new J { { "fdefence", new J { { "defence", tOther == null ? "" : string.Join(",", tOther.pets.Where(_p => _p.defence > 0).Select(_p => _p.ki)) } } } };
 				case "fhome":
-					Player tHost = Other(q.S("fid")) ?? this;
+					Player tHost = Other(_q.S("fid")) ?? this;
 					return new J { { "fhome", new J { { "ts", tHost.pets.Where(_p => _p.defence > 0).Select(tHost.PetJson).ToList() }, { "build", tHost.Build() }, { "exp", "" } } } };
 				case "friendlist": return new J { { "friendlist", FriendList() } };
 				case "friendinvite": return new J { { "friendinvite", FriendInvite() } };
 				case "friendadd": return new J { { "friendadd", FriendAdd() } };
 				case "friendpet": return new J { { "friendpet", FriendPet() } };
 				case "scroll": return new J { { "scroll", Scroll() } };
-				case "running": return new J { { "running", Running(q.I("a")) } };
+				case "running": return new J { { "running", Running(_q.I("a")) } };
 				case "towertips": return new J { { "towertips", "" } };
 				case "signin": return new J { { "signin", Signin() } };
 				case "timing": return new J { { "timing", new J { { "rtime", Math.Max(0, (int)(mTimingAt - Now)) } } } };
 				case "levelup": return new J { { "levelup", LevelUpAward() } };
 				case "payratio": return new J { { "payratio", PayRatio() } };
+				case "task": return Tasks(0);
+				case "daily": return Tasks(1);
+				case "challenge": return Tasks(2);
+				case "honor": return Tasks(3);
 				case "tower": return new J { { "tower", Tower() } };
 				case "stageaward": return new J { { "stageaward", StageAward() } };
 				case "towerank": return new J { { "towerank", TowerRank() } };
@@ -99,94 +103,103 @@ namespace GameServer
 		#endregion
 
 		#region action
-		public J Action(string _key, Q q)
+		public J Action(string _key, Q _q)
 		{
-			int a = q.I("a");
+			int tA = _q.I("a");
 			switch (_key)
 			{
 				case "a1": return new J { { "n", RandomName() } };
 				case "a2":
-					string tName = q.S("b").Trim();
+					string tName = _q.S("b").Trim();
 					if (tName.Length == 0 || ByName(tName) != null) return Fail("名字已被使用");
 					name = tName;
 					return Ok();
 				case "h3":
-					if (!kinds.Contains(a)) return Fail("还没有这个式神");
-					img = a;
+					if (!kinds.Contains(tA)) return Fail("还没有这个式神");
+					img = tA;
 					return Ok();
 				case "b1": Collect(true); return Ok("csb", Csb());
 				case "b2": Collect(false); return Ok("csb", Csb());
-				case "b3": return BuildUp(a);
+				case "b3": return BuildUp(tA);
 				case "b4":
 					if (!PayGem(50)) return Fail("幻神石不足");
 					slot += 5;
 					return Ok("pet", Pets());
 				case "h5": return ChapterAward();
-				case "h8": return TaskAward(a, q.I("c"));
+				case "h8": return TaskAward(tA, _q.I("c"));
 				case "d1":
-					Pet tPet = FindPet(a);
+					Pet tPet = FindPet(tA);
 					if (tPet == null) return Fail("式神不存在");
-					if (q.I("c") == 1) foreach (Pet p in pets) p.leader = p == tPet ? 1 : 0;
-					tPet.locked = q.I("e");
+					if (_q.I("c") == 1) foreach (Pet p in pets) p.leader = p == tPet ? 1 : 0;
+					tPet.locked = _q.I("e");
 					return Ok("pet", Pets());
-				case "d2": return Sell(PetsOf(q.S("a")));
-				case "d3": return Wake(FindPet(a));
-				case "e1": return Strengthen(FindPet(a), PetsOf(q.S("b")));
-				case "e2": return Evolve(FindPet(a), PetsOf(q.S("b")));
-				case "r2": return Exchange(a);
-				case "r3": return Dissolve(PetsOf(q.S("b")));
-				case "r4": return RefreshConvert(a);
-				case "h1": return Compound(a);
-				case "c1": return SummonDraw(a, q.I("c") == 1 ? 10 : 1);
+				case "d2": return Sell(PetsOf(_q.S("a")));
+				case "d3": return Wake(FindPet(tA));
+				case "e1": return Strengthen(FindPet(tA), PetsOf(_q.S("b")));
+				case "e2": return Evolve(FindPet(tA), PetsOf(_q.S("b")));
+				case "r2": return Exchange(tA);
+				case "r3": return Dissolve(PetsOf(_q.S("b")));
+				case "r4": return RefreshConvert(tA);
+				case "h1": return Compound(tA);
+				case "c1": return SummonDraw(tA, _q.I("c") == 1 ? 10 : 1);
 				case "h2": return PubDraw();
-				case "f3": case "f4": return PreFight(a, q.I("c") > 0 && _key == "f3" ? q.I("c") : 1, q.S("b"));
-				case "f6": return Sweep(a, Math.Max(1, q.I("c")), q.S("b"));
-				case "f1": case "f2": return FightEnd(q.I("r") == 1, a, q.S("d"), q.S("drop"));
+				case "f3": case "f4": return PreFight(tA, _q.I("c") > 0 && _key == "f3" ? _q.I("c") : 1, _q.S("b"));
+				case "f6": return Sweep(tA, Math.Max(1, _q.I("c")), _q.S("b"));
+				case "f1": case "f2": return FightEnd(_q.I("r") == 1, tA, _q.S("d"), _q.S("drop"));
 				case "g2": return PvpRefresh();
+				case "g3": return new J { { "pvprank", PvpRank() } };
+				case "f5": return new J { { "map", Map() } };
 				case "g6":
-					List<Pet> tDef = PetsOf(q.S("a"));
+					List<Pet> tDef = PetsOf(_q.S("a"));
 					if (tDef.Count == 0) return Fail("请选择防守式神");
 					foreach (Pet p in pets) { p.defence = tDef.Contains(p) ? 1 : 0; p.defenceSort = tDef.IndexOf(p) + 1; }
 					return Ok("pet", Pets(), "stat", "防守阵容已保存");
 				case "g7":
-					Player tFoe = Other(q.S("fid"));
+					Player tFoe = Other(_q.S("fid"));
 					return new J { { "pvppet", new J { { "ts", tFoe == null ? new List<J>() : tFoe.pets.Where(_p => _p.defence > 0).Select(tFoe.PetJson).ToList() } } } };
-				case "g8": case "g9": case "g10": return PvpStart(_key, q);
-				case "g1": case "g4": case "g5": return PvpEnd(_key, q.I("r") == 1, q);
-				case "h4": return Chat(q.I("c"), q.S("b"));
-				case "h6": return Cdkey(q.S("b"));
-				case "k4": case "k5": return MailTake(_key == "k4" ? a : 0);
+				case "g8": case "g9": case "g10": return PvpStart(_key, _q);
+				case "g1": case "g4": case "g5": return PvpEnd(_key, _q.I("r") == 1, _q);
+				case "h4": return Chat(_q.I("c"), _q.S("b"));
+				case "h6": return Cdkey(_q.S("b"));
+				case "k4": case "k5": return MailTake(_key == "k4" ? tA : 0);
 				case "o3": return TimingAward();
-				case "o4": return LevelUpTake(a);
+				case "o4": return LevelUpTake(tA);
 				case "o8": return SignToday();
-				case "l1": case "l2": case "l3": case "l4": case "l5": case "l6": case "l7": return FriendAction(_key, q);
-				case "p3": return Order(a);
-				case "p4": case "p6": return Paid(q.S("p") + q.S("b"));
-				case "q1": return TowerTake(a);
-				case "q2": return StageTake(a);
-				case "i1": case "i2": case "i3": case "i4": return RuneAction(_key, a, q.I("b"));
-				case "j1": case "j2": case "j3": return MagicAction(_key, a);
-				case "j4": case "j5": return ShopBuy(_key == "j4", a);
+				case "l1": case "l2": case "l3": case "l4": case "l5": case "l6": case "l7": return FriendAction(_key, _q);
+				case "p3": return Order(tA);
+				case "p4": case "p6": return Paid(_q.S("p") + _q.S("b"));
+				case "q1": return TowerTake(tA);
+				case "k1": case "k2": case "k3": return TaskTake(_key[1] - '0', tA);
+				case "q2": return StageTake(tA);
+				case "i1": case "i2": case "i3": case "i4": return RuneAction(_key, tA, _q.I("b"));
+				case "j1": case "j2": case "j3": return MagicAction(_key, tA);
+				case "j4": case "j5": return ShopBuy(_key == "j4", tA);
 				case "j6":
+					if (mPowerDay != Now / 86400) { mPowerDay = Now / 86400; mPowerBuy = 0; }
+					if (mPowerBuy >= Data.I(Vip, "powerNum")) return Fail("今天的购买次数已用完");
 					if (!PayGem(50)) return Fail("幻神石不足");
+					mPowerBuy++;
 					P += 60;
 					return Ok();
 				case "o1": return PlutusTake();
-				case "o2": return OnlineTake(a);
-				case "o5": return DaylineTake(a);
-				case "o10": case "o11": return GrowthAction(_key == "o10", a);
+				case "o2": return OnlineTake(tA);
+				case "o5": return DaylineTake(tA);
+				case "o10": case "o11": return GrowthAction(_key == "o10", tA);
 				case "o12":
 					if (paid <= 0 || mFirstBag) return Fail("还不能领取");
 					mFirstBag = true;
 					return Ok("firstpaybag", new J { { "f", 2 }, { "id", FIRST_BAG } }, "receive", GrantAll(FIRST_BAG));
-				case "o14": case "o15": return SaleTake(_key == "o14", a);
-				case "o16": return ShareTake(a);
-				case "o17": return DailyPayTake(a);
-				case "o13": return VipBox(a);
+				case "o14": case "o15": return SaleTake(_key == "o14", tA);
+				case "o16": return ShareTake(tA);
+				case "o17": return DailyPayTake(tA);
+				case "o13": return VipBox(tA);
 			}
 			return new J { { "stat", "" } };
 		}
 		#endregion
+
+		int mPowerBuy;
+		long mPowerDay;
 
 		#region 建筑与主线
 		J BuildUp(int _id)
@@ -313,6 +326,7 @@ namespace GameServer
 			if (!PayCoin(tCost)) return Fail("铜币不足");
 			foreach (Pet f in _food) pets.Remove(f);
 			AddPetExp(_p, tExp);
+			Tick("d:strength");
 			_p.spoint = Math.Min(_p.spoint + tPoint, Data.I(Evolve(_p.star), "needPoint"));
 			return Ok("pet", Pets(), "receive", new J { { "pet", new List<J> { PetJson(_p) } } });
 		}
@@ -339,11 +353,11 @@ namespace GameServer
 
 		//御神坛: 记忆石 40005 兑换, 每天3次免费刷新
 		List<J> mConvert;
-		int mConvertCd = 3;
+		int mConvertCd;
 		long mConvertDay;
 		J Convert()
 		{
-			if (mConvert == null || mConvertDay != Now / 86400) { mConvertDay = Now / 86400; mConvertCd = 3; RollConvert(); }
+			if (mConvert == null || mConvertDay != Now / 86400) { mConvertDay = Now / 86400; mConvertCd = Data.I(Vip, "yushentanUpdateNum"); RollConvert(); }
 			return new J { { "cd", mConvertCd }, { "fgold", 20 }, { "fnum", 1 }, { "time", (int)(86400 - Now % 86400) }, { "ts", mConvert } };
 		}
 		void RollConvert()
@@ -443,14 +457,15 @@ namespace GameServer
 				if (tPool.Count == 0) tPool = SummonPool(1, 7, 0);
 				//高星更稀有: 每高一星概率减半
 				int tKind = tPool.OrderBy(_k => rnd.NextDouble() * Math.Pow(2, Data.I(data.Base(_k), "star"))).First();
+				if (Data.I(data.Base(tKind), "star") >= 5) sRunning.Add(name + " 召唤出了5星式神 " + Data.S(data.Base(tKind), "name") + "！");
 				Grant(tKind, 1, tReceive);
 			}
 			return Ok("summon", Summon(), "receive", tReceive);
 		}
 
-		int mPubNum = 3, mPubWin;
+		int mPubNum, mPubWin;
 		long mPubDay;
-		int PubFree() { if (mPubDay != Now / 86400) { mPubDay = Now / 86400; mPubNum = 3; } return mPubNum; }
+		int PubFree() { if (mPubDay != Now / 86400) { mPubDay = Now / 86400; mPubNum = Data.I(Vip, "pubNum"); } return mPubNum; }
 		public J Pub()
 		{
 			List<J> tTs = data.Rows("DB", "SELECT id FROM config_pub ORDER BY id").Select(_r => new J { { "i", Data.I(_r, "id") } }).ToList();
@@ -538,6 +553,7 @@ namespace GameServer
 			if (!_win) return new J { { "cub", Cub() } };
 			UseTry(_level);
 			Clear(_level);
+			Tick("d:fight");
 			J tReceive = GrantAll(FixedAward(l, 1), mFightTimes);
 			HashSet<int> tAllowed = Drops(l);
 			foreach (string t in _drop.Split(';'))
@@ -548,7 +564,7 @@ namespace GameServer
 			}
 			List<J> tNew = tReceive.ContainsKey("pet") ? (List<J>)tReceive["pet"] : new List<J>();
 			tReceive["pet"] = TeamExp(PetsOf(_units), Data.I(l, "awardExp") * mFightTimes, Data.I(l, "teamMax")).Concat(tNew).ToList();
-			int tLv = AddExp(Data.I(l, "power") * mFightTimes);
+			int tLv = AddExp(Data.I(l, "awardExp") * mFightTimes);
 			J tAnswer = Ok("receive", tReceive, "map", Map(), "rate", 1.0, "overnum", _level + "," + Tries(_level), "guidearea1", TaskArea(1), "guidearea2", TaskArea(2));
 			if (tLv > 0) tAnswer["lv"] = tLv;
 			return tAnswer;
@@ -567,7 +583,7 @@ namespace GameServer
 			List<J> tClean = new List<J>();
 			for (int k = 0; k < _times; k++) tClean.Add(new J { { "coid", k + 1 }, { "receive", GrantAll(FixedAward(l, 1)) } });
 			J tReceive = new J { { "pet", TeamExp(PetsOf(_units), Data.I(l, "awardExp") * _times, Data.I(l, "teamMax")) } };
-			int tLv = AddExp(Data.I(l, "power") * _times);
+			int tLv = AddExp(Data.I(l, "awardExp") * _times);
 			J tAnswer = Ok("receive", tReceive, "cleanout", new J { { "ts", tClean } }, "bag", Bag(), "overnum", _level + "," + Tries(_level));
 			if (tLv > 0) tAnswer["lv"] = tLv;
 			return tAnswer;
@@ -610,38 +626,38 @@ namespace GameServer
 			return Ok("pvpuser", PvpUser());
 		}
 		//g8 打NPC (消耗体力), g9/g10 打玩家与复仇 (消耗竞技券)
-		J PvpStart(string _key, Q q)
+		J PvpStart(string _key, Q _q)
 		{
 			if (_key == "g8")
 			{
-				var r = data.Rows("DB", "SELECT * FROM config_pvp WHERE bossId=" + q.I("a"));
-				var l = data.Level(q.I("c"));
+				var r = data.Rows("DB", "SELECT * FROM config_pvp WHERE bossId=" + _q.I("a"));
+				var l = data.Level(_q.I("c"));
 				if (r.Count == 0 || l == null || Data.I(r[0], "unlockedLv") > lv) return Fail("对手还没有开启");
 				if (P < Data.I(l, "power")) return Fail("体力不足");
 				P -= Data.I(l, "power");
-				mFightLevel = q.I("c");
+				mFightLevel = _q.I("c");
 				mFightTimes = 1;
 				return Ok();
 			}
-			if (Other(q.S("fid")) == null) return Fail("对手不存在");
+			if (Other(_q.S("fid")) == null) return Fail("对手不存在");
 			if (PP < 1) return Fail("挑战券不足");
 			PP -= 1;
-			mPvpFoe = q.S("fid");
+			mPvpFoe = _q.S("fid");
 			return Ok();
 		}
-		J PvpEnd(string _key, bool _win, Q q)
+		J PvpEnd(string _key, bool _win, Q _q)
 		{
 			if (_key == "g1")
 			{
-				var l = data.Level(q.I("c"));
-				var r = data.Rows("DB", "SELECT * FROM config_pvp WHERE bossId=" + q.I("a"));
-				if (l == null || r.Count == 0 || q.I("c") != mFightLevel) return Fail("没有这场战斗");
+				var l = data.Level(_q.I("c"));
+				var r = data.Rows("DB", "SELECT * FROM config_pvp WHERE bossId=" + _q.I("a"));
+				if (l == null || r.Count == 0 || _q.I("c") != mFightLevel) return Fail("没有这场战斗");
 				mFightLevel = 0;
 				if (!_win) return new J { { "cub", Cub() } };
 				J tReceive = GrantAll(FixedAward(l, 1));
 				Grant(2001, Data.I(r[0], "awardGem"), tReceive);
 				Grant(2006, Data.I(r[0], "awardHonor"), tReceive);
-				tReceive["pet"] = TeamExp(PetsOf(q.S("b")), Data.I(l, "awardExp"), Data.I(l, "teamMax"));
+				tReceive["pet"] = TeamExp(PetsOf(_q.S("b")), Data.I(l, "awardExp"), Data.I(l, "teamMax"));
 				int tLv = AddExp(Data.I(r[0], "awardExp"));
 				J tAnswer = Ok("receive", tReceive);
 				if (tLv > 0) tAnswer["lv"] = tLv;
@@ -654,6 +670,9 @@ namespace GameServer
 			mPvpPoint = Math.Max(0, mPvpPoint + tPoint);
 			f.mPvpPoint = Math.Max(0, f.mPvpPoint - tPoint / 2);
 			mStreak = _win ? Math.Min(mStreak + 1, 10) : 0;
+			Tick("d:pvp");
+			if (_win) Tick("pvpwin");
+			if (mStreak > Counted("streak")) Tick("streak", mStreak - Counted("streak"));
 			f.mRecord.Insert(0, new J { { "rid", f.mRecord.Count + 1 }, { "id", uid }, { "name", name }, { "lv", lv }, { "def", _win ? 0 : 1 }, { "rev", 0 }, { "time", DateTime.Now.ToString("MM-dd HH:mm") }, { "headid", img }, { "honor", honor }, { "power", Power() } });
 			J tRec = new J();
 			if (_win) Grant(2006, 10 + mStreak * 2, tRec);
@@ -677,9 +696,9 @@ namespace GameServer
 				{ "uid", f.uid }, { "name", f.name }, { "flag", friends.Contains(f.uid) ? 0 : 1 }, { "fs", f.PetJson(f.pets.FirstOrDefault(_p => _p.leader > 0) ?? f.pets[0]) } }).ToList();
 		}
 		//l1 申请, l2 接受, l3 拒绝 (b=uid或all), l4 删除, l5 换一批, l6 送友情点, l7 按名字找
-		J FriendAction(string _key, Q q)
+		J FriendAction(string _key, Q _q)
 		{
-			Player f = Other(q.S("fid"));
+			Player f = Other(_q.S("fid"));
 			switch (_key)
 			{
 				case "l1":
@@ -693,7 +712,7 @@ namespace GameServer
 					if (!f.friends.Contains(uid)) f.friends.Add(uid);
 					return Ok("friendinvite", FriendInvite(), "stat", "已添加好友");
 				case "l3":
-					if (q.S("b") == "all") invites.Clear(); else invites.Remove(q.S("b"));
+					if (_q.S("b") == "all") invites.Clear(); else invites.Remove(_q.S("b"));
 					return Ok("friendinvite", FriendInvite());
 				case "l4":
 					if (f == null || !friends.Remove(f.uid)) return Fail("好友不存在");
@@ -706,9 +725,10 @@ namespace GameServer
 					mGiven.Add(f.uid + "@" + Now / 86400);
 					f.frd += 10;
 					frd += 10;
+					f.SendMail(name + "送给你10点友情点", img);
 					return new J { { "friendlist", FriendList() }, { "cub", Cub() } };
 				case "l7":
-					Player tFound = ByName(q.S("b"));
+					Player tFound = ByName(_q.S("b"));
 					return tFound == null || tFound == this ? Fail("找不到这个玩家") : new J { { "rs", tFound.uid } };
 			}
 			return Fail("");
@@ -738,9 +758,10 @@ namespace GameServer
 		#endregion
 
 		#region 邮件
-		public void SendMail(string _title, string _from, params int[] _idNum)
+		//_idNum: 附件 "id, 数量, id, 数量..."; 没有附件的是好友的信
+		public void SendMail(string _title, int _headid, params int[] _idNum)
 		{
-			Mail m = new Mail { id = mails.Count + 1, title = _title, from = _from, day = DateTime.Now.ToString("yyyy-MM-dd") };
+			Mail m = new Mail { id = mNextId++, title = _title, headid = _headid, day = DateTime.Now.ToString("yyyy-MM-dd") };
 			for (int i = 0; i + 1 < _idNum.Length; i += 2) m.items.Add(new[] { _idNum[i], _idNum[i + 1] });
 			if (m.items.Count > 0) { m.num = m.items[0][1]; m.cid = m.items[0][0] >= 100000 ? m.items[0][0] : 0; }
 			mails.Add(m);
@@ -749,8 +770,11 @@ namespace GameServer
 		J MailJson(int _type)
 		{
 			List<Mail> tList = mails.Where(_m => (_m.items.Count > 0) == (_type != 1)).ToList();
-			return new J { { "fn", invites.Count }, { "gn", mails.Count(_m => _m.items.Count > 0) },
+			J tMail = new J { { "fn", invites.Count }, { "gn", mails.Count(_m => _m.items.Count > 0) },
 				{ "ts", tList.Select(_m => new J { { "id", _m.id }, { "flag", _m.flag }, { "title", _m.title }, { "num", _m.num }, { "day", _m.day }, { "cid", _m.cid }, { "headid", _m.headid } }).ToList() } };
+			//好友的信看过即为已读
+			if (_type == 1) foreach (Mail m in tList) m.flag = 0;
+			return tMail;
 		}
 		J MailTake(int _id)
 		{
@@ -833,7 +857,6 @@ namespace GameServer
 		#region 充值与VIP: p3 建订单, 平台支付成功后 p4/p6 发幻神石 (见 Player.3.cs)
 		static readonly int[] sPacks = { 60, 300, 980, 1980, 3280, 6480 };
 		static readonly double[] sPrices = { 0.99, 4.99, 14.99, 29.99, 49.99, 99.99 };
-		static readonly int[] sVip = { 0, 60, 300, 1000, 3000, 6000, 10000 };
 		readonly HashSet<int> mVipTaken = new HashSet<int>();
 		J PayRatio()
 		{
@@ -841,8 +864,8 @@ namespace GameServer
 			for (int k = 0; k < sPacks.Length; k++)
 				tFs.Add(new J { { "i", (k + 1).ToString() }, { "t", 0 }, { "r", sPrices[k] }, { "g", sPacks[k] }, { "it", "" }, { "b", sPacks[k] / 10 }, { "f", 0 }, { "a", 0 }, { "title", sPacks[k] + "幻神石" }, { "des", "赠送" + sPacks[k] / 10 }, { "s", "gem_" + (k + 1) } });
 			List<string> tFlags = new List<string>();
-			for (int l = 1; l < sVip.Length; l++) tFlags.Add(mVipTaken.Contains(l) ? "2" : v >= l ? "1" : "0");
-			return new J { { "rmb", 0.0 }, { "gold", paid }, { "vip", v }, { "vipmax", sVip.Length - 1 }, { "flag", 0 }, { "vflag", string.Join(",", tFlags) }, { "fs", tFs } };
+			for (int l = 1; l <= VipMax; l++) tFlags.Add(mVipTaken.Contains(l) ? "2" : v >= l ? "1" : "0");
+			return new J { { "rmb", mRmb }, { "gold", paid }, { "vip", v }, { "vipmax", VipMax }, { "flag", 0 }, { "vflag", string.Join(",", tFlags) }, { "fs", tFs } };
 		}
 		readonly Dictionary<string, int> mOrders = new Dictionary<string, int>();
 		J Order(int _pack)
@@ -852,17 +875,21 @@ namespace GameServer
 			mOrders[tOrder] = _pack;
 			return new J { { "palipay", new J { { "d", sPacks[_pack - 1] + "幻神石" }, { "o", tOrder }, { "i", "gem_" + _pack }, { "p", sPrices[_pack - 1].ToString(System.Globalization.CultureInfo.InvariantCulture) }, { "c", 1 }, { "f", 0 }, { "s", "gem_" + _pack } } } };
 		}
-		//VIP礼包: 每级一次, 花费 等级×100 幻神石, 得该级的召唤卷与铜币
+		//VIP礼包: 每级一次, config_vip 的 content 按 price 幻神石购买
 		J VipBox(int _lv)
 		{
-			if (_lv < 1 || _lv > v || mVipTaken.Contains(_lv)) return Fail("还不能购买");
-			if (!PayGem(_lv * 100)) return Fail("幻神石不足");
+			var r = data.Row("DB", "config_vip", "lv", _lv);
+			if (r == null || _lv < 1 || _lv > v || mVipTaken.Contains(_lv)) return Fail("还不能购买");
+			if (!PayGem(Data.I(r, "price"))) return Fail("幻神石不足");
 			mVipTaken.Add(_lv);
-			return Ok("receive", GrantAll("20002," + _lv + ";2002," + _lv * 10000));
+			return Ok("receive", GrantAll(Data.S(r, "content")));
 		}
 		#endregion
 
-		//巫女祈愿: 7种属性, 未开放时全为0级
-		public J Witchwish() { return new J { { "ts", Enumerable.Range(1, 7).Select(_i => new J { { "id", _i }, { "lv", 0 }, { "addvals", "1,2,3,4,5" } }).ToList() } }; }
+		//巫女祈愿: 7种属性, 都是0级; 数据里没有巫女之泪, 拥有数为0
+		public J Witchwish()
+		{
+			return new J { { "num", 0 }, { "ts", Enumerable.Range(1, 7).Select(_i => new J { { "id", _i }, { "lv", 0 }, { "addvals", "1,2,3,4,5" }, { "costs", "10,20,30,40,50" }, { "openlv", 8 + _i * 2 } }).ToList() } };
+		}
 	}
 }

@@ -66,8 +66,8 @@ namespace GameServer
 		{
 			List<Player> tList = all.Values.Where(_p => _p.mTowerH > 0).OrderByDescending(_p => _p.mTowerH).ToList();
 			int k = 0;
-			return new J { { "r", tList.IndexOf(this) + 1 }, { "n", name }, { "l", lv }, { "t", mTowerH + "" },
-				{ "ts", tList.Take(50).Select(_p => new J { { "r", ++k }, { "n", _p.name }, { "l", _p.lv }, { "t", _p.mTowerH + "" } }).ToList() } };
+			return new J { { "r", tList.IndexOf(this) + 1 }, { "n", name }, { "l", mTowerH }, { "t", "" },
+				{ "ts", tList.Take(50).Select(_p => new J { { "r", ++k }, { "n", _p.name }, { "l", _p.mTowerH }, { "t", "" } }).ToList() } };
 		}
 		#endregion
 
@@ -212,7 +212,7 @@ namespace GameServer
 		#region 招财猫: 每天按VIP次数, 花幻神石换铜币, 随机倍数
 		int mPlutusUsed;
 		long mPlutusDay;
-		int PlutusMax { get { return 3 + v * 2; } }
+		int PlutusMax { get { return Data.I(Vip, "zhaocaimaoNum"); } }
 		J Plutus()
 		{
 			if (mPlutusDay != Now / 86400) { mPlutusDay = Now / 86400; mPlutusUsed = 0; }
@@ -338,8 +338,70 @@ namespace GameServer
 		}
 		#endregion
 
+		#region 任务: config_task 的 1xx 每日 (每天重置), 2xx 挑战, 3xx 荣誉
+		readonly Dictionary<string, int> mCount = new Dictionary<string, int>();
+		readonly HashSet<int> mTaskTaken = new HashSet<int>();
+		long mCountDay;
+		static readonly string[] sTaskAc = { "daily", "challenge", "honor" };
+		//计数, 以 "d:" 开头的每天清零
+		public void Tick(string _what, int _n = 1)
+		{
+			if (mCountDay != Now / 86400)
+			{
+				mCountDay = Now / 86400;
+				foreach (string k in mCount.Keys.Where(_k => _k.StartsWith("d:")).ToList()) mCount.Remove(k);
+				mTaskTaken.RemoveWhere(_t => _t < 200);
+			}
+			mCount[_what] = (mCount.ContainsKey(_what) ? mCount[_what] : 0) + _n;
+		}
+		int Counted(string _what) { Tick(_what, 0); return mCount[_what]; }
+		int TaskNum(int _id)
+		{
+			switch (_id)
+			{
+				case 101: return 1;
+				case 102: return Counted("d:fight");
+				case 103: return Counted("d:pvp");
+				case 104: return Counted("d:strength");
+				case 201: int b = BlockIds()[0]; return progress.ContainsKey(b) ? Data.Ints(Data.S(data.Row("DB", "config_block", "id", b), "levelsListNormal"), ';').Count(_l => _l <= progress[b]) : 0;
+				case 202: return pets.Count;
+				case 203: return TowerLevels(99).Take(10).Count(_l => _l <= mTowerH);
+				case 301: return Counted("pvpwin");
+				case 302: return Counted("streak");
+				case 303: return Counted("honor");
+			}
+			return 0;
+		}
+		List<J> TaskItems(int _type)
+		{
+			return data.Rows("DB", "SELECT * FROM config_task WHERE id>=" + _type * 100 + " AND id<" + (_type + 1) * 100 + " ORDER BY id").Select(r =>
+			{
+				int tId = Data.I(r, "id"), tMax = Data.I(r, "max"), tNum = Math.Min(TaskNum(tId), tMax);
+				return new J { { "id", tId }, { "num", tNum }, { "flag", mTaskTaken.Contains(tId) ? 2 : tNum >= tMax ? 1 : 0 } };
+			}).ToList();
+		}
+		int TaskReady(int _type) { return TaskItems(_type).Count(_t => (int)_t["flag"] == 1); }
+		J Tasks(int _type)
+		{
+			if (_type > 0) return new J { { sTaskAc[_type - 1], new J { { "ts", TaskItems(_type) } } } };
+			J tAll = new J();
+			for (int k = 1; k <= 3; k++) tAll[sTaskAc[k - 1]] = new J { { "ts", TaskItems(k) } };
+			return new J { { "task", tAll }, { "daily", tAll["daily"] }, { "challenge", tAll["challenge"] }, { "honor", tAll["honor"] } };
+		}
+		J TaskTake(int _type, int _id)
+		{
+			J t = TaskItems(_type).FirstOrDefault(_t => (int)_t["id"] == _id);
+			if (t == null || (int)t["flag"] != 1) return Fail("任务还没有完成");
+			mTaskTaken.Add(_id);
+			J tAnswer = Ok("receive", GrantAll(Data.S(data.Row("DB", "config_task", "id", _id), "award")));
+			foreach (var kv in Tasks(_type)) tAnswer[kv.Key] = kv.Value;
+			return tAnswer;
+		}
+		#endregion
+
 		#region 支付结果: 只有平台支付成功后客户端才会发 p4/p6 (回执 "iab@@订单@@商品@@价格" 的 base64)
 		readonly HashSet<string> mPaidOrders = new HashSet<string>();
+		double mRmb;
 		J Paid(string _receipt)
 		{
 			string tText;
@@ -353,7 +415,8 @@ namespace GameServer
 			g += tGems + tGems / 10;
 			paid += tGems;
 			mDailyPaid = Now / 86400;
-			while (v + 1 < sVip.Length && paid >= sVip[v + 1]) v++;
+			mRmb += sPrices[tPack - 1];
+			while (data.Row("DB", "config_vip", "lv", v + 1) != null && paid >= Data.I(data.Row("DB", "config_vip", "lv", v + 1), "openGold")) v++;
 			J tPal = new J { { "d", tGems + "幻神石" }, { "o", tOrder }, { "i", "gem_" + tPack }, { "p", sPrices[tPack - 1].ToString(System.Globalization.CultureInfo.InvariantCulture) }, { "c", 1 }, { "f", 0 }, { "s", "gem_" + tPack } };
 			return Ok("palipay", tPal, "payratio", PayRatio());
 		}

@@ -23,13 +23,13 @@ namespace GameServer
 		public class Mail
 		{
 			public int id, flag = 1, cid, num, headid;
-			public string title, day, from;
+			public string title, day;
 			public List<int[]> items = new List<int[]>();
 		}
 
 		#region 状态
-		public string uid, usk, name, account;
-		public int img, lv = 1, exp, g = 300, s = 10000, frd, honor, v, dan, dan2, paid, cost;
+		public string uid, usk, name;
+		public int img, lv = 1, exp, g = 300, s = 10000, frd, honor, v, paid, cost;
 		int mP, mPP = 10;
 		long mPAt = Now, mPPAt = Now;
 		public List<Pet> pets = new List<Pet>();
@@ -51,6 +51,10 @@ namespace GameServer
 		public HashSet<int> kinds = new HashSet<int>();
 		#endregion
 
+		//本级VIP的特权 (config_vip)
+		public Dictionary<string, object> Vip { get { return data.Row("DB", "config_vip", "lv", v); } }
+		public static int VipMax { get { return data.Rows("DB", "SELECT lv FROM config_vip").Count - 1; } }
+
 		public Player(string _uid, string _name)
 		{
 			uid = _uid;
@@ -65,6 +69,7 @@ namespace GameServer
 			tPet.defenceSort = 1;
 			img = tPet.ki;
 			progress[BlockIds()[0]] = 0;
+			SendMail("欢迎来到本服", 0, 2001, 100, 20001, 1);
 		}
 
 		#region 体力与竞技券 (5分钟/30分钟恢复1点)
@@ -90,7 +95,8 @@ namespace GameServer
 		#endregion
 
 		#region 等级与经验
-		public static int NeedExp(int _lv) { return _lv * 100; }
+		//升级所需经验 (表里没有): 等级×30
+		public static int NeedExp(int _lv) { return _lv * 30; }
 
 		//加玩家经验, 返回升到的等级 (没升级为0)
 		public int AddExp(int _exp)
@@ -221,8 +227,8 @@ namespace GameServer
 				case 1002: case 2002: s += _num; Add(_receive, "s", _num); return;
 				case 1003: case 2001: g += _num; Add(_receive, "g", _num); return;
 				case 1001: case 2003: P += _num; Add(_receive, "p", _num); return;
-				case 1004: honor += _num; Add(_receive, "pvp", _num); return;
-				case 2006: honor += _num; Add(_receive, "h", _num); return;
+				case 1004: honor += _num; Tick("honor", _num); Add(_receive, "pvp", _num); return;
+				case 2006: honor += _num; Tick("honor", _num); Add(_receive, "h", _num); return;
 				case 2004: PP += _num; return;
 				case 2005: AddExp(_num); return;
 			}
@@ -298,14 +304,14 @@ namespace GameServer
 			return 0;
 		}
 
-		//困难、地狱和城市关卡每天3次
+		//困难、地狱和城市关卡每天的次数 (VIP 的 blockNum, 城市另加 activityCityNum)
 		public int Tries(int _level)
 		{
 			long tDay = Now / 86400;
 			if (tDay != mTriesDay) { mTries.Clear(); mTriesDay = tDay; }
-			int tDegree;
-			if (Owner(_level, out tDegree) < 100000 && tDegree <= 1) return -1;
-			return mTries.ContainsKey(_level) ? mTries[_level] : 3;
+			int tDegree, tOwner = Owner(_level, out tDegree);
+			if (tOwner < 100000 && tDegree <= 1) return -1;
+			return mTries.ContainsKey(_level) ? mTries[_level] : Data.I(Vip, "blockNum") + (tOwner >= 100000 ? Data.I(Vip, "activityCityNum") : 0);
 		}
 		public void UseTry(int _level) { int n = Tries(_level); if (n > 0) mTries[_level] = n - 1; }
 
@@ -383,11 +389,12 @@ namespace GameServer
 			tTips["tip08"] = (TipPub > 0 ? 1 : 0) + "," + TipPub;
 			tTips["tip09"] = (invites.Count > 0 ? 1 : 0) + "," + invites.Count;
 			tTips["tip10"] = SignedToday ? "0,0" : "1,1";
+			for (int k = 1; k <= 3; k++) { int n = TaskReady(k); tTips["tip0" + k] = (n > 0 ? 1 : 0) + "," + n; }
 			int tP = P, tPP = PP;
 			return new J {
 				{ "i", uid }, { "n", name }, { "img", img }, { "l", lv }, { "e", exp + "/" + NeedExp(lv) }, { "p", tP + "/" + MaxP },
 				{ "t", tP < MaxP ? (int)(300 - (Now - mPAt)) : 0 }, { "pp", tPP + "/10" }, { "pt", tPP < 10 ? (int)(1800 - (Now - mPPAt)) : 0 },
-				{ "g", g }, { "s", s }, { "frd", frd }, { "pvp", honor }, { "v", v }, { "strenstone", 0 }, { "dan", dan }, { "dan2", dan2 },
+				{ "g", g }, { "s", s }, { "frd", frd }, { "pvp", honor }, { "v", v }, { "strenstone", 0 }, { "dan", Count(bag, 50001) }, { "dan2", Count(bag, 50002) },
 				{ "clean", 0 }, { "aglory", 0 }, { "guildid", "" }, { "guildlvl", "" }, { "b", "" }, { "taskguide", TaskGuide() }, { "tips", tTips },
 				{ "pow", (double)Power() }, { "powmax", Power() }, { "cname", "" }, { "idfa", 0 }, { "md", "" }, { "pnum", 1 },
 			};

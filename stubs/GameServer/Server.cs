@@ -87,6 +87,8 @@ namespace GameServer
 				Add(tDic, "Model&Anim&Bone_" + tBone + "&ControlOverride_" + tBone, 7);
 				foreach (var a in mData.Rows("DB_Unit", "SELECT name FROM config_anim")) Add(tDic, "Model&Anim&Bone_" + tBone + "&" + Data.S(a, "name"), 7);
 			}
+			//战斗场景包, 按 config_scene
+			foreach (var r in mData.Rows("DB", "SELECT sceneName FROM config_scene")) Add(tDic, "Scene&" + Data.S(r, "sceneName"), 3);
 			//界面用到的外部纹理: 召唤方式各一张
 			foreach (string t in new[] { "panel_tx_10", "panel_tx_7", "julingtashuangzi", "summon_texture_2", "summon_texture_3", "summon_texture_11" }) Add(tDic, "NGUI&Textures&" + t, 2);
 			foreach (var r in mData.Rows("DB", "SELECT id FROM config_item WHERE kind=6")) Add(tDic, "NGUI&Textures&summon_texture_" + Data.I(r, "id"), 2);
@@ -101,7 +103,7 @@ namespace GameServer
 		}
 		static void Add(Dictionary<string, List<J>> _dic, string _name, int _t)
 		{
-			string tGroup = _t == 2 ? "UITexture" : "Model";
+			string tGroup = _t == 2 ? "UITexture" : _t == 3 ? "Scene" : "Model";
 			string n = _name + ".unity3d";
 			if (!_dic[tGroup].Exists(_i => (string)_i["n"] == n)) _dic[tGroup].Add(Item(n, _t, ""));
 		}
@@ -115,11 +117,11 @@ namespace GameServer
 				int tQ = tRaw.IndexOf('?');
 				string tPath = tQ < 0 ? tRaw : tRaw.Substring(0, tQ);
 				string tFile = tPath.Substring(tPath.LastIndexOf('/') + 1);
-				Q q = new Q();
+				Q tQuery = new Q();
 				foreach (string tPair in (tQ < 0 ? "" : tRaw.Substring(tQ + 1)).Split('&'))
 				{
 					int tEq = tPair.IndexOf('=');
-					if (tEq > 0) q[Un(tPair.Substring(0, tEq))] = Un(tPair.Substring(tEq + 1));
+					if (tEq > 0) tQuery[Un(tPair.Substring(0, tEq))] = Un(tPair.Substring(tEq + 1));
 				}
 				if (tFile == "hash.txt") { Send(_ctx, Encoding.UTF8.GetBytes(mHash)); return; }
 				if (tFile == "cf.txt") { Send(_ctx, Encoding.UTF8.GetBytes(mCf)); return; }
@@ -135,10 +137,10 @@ namespace GameServer
 				{
 					switch (tFile)
 					{
-						case "member.php": tAnswer = Member(q, "http://" + _ctx.Request.Url.Authority + "/"); break;
-						case "login.php": tAnswer = Login(q); break;
+						case "member.php": tAnswer = Member(tQuery, "http://" + _ctx.Request.Url.Authority + "/"); break;
+						case "login.php": tAnswer = Login(tQuery); break;
 						case "ac.php":
-						case "an.php": tAnswer = Ac(q); break;
+						case "an.php": tAnswer = Ac(tQuery); break;
 						default: _ctx.Response.StatusCode = 404; _ctx.Response.Close(); return;
 					}
 				}
@@ -178,25 +180,25 @@ namespace GameServer
 		const string Notice = "欢迎来到本地服务器。\n本服为测试用服务器，数据只保存在内存中，重启后清空。";
 
 		#region 账号: member.php, login.php
-		J Member(Q q, string _base)
+		J Member(Q _q, string _base)
 		{
-			string tType = q.S("type"), tName = tType == "token" ? q.S("rkuid") : q.S("username");
+			string tType = _q.S("type"), tName = tType == "token" ? _q.S("rkuid") : _q.S("username");
 			Account tAcc;
 			mAccounts.TryGetValue(tName, out tAcc);
 			int tNew = 0;
 			if (tName.Length == 0) return new J { { "stat", "账号不能为空" } };
 			if (tType == "token")
 			{
-				if (q.S("rktoken") != "token-" + tName) return new J { { "stat", "登录验证失败" } };
+				if (_q.S("rktoken") != "token-" + tName) return new J { { "stat", "登录验证失败" } };
 				if (tAcc == null) { tAcc = mAccounts[tName] = new Account { name = tName }; tNew = 1; }
 			}
 			else if (tType == "register")
 			{
 				if (tAcc != null) return new J { { "stat", "账号已存在" } };
-				tAcc = mAccounts[tName] = new Account { name = tName, pwd = q.S("password") };
+				tAcc = mAccounts[tName] = new Account { name = tName, pwd = _q.S("password") };
 				tNew = 1;
 			}
-			else if (tAcc == null || tAcc.pwd != q.S("password")) return new J { { "stat", "账号或密码错误" } };
+			else if (tAcc == null || tAcc.pwd != _q.S("password")) return new J { { "stat", "账号或密码错误" } };
 			tAcc.key = Guid.NewGuid().ToString("N");
 			Player p = tAcc.player;
 			J tServer = new J { { "i", "1" }, { "n", "本地服" }, { "w", _base }, { "f", "1" }, { "o", "1" }, { "t", "" }, { "name", p == null ? "" : p.name }, { "lvl", p == null ? "1" : p.lv + "" } };
@@ -206,18 +208,18 @@ namespace GameServer
 			};
 		}
 
-		J Login(Q q)
+		J Login(Q _q)
 		{
 			Account tAcc;
-			if (!mAccounts.TryGetValue(q.S("rguid"), out tAcc) || tAcc.key != q.S("rgusk")) return new J { { "er", "301" }, { "stat", "登录已过期" } };
-			if (q.S("type") == "nickname") return new J { { "nickname", Player.RandomName() } };
+			if (!mAccounts.TryGetValue(_q.S("rguid"), out tAcc) || tAcc.key != _q.S("rgusk")) return new J { { "er", "301" }, { "stat", "登录已过期" } };
+			if (_q.S("type") == "nickname") return new J { { "nickname", Player.RandomName() } };
 			int tNew = 0;
 			if (tAcc.player == null)
 			{
-				string tName = q.S("nickname").Trim();
+				string tName = _q.S("nickname").Trim();
 				if (tName.Length == 0) return new J { { "stat", "请输入名字" } };
 				if (Player.ByName(tName) != null) return new J { { "stat", "名字已被使用" } };
-				tAcc.player = new Player((mNextUid++).ToString(), tName) { account = tAcc.name };
+				tAcc.player = new Player((mNextUid++).ToString(), tName);
 				Player.all[tAcc.player.uid] = tAcc.player;
 				tNew = 1;
 			}
@@ -226,14 +228,14 @@ namespace GameServer
 		}
 		#endregion
 
-		J Ac(Q q)
+		J Ac(Q _q)
 		{
 			Player p;
-			if (!Player.all.TryGetValue(q.S("uid"), out p) || p.usk != q.S("usk")) return new J { { "er", "301" } };
-			string tAc = q.S("ac");
-			if (tAc != "action") return p.Ac(tAc, q);
-			J tAnswer = p.Action(q.S("key"), q);
-			tAnswer["key"] = q.S("key");
+			if (!Player.all.TryGetValue(_q.S("uid"), out p) || p.usk != _q.S("usk")) return new J { { "er", "301" } };
+			string tAc = _q.S("ac");
+			if (tAc != "action") return p.Ac(tAc, _q);
+			J tAnswer = p.Action(_q.S("key"), _q);
+			tAnswer["key"] = _q.S("key");
 			return tAnswer;
 		}
 	}
