@@ -37,11 +37,18 @@ public static class Game
 		finally { AppDomain.Unload(tDomain); }
 	}
 
-	// xunit's exceptions don't cross AppDomains: the failure comes back as text.
+	// xunit's exceptions don't cross AppDomains: the failure comes back as text. An exception that the engine caught and logged fails the test too.
 	static void InDomain()
 	{
+		StringWriter tLog = new StringWriter();
+		Console.SetOut(tLog);
+		string tFail = null;
 		try { ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("body"))(); }
-		catch (Exception e) { AppDomain.CurrentDomain.SetData("fail", e.ToString()); }
+		catch (Exception e) { tFail = e.ToString(); }
+		string[] tLines = tLog.ToString().Split('\n');
+		int tExc = Array.FindIndex(tLines, _l => _l.StartsWith("Exception: "));
+		if (tFail == null && tExc >= 0) tFail = string.Join("\n", tLines.Skip(tExc).Take(15));
+		if (tFail != null) AppDomain.CurrentDomain.SetData("fail", tFail + "\n--- log:\n" + string.Join("\n", tLines.Skip(Math.Max(0, tLines.Length - 40))));
 	}
 
 	// Runs frames until the condition holds; fails after the given game seconds.
