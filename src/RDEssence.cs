@@ -3,6 +3,7 @@ using UnityEngine;
 using Mono.Data.Sqlite;
 
 namespace mivitia.VeldeTor{
+	[System.Serializable]
 	public class RDEssence : RD {
 		private static Dictionary<string,int> ModelEssence;
 		private static Dictionary<int, RDEssence> dbDic ;

@@ -1087,6 +1087,9 @@ namespace mivitia.VeldeTor {
 						};
 					}, true);
 				}, true);
+			} else {
+				isCanClose = true;
+				AddFriends ();
 			}
 			
 		}

@@ -92,6 +92,8 @@ namespace mivitia.VeldeTor
 			{
 				_style = _sure != null ? 2 : 1;
 			}
+			//没有父容器(如断网层未建)时挂在主界面上
+			if (_parent == null) _parent = UI.instance.uMain;
 			RgContainer tCont = CreateBoard(_parent, _depth, 666, 300, _coverClose, _style == 1 ? _sure : _cancel, 0, 0, _top ? -2000f : 0f);
 			if (_top)
 			{

@@ -30,6 +30,7 @@ public static class Game
 		try
 		{
 			tDomain.SetData("body", _body);
+			tDomain.SetData("server", new ServerDoor());
 			tDomain.DoCallBack(InDomain);
 			string tFail = (string)tDomain.GetData("fail");
 			if (tFail != null) Assert.Fail(tFail);
@@ -77,5 +78,23 @@ public static class Game
 		Until(() => !Shows("请输入游戏昵称"));
 		Tap("bg_3");
 		Until(() => UI.instance.uMain.uHomeInfo != null && Can("Summon"), 120f);
+	}
+
+	// The home screen for a player given what a job needs: the change is made to the player's record on the server stand-in (which runs
+	// in the test's own domain), then the role signs in again through the SDK's logout and loads it.
+	public static void Home(Action<GameServer.Player> _give)
+	{
+		Home();
+		((ServerDoor)AppDomain.CurrentDomain.GetData("server")).Change(Dt.inst.dPlayerName, _give);
+		TheSDK.instance.Logout();
+		Until(() => Can("btnSure"));
+		Tap("btnSure");
+		Until(() => Can("bg_3"));
+		Tap("bg_3");
+		Until(() => UI.instance.uMain.uHomeInfo != null && Can("Summon"), 120f);
+	}
+	class ServerDoor : MarshalByRefObject
+	{
+		public void Change(string _name, Action<GameServer.Player> _change) { lock (sServer) _change(GameServer.Player.ByName(_name)); }
 	}
 }

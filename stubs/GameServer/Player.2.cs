@@ -57,6 +57,7 @@ namespace GameServer
 				case "pub": return new J { { "pub", Pub() } };
 				case "image": return new J { { "image", new J { { "cids", string.Join(",", kinds) } } } };
 				case "convert": return new J { { "convert", Convert() }, { "cub", Cub() }, { "bag", Bag() } };
+				case "petfuse": return new J { { "petfuse", new J { { "ts", Fuses() } } } };
 				case "mail": return new J { { "mail", MailJson(_q.I("a")) } };
 				case "pvp": return new J { { "pvp", Pvp() } };
 				case "pvpsys": return new J { { "pvpsys", PvpSys() } };
@@ -72,7 +73,7 @@ namespace GameServer
 				case "friendpet": return new J { { "friendpet", FriendPet() } };
 				case "scroll": return new J { { "scroll", Scroll() } };
 				case "running": return new J { { "running", Running(_q.I("a")) } };
-				case "towertips": return new J { { "towertips", "" } };
+				case "towertips": return new J { { "towertips", TowerTips() } };
 				case "signin": return new J { { "signin", Signin() } };
 				case "timing": return new J { { "timing", new J { { "rtime", Math.Max(0, (int)(mTimingAt - Now)) } } } };
 				case "levelup": return new J { { "levelup", LevelUpAward() } };
@@ -112,6 +113,7 @@ namespace GameServer
 				case "a2":
 					string tName = _q.S("b").Trim();
 					if (tName.Length == 0 || ByName(tName) != null) return Fail("名字已被使用");
+					if (!PayGem(50)) return Fail("幻神石不足");
 					name = tName;
 					return Ok();
 				case "h3":
@@ -137,6 +139,7 @@ namespace GameServer
 				case "d3": return Wake(FindPet(tA));
 				case "e1": return Strengthen(FindPet(tA), PetsOf(_q.S("b")));
 				case "e2": return Evolve(FindPet(tA), PetsOf(_q.S("b")));
+				case "r1": return Fuse(tA, PetsOf(_q.S("b")));
 				case "r2": return Exchange(tA);
 				case "r3": return Dissolve(PetsOf(_q.S("b")));
 				case "r4": return RefreshConvert(tA);
@@ -193,6 +196,7 @@ namespace GameServer
 				case "o16": return ShareTake(tA);
 				case "o17": return DailyPayTake(tA);
 				case "o13": return VipBox(tA);
+				case "n1": return Wish(tA);
 			}
 			return new J { { "stat", "" } };
 		}
@@ -214,9 +218,9 @@ namespace GameServer
 			if (s < tGold || g < tGem) return Fail("铜币或幻神石不足");
 			s -= tGold;
 			PayGem(tGem);
-			Collect(_id == 5);
+			if (_id == 5 || _id == 8) Collect(_id == 5);
 			builds[_id] = tLv + 1;
-			return Ok("build", Build(), "csb", Csb());
+			return Ok("build", Build());
 		}
 
 		int mChapter;
@@ -303,7 +307,7 @@ namespace GameServer
 			_p.ki = Data.I(b, "wakekindId");
 			_p.wake++;
 			kinds.Add(_p.ki);
-			return Ok("pet", Pets(), "essence", Essence());
+			return Ok("pet", Pets());
 		}
 
 		static Dictionary<string, object> Evolve(int _star) { return data.Row("DB_Unit", "config_unit_evolve", "star", _star); }
@@ -396,11 +400,18 @@ namespace GameServer
 			if (_list.Count == 0 || _list.Any(_p => _p.leader > 0 || _p.locked > 0 || _p.defence > 0 || Data.I(data.Base(_p.ki), "star") < 3)) return Fail("只能拆解3星以上, 未上阵未上锁的式神");
 			int tGold = _list.Sum(_p => new[] { 0, 0, 0, 5000, 10000, 25000, 50000, 100000 }[Math.Min(_p.star, 7)]);
 			if (!PayCoin(tGold)) return Fail("铜币不足");
+			//同 UWinPetResolve.ResolveNum: 胎生星级的基础值, 加上每次升星的消耗, 觉醒的再加50
 			int[] tBase = { 0, 0, 20, 50, 200, 600, 0 };
-			int tStones = _list.Sum(_p => tBase[Data.I(data.Base(_p.ki), "star") - 1] + 50 * (_p.star - Data.I(data.Base(_p.ki), "star")));
+			int[][] tUp = { new int[0], new int[0], new int[0], new[] { 30, 100, 375, 1575 }, new[] { 100, 375, 1575 }, new[] { 500, 2100 }, new[] { 1800 }, new int[0] };
+			int tStones = _list.Sum(_p =>
+			{
+				var b = data.Base(_p.ki);
+				int tStar = Data.I(b, "star");
+				return tBase[tStar - 1] + tUp[tStar].Take(_p.star - tStar).Sum() + (Data.I(b, "wakeFromId") != 0 ? 50 : 0);
+			});
 			foreach (Pet p in _list) pets.Remove(p);
 			bag[40005] = Count(bag, 40005) + tStones;
-			return Ok("pet", Pets(), "bag", Bag(), "stat", "获得记忆石 x" + tStones);
+			return Ok("pet", Pets(), "bag", Bag(), "stat", "获得" + Data.S(data.Item(40005), "name") + " x" + tStones);
 		}
 
 		//精华合成: compCnt 个本级合成1个 toId, 花费 compMny 铜币
@@ -414,6 +425,34 @@ namespace GameServer
 			essence[tFrom] -= tCnt;
 			essence[_to] = Count(essence, _to) + 1;
 			return Ok("essence", Essence());
+		}
+
+		//融合配方: 每个3星以上可召唤的式神, 由同属性、星级更低的各式神练到满级融合, 费用为召唤费用×10
+		static List<J> Fuses()
+		{
+			return SummonPool(3, 7, 0).Select(_k =>
+			{
+				var b = data.Base(_k);
+				var tNeed = SummonPool(1, Data.I(b, "star") - 1, Data.I(b, "element")).Select(_m => _m + "," + PetMaxLv(new Pet { star = Data.I(data.Base(_m), "star") }));
+				return new J { { "i", _k }, { "ki", _k }, { "need", string.Join(";", tNeed) }, { "g", Data.I(b, "summonCost") * 10 } };
+			}).Where(_f => (string)_f["need"] != "").ToList();
+		}
+		J Fuse(int _id, List<Pet> _mats)
+		{
+			J f = Fuses().FirstOrDefault(_f => (int)_f["i"] == _id);
+			if (f == null) return Fail("配方不存在");
+			List<Pet> tLeft = _mats.Where(_p => _p.leader == 0 && _p.locked == 0 && _p.defence == 0).ToList();
+			string[] tNeed = ((string)f["need"]).Split(';');
+			foreach (string n in tNeed)
+			{
+				List<int> k = Data.Ints(n, ',');
+				if (!tLeft.Remove(tLeft.FirstOrDefault(_p => _p.ki == k[0] && _p.lv >= k[1]))) return Fail("融合条件式神不满足");
+			}
+			if (tLeft.Count > 0) return Fail("融合条件式神不满足");
+			if (!PayCoin((int)f["g"])) return Fail("铜币不足");
+			foreach (Pet p in _mats) pets.Remove(p);
+			AddPet(_id);
+			return Ok("pet", Pets());
 		}
 		#endregion
 
@@ -431,13 +470,13 @@ namespace GameServer
 			return new J { { "costgold", 300 }, { "costfrd", 200 }, { "lvgold", "3,5" }, { "lvfrd", "1,3" }, { "scroll", tScroll }, { "timejesu", (int)Math.Max(0, mFreeAt - Now) } };
 		}
 
-		//召唤: 1 宝石, 2 友情点, 11 免费, 20001.. 召唤卷; 十连打九折
+		//召唤: 1 宝石, 2 友情点, 11 免费 (救世主之证: 3~5星, 22小时一次), 20001.. 召唤卷; 十连打九折
 		J SummonDraw(int _type, int _times)
 		{
 			int tMin = 3, tMax = 5, tElement = 0;
 			if (_type == 1) { if (!PayGem(_times == 1 ? 300 : 300 * _times * 9 / 10)) return Fail("幻神石不足"); }
 			else if (_type == 2) { tMin = 1; tMax = 3; if (frd < (_times == 1 ? 200 : 200 * _times * 9 / 10)) return Fail("友情点不足"); frd -= _times == 1 ? 200 : 200 * _times * 9 / 10; }
-			else if (_type == 11) { tMin = 1; tMax = 3; _times = 1; if (mFreeAt > Now) return Fail("免费召唤还在冷却"); mFreeAt = Now + 86400; }
+			else if (_type == 11) { _times = 1; if (mFreeAt > Now) return Fail("免费召唤还在冷却"); mFreeAt = Now + 22 * 3600; }
 			else
 			{
 				var r = data.Item(_type);
@@ -465,19 +504,26 @@ namespace GameServer
 
 		int mPubNum, mPubWin;
 		long mPubDay;
-		int PubFree() { if (mPubDay != Now / 86400) { mPubDay = Now / 86400; mPubNum = Data.I(Vip, "pubNum"); } return mPubNum; }
+		public List<int> pubIds;   //今天转盘的格子 (客户端转盘12格): config_pub 里每天随机选12个
+		int PubFree()
+		{
+			if (mPubDay == Now / 86400) return mPubNum;
+			mPubDay = Now / 86400;
+			mPubNum = Data.I(Vip, "pubNum");
+			pubIds = data.Rows("DB", "SELECT id FROM config_pub").Select(_r => Data.I(_r, "id")).OrderBy(_i => rnd.Next()).Take(12).OrderBy(_i => _i).ToList();
+			return mPubNum;
+		}
 		public J Pub()
 		{
-			List<J> tTs = data.Rows("DB", "SELECT id FROM config_pub ORDER BY id").Select(_r => new J { { "i", Data.I(_r, "id") } }).ToList();
-			return new J { { "i", mPubWin }, { "cd", (int)(86400 - Now % 86400) }, { "g", 50 }, { "num", PubFree() }, { "ts", tTs } };
+			int tNum = PubFree();
+			return new J { { "i", mPubWin }, { "cd", (int)(86400 - Now % 86400) }, { "g", 50 }, { "num", tNum }, { "ts", pubIds.Select(_i => new J { { "i", _i } }).ToList() } };
 		}
 		//许愿: 转盘随机一格, 按格子的名字找道具, "符文"/"式神"另发
 		J PubDraw()
 		{
 			if (PubFree() > 0) mPubNum--;
 			else if (!PayGem(50)) return Fail("幻神石不足");
-			var tAll = data.Rows("DB", "SELECT * FROM config_pub");
-			var r = tAll[rnd.Next(tAll.Count)];
+			var r = data.Row("DB", "config_pub", "id", pubIds[rnd.Next(pubIds.Count)]);
 			mPubWin = Data.I(r, "id");
 			J tReceive = new J();
 			string tName = Data.S(r, "name");
@@ -677,7 +723,7 @@ namespace GameServer
 			J tRec = new J();
 			if (_win) Grant(2006, 10 + mStreak * 2, tRec);
 			tRec["pet"] = new List<J>();
-			return Ok("receive", tRec, "pvp", Pvp());
+			return Ok("receive", tRec);
 		}
 		#endregion
 
@@ -886,10 +932,23 @@ namespace GameServer
 		}
 		#endregion
 
-		//巫女祈愿: 7种属性, 都是0级; 数据里没有巫女之泪, 拥有数为0
+		//巫女祝福: 7种 (攻击 防御 生命 闪避 命中 暴击 暴伤), 各5级, 每级加成 sWishStep, 升到n级消耗n个巫女之泪 (道具, 商店购买)
+		const int TEAR = 40010;
+		static readonly int[] sWishStep = { 0, 20, 10, 200, 1, 1, 1, 5 };
+		readonly int[] mWish = new int[8];
+		static int WishOpen(int _id) { return 1 + (_id - 1) * 5; }
 		public J Witchwish()
 		{
-			return new J { { "num", 0 }, { "ts", Enumerable.Range(1, 7).Select(_i => new J { { "id", _i }, { "lv", 0 }, { "addvals", "1,2,3,4,5" }, { "costs", "10,20,30,40,50" }, { "openlv", 8 + _i * 2 } }).ToList() } };
+			return new J { { "num", Count(bag, TEAR) }, { "ts", Enumerable.Range(1, 7).Select(_i => new J { { "id", _i }, { "lv", mWish[_i] },
+				{ "addvals", string.Join(",", Enumerable.Range(1, 5).Select(_l => _l * sWishStep[_i])) }, { "costs", "1,2,3,4,5" }, { "openlv", WishOpen(_i) } }).ToList() } };
+		}
+		J Wish(int _id)
+		{
+			if (_id < 1 || _id > 7 || lv < WishOpen(_id)) return Fail("还没有开启");
+			if (mWish[_id] >= 5) return Fail("已经是最高等级");
+			if (!PayItem(TEAR, mWish[_id] + 1)) return Fail("巫女之泪不足");
+			mWish[_id]++;
+			return Ok("witchwish", Witchwish());
 		}
 	}
 }

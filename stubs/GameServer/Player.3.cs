@@ -62,6 +62,12 @@ namespace GameServer
 			mStageTaken.Add(_i);
 			return Ok("stageaward", StageAward(), "receive", tReceive);
 		}
+		//试炼塔的提示: 爬得最高的玩家
+		static string TowerTips()
+		{
+			Player p = all.Values.OrderByDescending(_p => _p.mTowerH).First();
+			return p.mTowerH == 0 ? "" : p.name + " 已通过试炼塔第" + p.mTowerH % 100000 / 100 + "层第" + p.mTowerH % 100 + "关！";
+		}
 		J TowerRank()
 		{
 			List<Player> tList = all.Values.Where(_p => _p.mTowerH > 0).OrderByDescending(_p => _p.mTowerH).ToList();
@@ -109,17 +115,20 @@ namespace GameServer
 		}
 		#endregion
 
-		#region 商店: 荣誉商品 (j4) 与幻神石商品 (j5), j6 买体力
+		#region 商店: 荣誉商品 (j4) 与幻神石商品 (j5), j6 买体力; 巫女之泪每天按VIP限购
+		int mTearBuy;
+		long mTearDay;
+		int TearsLeft { get { if (mTearDay != Now / 86400) { mTearDay = Now / 86400; mTearBuy = 0; } return Math.Max(0, Data.I(Vip, "waterBuyNum") - mTearBuy); } }
 		J HonorShop()
 		{
-			List<J> tGems = data.Rows("DB", "SELECT * FROM config_item WHERE buyPrice>0 ORDER BY id").Select(_r => new J { { "id", Data.I(_r, "id") }, { "kind", Data.I(_r, "id") }, { "num", 1 }, { "price", Data.I(_r, "buyPrice") }, { "cnt", -1 } }).ToList();
+			List<J> tGems = data.Rows("DB", "SELECT * FROM config_item WHERE buyPrice>0 ORDER BY id").Select(_r => new J { { "id", Data.I(_r, "id") }, { "kind", Data.I(_r, "id") }, { "num", 1 }, { "price", Data.I(_r, "buyPrice") }, { "cnt", Data.I(_r, "id") == TEAR ? TearsLeft : -1 } }).ToList();
 			List<J> tHonor = new List<J>();
 			foreach (var r in data.Rows("DB", "SELECT * FROM config_pvp ORDER BY id"))
 			{
 				int tKind = Data.I(r, "bossId");
 				tHonor.Add(new J { { "id", tKind }, { "kind", tKind }, { "num", 1 }, { "price", 200 * Data.I(data.Base(tKind), "star") }, { "cnt", kinds.Contains(tKind) ? 0 : 1 } });
 			}
-			tHonor.AddRange(tGems.Select(_g => new J { { "id", (int)_g["id"] }, { "kind", (int)_g["kind"] }, { "num", 1 }, { "price", (int)_g["price"] * 5 }, { "cnt", -1 } }));
+			tHonor.AddRange(tGems.Select(_g => new J { { "id", (int)_g["id"] }, { "kind", (int)_g["kind"] }, { "num", 1 }, { "price", (int)_g["price"] * 5 }, { "cnt", _g["cnt"] } }));
 			return new J { { "ts", tHonor }, { "gs", tGems } };
 		}
 		J ShopBuy(bool _honor, int _id)
@@ -129,6 +138,7 @@ namespace GameServer
 			int tPrice = (int)tItem["price"];
 			if (_honor ? honor < tPrice : g < tPrice) return Fail(_honor ? "荣誉不足" : "幻神石不足");
 			if (_honor) honor -= tPrice; else PayGem(tPrice);
+			if ((int)tItem["kind"] == TEAR) mTearBuy++;
 			J tReceive = new J();
 			Grant((int)tItem["kind"], (int)tItem["num"], tReceive);
 			return Ok("honorshop", HonorShop(), "receive", tReceive);
@@ -153,7 +163,7 @@ namespace GameServer
 			mMagic = new List<J>();
 			List<int> tKinds = SummonPool(3, 4, 0);
 			var tRunes = data.Rows("DB", "SELECT id FROM config_rune");
-			var tItems = data.Rows("DB", "SELECT * FROM config_item WHERE buyPrice>0");
+			var tItems = data.Rows("DB", "SELECT * FROM config_item WHERE buyPrice>0 AND sellPrice>0");
 			for (int k = 1; k <= mMagicOpen; k++)
 			{
 				J m = new J { { "i", k }, { "flag", 0 }, { "ctype", 2 }, { "num", 1 }, { "reel", 0 } };
@@ -393,7 +403,8 @@ namespace GameServer
 			J t = TaskItems(_type).FirstOrDefault(_t => (int)_t["id"] == _id);
 			if (t == null || (int)t["flag"] != 1) return Fail("任务还没有完成");
 			mTaskTaken.Add(_id);
-			J tAnswer = Ok("receive", GrantAll(Data.S(data.Row("DB", "config_task", "id", _id), "award")));
+			GrantAll(Data.S(data.Row("DB", "config_task", "id", _id), "award"));
+			J tAnswer = Ok();
 			foreach (var kv in Tasks(_type)) tAnswer[kv.Key] = kv.Value;
 			return tAnswer;
 		}

@@ -278,6 +278,7 @@ namespace GameServer
 		public bool PayItem(int _id, int _n)
 		{
 			if (Count(bag, _id) < _n) return false;
+			if (_n <= 0) return true;
 			bag[_id] -= _n;
 			if (bag[_id] == 0) bag.Remove(_id);
 			return true;

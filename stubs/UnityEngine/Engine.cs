@@ -70,14 +70,7 @@ namespace UnityEngine
 				Call(tInv.mOwner, tInv.mMethod, null);
 			}
 			CallAll("LateUpdate");
-			foreach (KeyValuePair<Object, float> tPair in sDestroys.ToArray())
-			{
-				if (tPair.Value > Time.time) continue;
-				sDestroys.Remove(tPair);
-				if (tPair.Key) tPair.Key.DestroyNow();
-			}
-			sBehaviours.RemoveAll(_b => _b.mDestroyed);
-			sCoroutines.RemoveAll(_c => _c.mDone);
+			// 场景在帧末载入; 载入时 Awake 里销毁的, 本帧末就销毁(不再 Start)
 			foreach (AsyncOperation tOp in sSceneLoads.ToArray())
 			{
 				if (tOp.mProgress < 0.9f) tOp.mProgress = Math.Min(0.9f, tOp.mProgress + 0.3f);
@@ -89,6 +82,14 @@ namespace UnityEngine
 					tOp.mIsDone = true;
 				}
 			}
+			foreach (KeyValuePair<Object, float> tPair in sDestroys.ToArray())
+			{
+				if (tPair.Value > Time.time) continue;
+				sDestroys.Remove(tPair);
+				if (tPair.Key) tPair.Key.DestroyNow();
+			}
+			sBehaviours.RemoveAll(_b => _b.mDestroyed);
+			sCoroutines.RemoveAll(_c => _c.mDone);
 		}
 
 		internal static void QueueLoad(AsyncOperation _op) { sSceneLoads.Add(_op); }
