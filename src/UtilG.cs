@@ -19,7 +19,7 @@ using mivitia.VeldeTor;
 public static class UtilG
 {
 	public const string LAYER_UI = "Layer_UI";
-	private static bool isBoolDebugLog = true;
+	private static bool isBoolDebugLog = false;
 	
 	public static T Destory<T>(this T _t) where T : RgView
 	{

@@ -4,24 +4,17 @@ using mivitia.VeldeTor;
 using UnityEngine;
 using Xunit;
 
+// J16-J25: the pets' jobs from the home screen (feeding, evolving, fusing, exchanging, runes, essences, collection, storehouse, team).
 public class PetTests
 {
-	// Taps the _i-th active GameObject of that name (lists of pet icons share one name).
-	static void TapAt(string _name, int _i)
+	// Taps what carries this in its listener (a pet's icon carries the pet, a rune's the rune), as a player picks it out of a list.
+	static void TapFor(System.Func<object, bool> _param)
 	{
-		Player.Active().Where(_g => _g.name == _name && _g.GetComponent<Collider>() != null)
-			.ElementAt(_i).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		Engine.Frame();
-	}
-
-	// Taps the icon of this pet (its listener carries the pet), as a player picks it out of a list.
-	static void TapPet(int _id)
-	{
-		Player.Active().Last(_g => _g.name == "head_bg" && _g.GetComponent<UIEventListener>() != null
-			&& _g.GetComponent<UIEventListener>().parameter is List<object> _l && _l.Count > 2 && _l[2] is RDUnit _u && _u.id == _id)
+		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _param(_g.GetComponent<UIEventListener>().parameter))
 			.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Engine.Frame();
 	}
+	static void TapPet(int _id) { TapFor(_p => _p is List<object> _l && _l.Count > 2 && _l[2] is RDUnit _u && _u.id == _id); }
 
 	// Taps the button that shows this text sprite (many buttons share the name bg_3).
 	static void TapLabel(string _text)
@@ -32,6 +25,19 @@ public class PetTests
 		Engine.Frame();
 	}
 
+	// 御神坛兑换: 按下列表第一格选中(同时弹出的卡片点掉), 再兑换并确认
+	static void ExchangeFirst()
+	{
+		Game.Until(() => Game.Can("bg_white") && Dt.inst.dConvert != null);
+		GameObject tCell = Player.Active().First(_g => _g.name == "bg_white" && _g.GetComponent<UIEventListener>() != null && _g.GetComponent<UIEventListener>().parameter is List<object>);
+		tCell.SendMessage("OnPress", true);
+		tCell.SendMessage("OnPress", false);
+		Game.Tap("btnSure");
+		TapLabel("duihuan_1");
+		Game.Tap("btnSure");
+	}
+
+	// From the home screen: closes the activity notice, taps the building, then its ring menu's item.
 	static void Open(string _build, string _item)
 	{
 		Game.Tap("close_btn");
@@ -49,8 +55,8 @@ public class PetTests
 		{
 			Game.Home(_p => _p.AddPet(_p.pets[0].ki));
 			Open("Strength", "home_btn_shishenqianghua");
-			TapAt("head_bg", 0);
-			TapAt("head_bg", 1);
+			TapPet(Dt.inst.dPetTest.unitList[0].id);
+			TapPet(Dt.inst.dPetTest.unitList[1].id);
 			Game.Tap("bg_3");
 			Game.Until(() => Game.Shows("Lv.2"));
 			Assert.Single(Dt.inst.dPetTest.unitList);
@@ -71,8 +77,9 @@ public class PetTests
 				_p.bag[50001] = 1;
 			});
 			Open("Strength", "home_btn_shishenjinhua");
-			TapAt("head_bg", 0);
-			TapAt("head_bg", 1);
+			TapPet(Dt.inst.dPetTest.unitList[0].id);
+			TapPet(Dt.inst.dPetTest.unitList[1].id);
+			Assert.True(Game.Shows("进化费用 | 1000"), Player.Look());
 			Game.Tap("bg_3");
 			Game.Tap("btnSure");
 			//进化后的卡片: 2星的等级上限 25
@@ -80,6 +87,7 @@ public class PetTests
 			Assert.Single(Dt.inst.dPetTest.unitList);
 			Assert.Equal(2, Dt.inst.dPetTest.unitList[0].star);
 			Assert.Equal(0, Dt.inst.dCub.dan);
+			Assert.Equal(10000 - 1000, Dt.inst.dCub.s);
 		});
 	}
 
@@ -90,15 +98,8 @@ public class PetTests
 		{
 			Game.Home(_p => { _p.lv = 10; _p.s = 100000; _p.bag[40005] = 1200; });
 			Open("YuShenTan", "home_btn_shishenhuanxing");
-			Game.Until(() => Game.Can("bg_white") && Dt.inst.dConvert != null);
+			ExchangeFirst();
 			RDYuShenTan.CTs tItem = Dt.inst.dConvert.ts[0];
-			//兑换列表的格子按下即选中
-			GameObject tCell = Player.Active().First(_g => _g.name == "bg_white" && _g.GetComponent<UIEventListener>() != null && _g.GetComponent<UIEventListener>().parameter is List<object>);
-			tCell.SendMessage("OnPress", true);
-			tCell.SendMessage("OnPress", false);
-			Game.Tap("btnSure");
-			TapLabel("duihuan_1");
-			Game.Tap("btnSure");
 			Game.Until(() => Dt.inst.dConvert.ts[0].flag == 1);
 			RDUnit tPet = Dt.inst.dPetTest.unitList.Last();
 			Assert.Equal(tItem.iid, tPet.kindId);
@@ -113,49 +114,177 @@ public class PetTests
 	}
 
 	[Fact]
-	public void ServerScratch()
-	{
-		if (GameServer.Player.data == null) GameServer.Player.data = new GameServer.Data(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "data"));
-		var p = new GameServer.Player("1", "xx");
-		p.pets[0].lv = GameServer.Player.PetMaxLv(p.pets[0]);
-		var m = p.AddPet(p.pets[0].ki);
-		p.bag[50001] = 1;
-		var q = new GameServer.Server.Q(); q["a"] = p.pets[0].i + ""; q["b"] = m.i + "";
-		try { var r = p.Action("e2", q); L(Newtonsoft.Json.JsonConvert.SerializeObject(r).Substring(0, 300)); } catch (System.Exception e) { L(e.ToString()); }
-	}
-
-	static void L(string _s) { System.IO.File.AppendAllText("/tmp/pj9b/log.txt", _s + "\n"); }
-	[Fact]
-	public void Explore()
+	public void J20_ARuneIsSetStrengthenedRemovedAndSold()
 	{
 		Game.Run(() =>
 		{
-			Game.Home(p => {
-				p.lv = 12; p.g = 5000; p.s = 500000;
-				foreach (int k in GameServer.Player.SummonPool(1, 3, 0).Take(8)) p.AddPet(k);
-				foreach (int k in GameServer.Player.SummonPool(1, 1, 0).Take(3)) p.AddPet(k);
-				foreach (int k in GameServer.Player.SummonPool(3, 5, 0).Take(3)) p.AddPet(k);
-				p.bag[50001] = 20; p.bag[50002] = 20; p.bag[40005] = 5000; p.bag[40011] = 5;
-				foreach (var r in GameServer.Player.data.Rows("DB", "SELECT id FROM config_essence")) p.essence[GameServer.Data.I(r, "id")] = 50;
-				foreach (var r in GameServer.Player.data.Rows("DB", "SELECT id FROM config_rune").Take(4)) p.AddRune(GameServer.Data.I(r, "id"));
-				foreach (var q in p.pets) q.lv = GameServer.Player.PetMaxLv(q);
-			});
-			foreach (string tLine in System.IO.File.ReadAllLines("/tmp/pj9b/cmds.txt"))
+			Game.Home(_p => { _p.AddRune(GameServer.Data.I(GameServer.Player.data.Rows("DB", "SELECT id FROM config_rune")[0], "id")); _p.strenstone = 1; });
+			RDRune tRune = Dt.inst.dRune.runeList[0];
+			System.Func<object, bool> tIsRune = _r => _r is RDRune _x && _x.id == tRune.id;
+			Game.Tap("close_btn");
+			Engine.RunSeconds(1f);
+			Game.Tap("home_btn_shishen");
+			Game.Until(() => Game.Can("btnRuneBag"));
+			RDUnit tPet = Dt.inst.dPetTest.unitList.Find(_u => _u.id == UI.instance.uMain.uWinPet.selectUnitID);
+			Game.Tap("btnRuneBag");
+			TapFor(tIsRune);
+			Game.Tap("btnMount");
+			Game.Tap("btnSure");
+			Game.Until(() => Dt.inst.dRune == null || Dt.inst.dRune.runeList.Count == 0);
+			System.Func<RDRune> tOn = () => Dt.inst.dPetTest.unitList.Find(_u => _u.id == tPet.id).runeList.Find(_r => _r.id == tRune.id);
+			Assert.NotNull(tOn());
+			TapFor(tIsRune);
+			Game.Tap("btnStrength");
+			Game.Tap("btnDoStrength");
+			Game.Until(() => tOn().strenLv == 1);
+			Assert.Equal(0, Dt.inst.dCub.strenstone);
+			int tCoins = Dt.inst.dCub.s;
+			TapFor(tIsRune);
+			Game.Tap("btnUnmount");
+			Game.Tap("btnSure");
+			Game.Until(() => Dt.inst.dRune != null && Dt.inst.dRune.runeList.Count == 1);
+			Assert.Null(tOn());
+			Assert.Equal(tCoins - tRune.removePrice, Dt.inst.dCub.s);
+			TapFor(tIsRune);
+			Game.Tap("btnSell");
+			Game.Tap("btnSure");
+			Game.Until(() => Dt.inst.dRune == null || Dt.inst.dRune.runeList.Count == 0);
+			Assert.Equal(tCoins - tRune.removePrice + tRune.salePrice, Dt.inst.dCub.s);
+		});
+	}
+
+	[Fact]
+	public void J21_FiveLowEssencesConvertIntoOneOfTheNextLevel()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => _p.essence[3011] = 5);
+			Open("Hospital", "home_btn_gouyuqianghua");
+			Game.Until(() => Game.Can("icon_ess_1_1"));
+			Game.Tap("icon_ess_1_1");
+			Game.Tap("bg_5");
+			Game.Tap("btnSure");
+			//魔勾玉一行: 初级 x0, 中级 x1, 高级 x0
+			Game.Until(() => Game.Shows("魔力勾玉 | x0 | x1 | x0"), 10f);
+			Assert.Equal(10000 - 500, Dt.inst.dCub.s);
+		});
+	}
+
+	[Fact]
+	public void J22_TheCollectionCountsEveryKindEverOwnedEvenOnceReleased()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => _p.pets.Remove(_p.AddPet(GameServer.Player.SummonPool(3, 3, 0).First(_k => _k != _p.pets[0].ki))));
+			Assert.Single(Dt.inst.dPetTest.unitList);
+			Game.Tap("close_btn");
+			Engine.RunSeconds(1f);
+			Game.Tap("home_btn_shishen");
+			Game.Until(() => Game.Can("bg_5"));
+			TapLabel("tujian");
+			Game.Until(() => Game.Shows("[ffff00](2/"));
+		});
+	}
+
+	[Fact]
+	public void J23_TheStorehouseListsTheBagAndDescribesATappedItem()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => _p.bag[50001] = 3);
+			Open("Hospital", "home_btn_cangku");
+			Game.Until(() => Game.Can("btnItem1"));
+			Assert.True(Game.Shows("x3") && !Game.Can("btnItem2"), Player.Look());
+			Game.Tap("btnItem1");
+			Game.Until(() => Game.Shows("式神进化的材料"));
+		});
+	}
+
+	[Fact]
+	public void J25_AFriendsHelperJoinsTheTeamAndEarnsFriendshipPoints()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p =>
 			{
-				string[] a = tLine.Split(' ');
-				try {
-				switch (a[0])
-				{
-					case "tap": Game.Tap(a[1]); break;
-					case "tapi": { var l = Player.Active().Where(g => g.name == a[1] && g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled).ToList(); L("n=" + l.Count); l[int.Parse(a[2])].SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Engine.Frame(); break; }
-					case "press": { var l = Player.Active().Where(g => g.name == a[1] && g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled).ToList(); L("n=" + l.Count); l[int.Parse(a[2])].SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver); Engine.Frame(); l[int.Parse(a[2])].SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); Engine.Frame(); break; }
-					case "tapl": TapLabel(a[1]); break;
-					case "wait": Engine.RunSeconds(float.Parse(a[1])); break;
-					case "look": L("---- " + tLine + "\n" + Player.Look()); break;
-					case "dt": L("cub g=" + Dt.inst.dCub.g + " s=" + Dt.inst.dCub.s + " l=" + Dt.inst.dCub.l + " pets=" + Dt.inst.dPetTest.unitList.Count); break;
-				}
-				} catch (System.Exception e) { L("ERR " + tLine + " " + e.Message); }
-			}
+				GameServer.Player tFriend = new GameServer.Player("f" + _p.uid, "友" + _p.uid);
+				GameServer.Player.all[tFriend.uid] = tFriend;
+				_p.friends.Add(tFriend.uid);
+			});
+			Game.Tap("close_btn");
+			Game.Tap("EHomeScene");
+			Game.Until(() => Game.Can("home_btn_zhandou"));
+			Game.Tap("home_btn_zhandou");
+			Game.Until(() => Game.Can("map_block_1"));
+			Game.Tap("map_block_1");
+			Game.Until(() => Game.Can("btnFight1"));
+			Game.Tap("btnFight1");
+			Game.Until(() => Dt.inst.dFriendPet != null && Game.Shows("友"));
+			RDUnit tMine = Dt.inst.dPetTest.unitList[0], tHelper = Dt.inst.dFriendPet[0].unit;
+			TapFor(_o => _o is object[] _a && _a[1] == tMine);
+			TapFor(_o => _o is object[] _a && _a[1] == tHelper);
+			TapLabel("zhenxing_2");
+			Game.Until(() => Game.Shows("近战") && Game.Shows("远程"));
+			Player.Active().First(_g => _g.name == "close_btn" && _g.transform.IsChildOf(UI.instance.uMain.uWinFormation.mWinFormation.tf)).SendMessage("OnClick");
+			Engine.Frame();
+			Assert.Null(UI.instance.uMain.uWinFormation);
+			Game.Tap("bg_5");
+			Game.Until(() => Dt.inst.dCub.frd == 15);
+			Assert.Equal(new[] { tMine.id, tHelper.id }, Dt.inst.chooseFightTeamer.Select(_u => _u.id));
+			Assert.Contains(tHelper, Dt.inst.chooseFightTeamer);
+		});
+	}
+
+	[Fact]
+	public void J16_ALockedPetIsNoFoodAndFeedingNeedsTheCoins()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.s = 0; _p.AddPet(_p.pets[0].ki).locked = 1; _p.AddPet(_p.pets[0].ki); });
+			Open("Strength", "home_btn_shishenqianghua");
+			List<RDUnit> tPets = Dt.inst.dPetTest.unitList;
+			TapPet(tPets.Find(_u => _u.leader).id);
+			TapPet(tPets.Find(_u => _u.locked && !_u.leader).id);
+			Assert.Single(UI.instance.uMain.uWinStrength.strengthUnitList);
+			TapPet(tPets.Find(_u => !_u.locked && !_u.leader).id);
+			Assert.Equal(2, UI.instance.uMain.uWinStrength.strengthUnitList.Count);
+			Game.Tap("bg_3");
+			Game.Until(() => Game.Shows("铜币[-]不足！"));
+			Engine.RunSeconds(2f);
+			Assert.Equal(3, Dt.inst.dPetTest.unitList.Count);
+		});
+	}
+
+	[Fact]
+	public void J17_WithoutTheEvolutionPillTheServerRefusesAndThePetsStay()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.pets[0].lv = GameServer.Player.PetMaxLv(_p.pets[0]); _p.AddPet(_p.pets[0].ki); });
+			Open("Strength", "home_btn_shishenjinhua");
+			TapPet(Dt.inst.dPetTest.unitList[0].id);
+			TapPet(Dt.inst.dPetTest.unitList[1].id);
+			Game.Tap("bg_3");
+			Game.Tap("btnSure");
+			Engine.RunSeconds(3f);
+			Assert.Equal(2, Dt.inst.dPetTest.unitList.Count);
+			Assert.All(Dt.inst.dPetTest.unitList, _u => Assert.Equal(1, _u.star));
+			Assert.Equal(10000, Dt.inst.dCub.s);
+		});
+	}
+
+	[Fact]
+	public void J19_AFullPetBoxRefusesTheExchangeAndKeepsTheStones()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.lv = 10; _p.bag[40005] = 1200; _p.slot = 1; });
+			Open("YuShenTan", "home_btn_shishenhuanxing");
+			ExchangeFirst();
+			Game.Until(() => Game.Shows("式神栏位已满"));
+			Assert.Equal(0, Dt.inst.dConvert.ts[0].flag);
+			Assert.Single(Dt.inst.dPetTest.unitList);
+			Assert.True(Game.Shows("剩余：       1200"), Player.Look());
 		});
 	}
 }

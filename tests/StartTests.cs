@@ -82,17 +82,6 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J08_NewRoleReachesTheHomeScreenWithItsName()
-	{
-		Game.Run(() =>
-		{
-			Game.Home();
-			Assert.True(Game.Shows(Dt.inst.dPlayerName), Player.Look());
-			Assert.Equal(Dt.inst.dPlayerName, Dt.inst.dCub.n);
-		});
-	}
-
-	[Fact]
 	public void J03_UpdateWritesCfAndDbsThenRepairsADamagedDb()
 	{
 		Game.Run(() =>
@@ -187,6 +176,19 @@ public class StartTests
 			Game.Until(() => Game.Can("sanzi"));
 			Assert.Equal(Environment.GetEnvironmentVariable("RG_SERVER_URL"), Dt.inst.dServerURL);
 			Assert.Equal("本地服", Dt.inst.dServerName);
+		});
+	}
+
+	[Fact]
+	public void J08_NewRoleReachesTheHomeScreenWithItsName()
+	{
+		Game.Run(() =>
+		{
+			Game.Home();
+			Assert.True(Game.Shows(Dt.inst.dPlayerName), Player.Look());
+			Assert.Equal(Dt.inst.dPlayerName, Dt.inst.dCub.n);
+			//等级、银币与村子的建筑
+			Assert.True(Game.Shows("| " + Dt.inst.dCub.l + " |") && Game.Shows("| " + Dt.inst.dCub.s + " |") && Game.Shows("神殿 Lv.1"));
 		});
 	}
 

@@ -146,7 +146,7 @@ namespace GameServer
 				case "h1": return Compound(tA);
 				case "c1": return SummonDraw(tA, _q.I("c") == 1 ? 10 : 1);
 				case "h2": return PubDraw();
-				case "f3": case "f4": return PreFight(tA, _q.I("c") > 0 && _key == "f3" ? _q.I("c") : 1, _q.S("b"));
+				case "f3": case "f4": return PreFight(tA, _q.I("c") > 0 && _key == "f3" ? _q.I("c") : 1, _q.S("b"), _q.S("fid"));
 				case "f6": return Sweep(tA, Math.Max(1, _q.I("c")), _q.S("b"));
 				case "f1": case "f2": return FightEnd(_q.I("r") == 1, tA, _q.S("d"), _q.S("drop"));
 				case "g2": return PvpRefresh();
@@ -379,6 +379,7 @@ namespace GameServer
 			Convert();
 			J c = mConvert.FirstOrDefault(_c => (int)_c["id"] == _id);
 			if (c == null || (int)c["flag"] == 1) return Fail("已经兑换过了");
+			if ((int)c["kind"] == 2 && pets.Count + (int)c["gnum"] > slot) return Fail("式神栏位已满");
 			if (!PayItem(40005, (int)c["nnum"])) return Fail("记忆石不足");
 			c["flag"] = 1;
 			J tReceive = new J();
@@ -549,7 +550,8 @@ namespace GameServer
 
 		#region 战斗: f3/f4 开战, f1/f2 结果, f6 扫荡
 		int mFightLevel, mFightTimes;
-		J PreFight(int _level, int _times, string _units)
+		//_fid: 助战的玩家, 好友的给15友情点, 陌生人的给10
+		J PreFight(int _level, int _times, string _units, string _fid)
 		{
 			var l = data.Level(_level);
 			if (l == null || !Unlocked(_level)) return Fail("关卡还没有开启");
@@ -558,6 +560,7 @@ namespace GameServer
 			int tPower = Data.I(l, "power") * _times;
 			if (P < tPower) return Fail("体力不足");
 			P -= tPower;
+			if (Other(_fid) != null) frd += friends.Contains(_fid) ? 15 : 10;
 			mFightLevel = _level;
 			mFightTimes = _times;
 			return Ok("mcid", FixedAward(l, _times), "overnum", _level + "," + Tries(_level));
@@ -657,11 +660,13 @@ namespace GameServer
 				{ "id", p.uid }, { "name", p.name }, { "lv", p.lv }, { "point", p.mPvpPoint }, { "rank", ++k }, { "ranking", k }, { "headid", p.img } }).ToList() } };
 		}
 		int Rank() { return all.Values.Count(_p => _p.mPvpPoint > mPvpPoint) + 1; }
+		//段位 (1 青铜 .. 14 神话): 积分达到的最高一档周奖励, config_pvp_weekly_award 的 id 为 15 - 段位
+		int Tier() { return 15 - Data.I(data.Rows("DB", "SELECT id, point FROM config_pvp_weekly_award ORDER BY id").First(_r => Data.I(_r, "point") <= mPvpPoint), "id"); }
 		J PvpSys() { return new J { { "ts", data.Rows("DB", "SELECT * FROM config_pvp ORDER BY id").Where(_r => Data.I(_r, "unlockedLv") <= lv).Select(_r => new J { { "id", Data.I(_r, "bossId") }, { "pid", Data.Ints(Data.S(_r, "teamList"), ';')[0] }, { "time", 0 } }).ToList() } }; }
 		J Pvp()
 		{
 			return new J {
-				{ "star", mStreak }, { "point", mPvpPoint }, { "rank", Rank() }, { "ranktime", (int)(604800 - Now % 604800) }, { "acost", 1 }, { "bcost", 1 }, { "cd", 0 },
+				{ "star", Tier() }, { "point", mPvpPoint }, { "rank", Rank() }, { "ranktime", (int)(604800 - Now % 604800) }, { "acost", 1 }, { "bcost", 1 }, { "cd", 0 },
 				{ "pvprank", PvpRank() }, { "pvpuser", PvpUser() }, { "pvpsys", PvpSys() }, { "pvprecord", new J { { "ts", mRecord } } },
 			};
 		}

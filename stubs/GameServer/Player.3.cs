@@ -77,7 +77,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region 符文 (御守): i1 镶嵌, i2 卸下 (花费 removePrice), i3 强化, i4 出售
+		#region 符文 (御守): i1 镶嵌, i2 卸下 (花费 removePrice), i3 强化 (消耗1个强化石), i4 出售
 		J RuneAction(string _key, int _pet, int _rune)
 		{
 			Rune r = runes.FirstOrDefault(_r => _r.id == _rune);
@@ -98,7 +98,8 @@ namespace GameServer
 					return Ok("pet", Pets(), "rune", Runes(), "receive", new J { { "pet", new List<J> { PetJson(p) } } });
 				case "i3":
 					if (r.strenlv >= 15) return Fail("已经强化到最高");
-					if (!PayCoin(Data.I(c, "salePrice") * (r.strenlv + 1))) return Fail("铜币不足");
+					if (strenstone < 1) return Fail("强化石不足");
+					strenstone--;
 					bool tOk = rnd.Next(100) < 100 - r.strenlv * 6;
 					if (tOk) r.strenlv++;
 					Pet tOwner = FindPet(r.pet);

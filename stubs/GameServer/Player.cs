@@ -29,7 +29,7 @@ namespace GameServer
 
 		#region 状态
 		public string uid, usk, name;
-		public int img, lv = 1, exp, g = 300, s = 10000, frd, honor, v, paid, cost;
+		public int img, lv = 1, exp, g = 300, s = 10000, frd, honor, v, paid, cost, strenstone;
 		int mP, mPP = 10;
 		long mPAt = Now, mPPAt = Now;
 		public List<Pet> pets = new List<Pet>();
@@ -381,6 +381,9 @@ namespace GameServer
 		#region 主页数据
 		public int TipPub { get { return PubFree(); } }
 
+		//奖励列表 (f: 0未达成 1可领 2已领) 的提示: 有没领完的就显示, 数字为可领的个数
+		static string Tip(List<J> _list) { return _list.Any(_t => (int)_t["f"] != 2) ? "1," + _list.Count(_t => (int)_t["f"] == 1) : "0,0"; }
+
 		public J Cub()
 		{
 			J tTips = new J();
@@ -391,11 +394,20 @@ namespace GameServer
 			tTips["tip09"] = (invites.Count > 0 ? 1 : 0) + "," + invites.Count;
 			tTips["tip10"] = SignedToday ? "0,0" : "1,1";
 			for (int k = 1; k <= 3; k++) { int n = TaskReady(k); tTips["tip0" + k] = (n > 0 ? 1 : 0) + "," + n; }
+			//主页右侧图标: 还有可做的才显示, 数字为可领取的个数
+			Plutus();
+			tTips["tip07"] = mPlutusUsed < PlutusMax ? "1," + (PlutusMax - mPlutusUsed) : "0,0";
+			tTips["tip12"] = mFirstBag ? "0,0" : "1," + (paid > 0 ? 1 : 0);
+			tTips["tip15"] = Tip((List<J>)SaleSts(true)["ps"]);
+			tTips["tip16"] = Tip((List<J>)SaleSts(false)["ps"]);
+			tTips["tip18"] = Tip((List<J>)Dayline()["ts"]);
+			tTips["tip19"] = Tip((List<J>)Online()["ts"]);
+			tTips["tip25"] = Tip((List<J>)DailyPay()["ts"]);
 			int tP = P, tPP = PP;
 			return new J {
 				{ "i", uid }, { "n", name }, { "img", img }, { "l", lv }, { "e", exp + "/" + NeedExp(lv) }, { "p", tP + "/" + MaxP },
 				{ "t", tP < MaxP ? (int)(300 - (Now - mPAt)) : 0 }, { "pp", tPP + "/10" }, { "pt", tPP < 10 ? (int)(1800 - (Now - mPPAt)) : 0 },
-				{ "g", g }, { "s", s }, { "frd", frd }, { "pvp", honor }, { "v", v }, { "strenstone", 0 }, { "dan", Count(bag, 50001) }, { "dan2", Count(bag, 50002) },
+				{ "g", g }, { "s", s }, { "frd", frd }, { "pvp", honor }, { "v", v }, { "strenstone", strenstone }, { "dan", Count(bag, 50001) }, { "dan2", Count(bag, 50002) },
 				{ "clean", 0 }, { "aglory", 0 }, { "guildid", "" }, { "guildlvl", "" }, { "b", "" }, { "taskguide", TaskGuide() }, { "tips", tTips },
 				{ "pow", (double)Power() }, { "powmax", Power() }, { "cname", "" }, { "idfa", 0 }, { "md", "" }, { "pnum", 1 },
 			};
@@ -436,7 +448,7 @@ namespace GameServer
 			if (tRate <= 0) return new[] { 0, 0 };
 			long tSec = Now - _at;
 			int tHave = (int)Math.Min(tCap, tSec * tRate / 3600);
-			int tNext = tHave >= tCap ? 0 : (int)(3600 / tRate - tSec % (3600 / tRate));
+			int tNext = tHave >= tCap ? 0 : (int)Math.Ceiling((tHave + 1) * 3600.0 / tRate - tSec);
 			return new[] { tHave, tNext };
 		}
 		public J Csb()
