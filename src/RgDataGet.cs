@@ -1883,10 +1883,6 @@ namespace mivitia.VeldeTor
         {
             if (_data != null)
             {
-                if (_data.receive != null)
-                {
-                    ReceiveDataList(_data.receive, _data.mcid);
-                }
                 if (_actionCode == 1)
                 {
                     Dt.inst.dMailFrd = RD.Create<RDMail>(_data.mail);

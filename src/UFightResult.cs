@@ -1920,6 +1920,9 @@ namespace mivitia.VeldeTor {
                 mRt.RemoveFightResult();
 				mRt.UpdateInitial (false);
 				mRt.UpdateWinShiLianTa ();
+				if (Dt.inst.isWinOrLoser == World.Result.Win) {
+					mRt.uWinShiLianTa.AddSamllWin (7);
+				}
 
             }
             else

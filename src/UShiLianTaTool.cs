@@ -71,6 +71,9 @@ namespace mivitia.VeldeTor
 				tBg.SetWH(408,96);
 				tBg.SetAlpha(0.01f);
 				tBg.SetDragScroll(tMask.parent.tf,UIScrollView.Movement.Vertical,100,UIScrollView.DragEffect.MomentumAndSpring);
+				UIEventListener tLis = tBg.GetEventLis();
+				tLis.parameter = Dt.inst.dStageAward.ts[i].i;
+				tLis.onClick += GetJDAward;
 
 				RgContainer tAwardCont = SetOneMes(tCont, Dt.inst.dStageAward.ts[i].t,Dt.inst.dStageAward.ts[i].g, Dt.inst.dStageAward.ts[i].n);
 				tAwardCont.X = -157;
@@ -407,6 +410,7 @@ namespace mivitia.VeldeTor
 				UIEventListener tLis = tIcon.GetEventLis();
 				tLis.parameter = new object[]{i,tContBean};
 				tLis.onPress = ShowAward;
+				tLis.onClick = GetTGAward;
 			}
 
 			if(Dt.inst.dTower.il == 1)

@@ -79,7 +79,8 @@ namespace mivitia.VeldeTor
 			UtilUI.CreateColorCoverLayer(this, 1f);
 			
 			//在打开PVP、PVE界面后，把建筑物上的提示消除
-			EHomeScene.instance.mBuildDic[Cf.BuildEnum.JingJiChang].JJCUpdateIcon(false);
+			//战斗后返回时主城场景尚未载入
+			if (EHomeScene.instance != null) EHomeScene.instance.mBuildDic[Cf.BuildEnum.JingJiChang].JJCUpdateIcon(false);
 			
 			mWinPk = RgCreator.CreateContainer(this, "mWinPk", 0, 0, 0, 0);
 			mWinPk.SetPanel(false).depth = 3;

@@ -3,7 +3,8 @@ using mivitia.VeldeTor;
 using UnityEngine;
 using Xunit;
 
-// J28 a world-map level from the home screen to its result, J31 the fight the client computes frame by frame from the units.
+// J28 a world-map level from the home screen to its result, J31 the fight the client computes frame by frame from the units,
+// J29 a city stage, J30 a sweep, J32 the result's follow-ups, J38-J39 the trial tower.
 public class FightTests
 {
 	[Fact]
@@ -72,6 +73,144 @@ public class FightTests
 		});
 	}
 
+	[Fact]
+	public void J29_CityStageWonUsesATryAndOpensTheNextStage()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.lv = 5; _p.AddPet(400004).lv = 10; });
+			OpenCity();
+			Assert.True(Game.Shows("剩余挑战次数：[00ff00]3[-]"));
+			Game.Tap("bg_4");
+			Game.Until(() => Game.Can("bg_5"));
+			TapBeside("icon_400004", "head_frame");
+			Fight();
+			Assert.Equal(World.Result.Win, Dt.inst.isWinOrLoser);
+			Assert.Equal(300101, Dt.inst.dMapTest.cityList[0].cityDic[1].progress);
+			//回到城市: 第1关剩2次, 第2关可以打
+			Game.Until(() => Game.Can("home_btn_map"));
+			Game.Tap("home_btn_map");
+			Game.Until(() => Game.Shows("水之遗迹深处") && Game.Shows("剩余挑战次数：[00ff00]2[-]"));
+			Assert.Contains("cleared_1", Player.Look());
+			Assert.Contains("ready_1", Player.Look());
+		});
+	}
+
+	[Fact]
+	public void J29_CityStageWithNoTriesLeftSaysSoAndOpensNoTeam()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.lv = 5; while (_p.Tries(300101) > 0) _p.UseTry(300101); });
+			OpenCity();
+			Assert.True(Game.Shows("剩余挑战次数：[ff0000]0[-]"));
+			Game.Tap("bg_4");
+			Game.Until(() => Game.Shows("挑战次数不足"));
+			Engine.RunSeconds(1);
+			Assert.False(Game.Can("bg_5"));
+		});
+	}
+
+	[Fact]
+	public void J30_SweepOfAClearedLevelPaysStaminaAndShowsTheDrops()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => _p.progress[1] = 100107);
+			int tGold = Dt.inst.dCub.s, tGem = Dt.inst.dCub.g, tPower = int.Parse(Dt.inst.dCub.p.Split('/')[0]);
+			Home();
+			OpenBlock();
+			Game.Tap("btnSweep1");
+			Game.Until(() => Game.Can("bg_5"));
+			Assert.Contains("kaishisaodang", Player.Look());
+			TapBeside("icon_" + Dt.inst.dCub.img, "head_frame");
+			Game.Tap("bg_5");
+			Game.Until(() => UI.instance.uMain.uFightResult != null, 60f);
+			Assert.False(World.instance.inBattle);
+			Assert.Equal(tGold + 50, Dt.inst.dCub.s);
+			Assert.Equal(tGem + 1, Dt.inst.dCub.g);
+			//结算界面上滚动到所得的铜币与幻神石
+			Game.Until(() => Game.Shows("| 50 | 0 | 1 |"));
+			Assert.Equal(tPower - 5, int.Parse(Dt.inst.dCub.p.Split('/')[0]));
+		});
+	}
+
+	[Fact]
+	public void J32_ResultLeadsToRetryTheNextLevelAndHome()
+	{
+		Game.Run(() =>
+		{
+			//3级: 三场战斗的经验不够升级
+			Game.Home(_p => _p.lv = 3);
+			OpenLevel(1);
+			Game.Tap("head_frame");
+			Fight();
+			//再次挑战: 同一关的阵容界面
+			Game.Until(() => Game.Can("home_btn_map"));
+			TapBeside("chongxintiaozhan_1", "bg_3");
+			Game.Until(() => Game.Can("bg_5") && Game.Shows("翠绿森林1"));
+			Assert.Null(UI.instance.uMain.uFightResult);
+			Fight();
+			Assert.Equal(World.Result.Win, Dt.inst.isWinOrLoser);
+			//下一关
+			Game.Until(() => Game.Can("home_btn_map"));
+			TapBeside("xiayiguan_1", "bg_3");
+			Game.Until(() => Game.Can("bg_5") && Game.Shows("翠绿森林2"));
+			Fight();
+			Assert.Equal(100102, Dt.inst.dMapTest.mapList[0].blockDic[1].progress);
+			//回城
+			Game.Until(() => Game.Can("home_btn_map"));
+			Game.Tap("home_btn_huicheng");
+			Game.Until(() => Game.Can("Summon") && UI.instance.uMain.uFightResult == null && UI.instance.uMain.uWorldMap == null);
+		});
+	}
+
+	[Fact]
+	public void J38_TowerFloorWonOpensItsChestThatPaysTheRewardAndMovesOn()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.lv = 12; _p.AddPet(400004).lv = 20; });
+			int tGold = Dt.inst.dCub.s, tGem = Dt.inst.dCub.g;
+			OpenTower();
+			Assert.True(Game.Shows("个人最高层数：0-0"));
+			//试炼塔不问服务器, 本地检查后开战
+			Game.Tap("bg_4");
+			Game.Until(() => Game.Can("bg_5"));
+			TapBeside("icon_400004", "head_frame");
+			Fight();
+			Assert.Equal(World.Result.Win, Dt.inst.isWinOrLoser);
+			Assert.Equal(tGold, Dt.inst.dCub.s);
+			//回到塔里, 这一关的宝箱 (q1)
+			Game.Until(() => Game.Can("home_btn_map"));
+			Game.Tap("home_btn_map");
+			Game.Until(() => Game.Can("victory_baoxiang_1"));
+			Game.Tap("victory_baoxiang_1");
+			Game.Until(() => Dt.inst.dTower.c == 800102 && Dt.inst.dTower.h == 800101 && Game.Shows("x200"));
+			Assert.Equal(tGold + 200, Dt.inst.dCub.s);
+			Assert.Equal(tGem + 1, Dt.inst.dCub.g);
+		});
+	}
+
+	[Fact]
+	public void J39_TowerStageAwardsNeedTheFloorClearedAndTheRulesShow()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => _p.lv = 12);
+			OpenTower();
+			TapUnder("jieduanjiangli", "bg_80");
+			Game.Until(() => Game.Shows("通关 1-10 BOSS奖励") && Game.Shows("通关 3-10 BOSS奖励"));
+			//第1层没通过就领: q2 被拒, 列表不变
+			Player.Active().First(_g => _g.name == "bg_white" && _g.GetComponent<UIEventListener>() != null && Equals(_g.GetComponent<UIEventListener>().parameter, 800110)).SendMessage("OnClick");
+			Game.Until(() => Game.Shows("还没有通过这一层"));
+			Assert.Equal(3, Dt.inst.dStageAward.ts.Count(_t => _t.t == 2));
+			//规则
+			TapUnder("guize", "bg_80");
+			Game.Until(() => Game.Shows("试炼塔规则") && Game.Shows("试炼塔一共十五层"));
+		});
+	}
+
 	//主城: 关掉活动公告, 地面菜单的"战斗"进世界地图
 	static void Home()
 	{
@@ -79,6 +218,26 @@ public class FightTests
 		Game.Tap("EHomeScene");
 		Game.Until(() => Game.Can("home_btn_zhandou"));
 		Game.Tap("home_btn_zhandou");
+	}
+
+	static void OpenCity()
+	{
+		Home();
+		Game.Until(() => Game.Can("map_city_1"));
+		Game.Tap("map_city_1");
+		Game.Until(() => Game.Can("bg_4"));
+	}
+
+	//主城: 试炼塔的环形菜单进塔 (tower)
+	static void OpenTower()
+	{
+		Game.Until(() => UI.instance.uMain.uWinActivityNotice != null);
+		Game.Tap("close_btn");
+		Game.Until(() => !UI.instance.uMain.uHomeMenu.isMoving);
+		Game.Tap("ShiLianTa");
+		Game.Until(() => Game.Can("home_btn_shilianta"));
+		Game.Tap("home_btn_shilianta");
+		Game.Until(() => UI.instance.uMain.uWinShiLianTa != null && Game.Can("bg_4"));
 	}
 
 	static void OpenBlock()
@@ -104,6 +263,14 @@ public class FightTests
 		Game.Until(() => Player.Active().Any(_g => _g.name == "fight_btn_zidong"));
 		if (!Dt.inst.cachedFightAutoState) TapBeside("fight_btn_zidong", "fight_btn_bg_white");
 		Game.Until(() => UI.instance.uMain.uFightResult != null, 300f);
+	}
+
+	//点文字 _text 底下的按钮 _name (同一处的几个按钮同名时)
+	static void TapUnder(string _text, string _name)
+	{
+		Vector3 tAt = Player.Active().First(_g => _g.name == _text).transform.localPosition;
+		Player.Active().First(_g => _g.name == _name && _g.transform.localPosition == tAt).SendMessage("OnClick");
+		Engine.Frame();
 	}
 
 	//点名为 _name 且与 _sibling 同属一个父物体的按钮 (如某只式神头像的框)

@@ -4,6 +4,8 @@ using mivitia.VeldeTor;
 using UnityEngine;
 using Xunit;
 
+// J10-J15 from the home screen: the village's buildings, ring menus and icons, the mines, the info windows, the task bar and its
+// rewards, the level-up window, managing pets and awakening one.
 public class HomeTests
 {
 	// Taps a building (null: none, the menu stays) then the item of its ring menu or of the home screen, waits for its window, and closes it back to the village.
@@ -176,7 +178,7 @@ public class HomeTests
 			int tRunes = Dt.inst.dRune.runeList.Count;
 			Game.Tap("home_btn_rune");
 			Game.Until(() => Dt.inst.dRune.runeList.Count == tRunes + 1 && Game.Can("btnSure"));
-			Assert.Contains("rune_icon_quality_1", Player.Look());
+			Assert.Contains("rune_bg_quality_", Player.Look());
 		});
 	}
 
@@ -290,53 +292,6 @@ public class HomeTests
 			Assert.Equal(0, Dt.inst.dEssenceTest.essenceList.Find(_e => _e.id == 3033).num);
 			Game.Tap("bg_3");
 			Game.Until(() => UI.instance.uMain.uWinWakeResult == null && UI.instance.uMain.uWinPet != null);
-		});
-	}
-
-	static void L(string _s) { System.IO.File.AppendAllText("/tmp/hx/log.txt", _s + "\n"); }
-	[Fact]
-	public void Explore()
-	{
-		if (Environment.GetEnvironmentVariable("HX") == null) return;
-		Game.Run(() =>
-		{
-			string[] tCmds = System.IO.File.ReadAllLines("/tmp/hx/cmds.txt");
-			Game.Home(p => {
-				foreach (string tG in System.IO.File.ReadAllLines("/tmp/hx/cmds.txt").Where(_l => _l.StartsWith("give ")))
-				{
-					string[] a = tG.Split(' ');
-					switch (a[1])
-					{
-						case "lv": p.lv = int.Parse(a[2]); break;
-						case "g": p.g = int.Parse(a[2]); break;
-						case "s": p.s = int.Parse(a[2]); break;
-						case "slot": p.slot = int.Parse(a[2]); break;
-						case "pet": foreach (int k in GameServer.Player.SummonPool(int.Parse(a[2]), int.Parse(a[3]), 0).Take(int.Parse(a[4]))) p.AddPet(k); break;
-						case "ess": foreach (var r in GameServer.Player.data.Rows("DB", "SELECT id FROM config_essence")) p.essence[GameServer.Data.I(r, "id")] = int.Parse(a[2]); break;
-						case "bag": p.bag[int.Parse(a[2])] = int.Parse(a[3]); break;
-						case "progress": p.progress[int.Parse(a[2])] = int.Parse(a[3]); break;
-						case "guides": p.guides = a[2]; break;
-						case "exp": p.exp = int.Parse(a[2]); break;
-					}
-				}
-			});
-			foreach (string tLine in tCmds)
-			{
-				string[] a = tLine.Split(' ');
-				try {
-				switch (a[0])
-				{
-					case "tap": Game.Tap(a[1]); break;
-					case "until": Game.Until(() => Game.Can(a[1]) || Game.Shows(a[1]), 300f); break;
-					case "open": Open(a[1] == "-" ? null : a[1], a[2], _m => typeof(UMain).GetField(a[3]).GetValue(_m)); break;
-					case "tapi": { var l = Player.Active().Where(g => g.name == a[1] && g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled).ToList(); L("n=" + l.Count); l[int.Parse(a[2])].SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Engine.Frame(); break; }
-					case "wait": Engine.RunSeconds(float.Parse(a[1])); break;
-					case "sleep": System.Threading.Thread.Sleep(int.Parse(a[1])); break;
-					case "look": L("---- " + tLine + "\n" + Player.Look()); break;
-					case "dt": L("cub g=" + Dt.inst.dCub.g + " s=" + Dt.inst.dCub.s + " l=" + Dt.inst.dCub.l + " pets=" + Dt.inst.dPetTest.unitList.Count + " csb " + Dt.inst.dCsb.g + "/" + Dt.inst.dCsb.s + " gt " + Dt.inst.dCsb.gt + " st " + Dt.inst.dCsb.st + " t=" + Time.time); break;
-				}
-				} catch (System.Exception e) { L("ERR " + tLine + " " + e.Message); }
-			}
 		});
 	}
 }

@@ -15,6 +15,14 @@ namespace GameServer
 		static readonly List<string> sRunning = new List<string>();
 		static int sChatId;
 
+		//开服公告; 本服原有的玩家向聊天打招呼, 第一位向每个新玩家申请好友
+		public static void Greet()
+		{
+			sRunning.Add("欢迎来到本服, 祝大家游戏愉快！");
+			foreach (Player p in all.Values) p.Chat(1, "大家好, 我是" + p.name);
+		}
+		public void Welcome() { Player f = all.Values.First(); if (f != this) invites.Add(f.uid); }
+
 		public static Player ByName(string _name) { return all.Values.FirstOrDefault(_p => _p.name == _name); }
 		Player Other(string _uid) { Player p; return all.TryGetValue(_uid ?? "", out p) && p != this ? p : null; }
 
@@ -91,7 +99,7 @@ namespace GameServer
 				case "plutus": return new J { { "plutus", Plutus() }, { "cub", Cub() } };
 				case "online": return new J { { "online", Online() } };
 				case "dayline": return new J { { "dayline", Dayline() } };
-				case "activitynews": return new J { { "activitynews", new J { { "ts", new List<J>() } } } };
+				case "activitynews": return new J { { "activitynews", ActivityNews() } };
 				case "paycard": return new J { { "paycard", new J { { "fs", new List<J>() } } } };
 				case "firstpaybag": return new J { { "firstpaybag", new J { { "f", mFirstBag ? 2 : paid > 0 ? 1 : 0 }, { "id", FIRST_BAG } } } };
 				case "growth": return new J { { "growth", Growth() } };
@@ -630,8 +638,15 @@ namespace GameServer
 			P -= Data.I(l, "power") * _times;
 			UseTry(_level);
 			List<J> tClean = new List<J>();
-			for (int k = 0; k < _times; k++) tClean.Add(new J { { "coid", k + 1 }, { "receive", GrantAll(FixedAward(l, 1)) } });
-			J tReceive = new J { { "pet", TeamExp(PetsOf(_units), Data.I(l, "awardExp") * _times, Data.I(l, "teamMax")) } };
+			J tReceive = new J();
+			for (int k = 0; k < _times; k++)
+			{
+				J tOne = GrantAll(FixedAward(l, 1));
+				tClean.Add(new J { { "coid", k + 1 }, { "receive", tOne } });
+				//receive 合计各次所得给结算界面显示 (式神与御守由客户端从 cleanout 里取)
+				foreach (var t in tOne) if (t.Value is int) Add(tReceive, t.Key, (int)t.Value); else if (t.Key != "pet" && t.Key != "rune") List(tReceive, t.Key).AddRange((List<J>)t.Value);
+			}
+			tReceive["pet"] = TeamExp(PetsOf(_units), Data.I(l, "awardExp") * _times, Data.I(l, "teamMax"));
 			int tLv = AddExp(Data.I(l, "awardExp") * _times);
 			J tAnswer = Ok("receive", tReceive, "cleanout", new J { { "ts", tClean } }, "bag", Bag(), "overnum", _level + "," + Tries(_level));
 			if (tLv > 0) tAnswer["lv"] = tLv;
@@ -644,14 +659,19 @@ namespace GameServer
 		List<string> mFoes = new List<string>();
 		readonly List<J> mRecord = new List<J>();
 		string mPvpFoe;
+		//本轮已击败的对手; 免费刷新后 10 分钟内再刷新要花幻神石
+		readonly HashSet<string> mBeaten = new HashSet<string>();
+		long mRfAt;
+		int WinHonor() { return 10 + Math.Min(mStreak + 1, 10) * 2; }
 
 		J PvpUser()
 		{
 			if (mFoes.Count == 0) mFoes = all.Keys.Where(_u => _u != uid).OrderBy(_u => rnd.Next()).Take(5).ToList();
+			//power: 一战所需的竞技券, atk: 0 为本轮已胜
 			List<J> tTs = mFoes.Where(all.ContainsKey).Select(_u => all[_u]).Select(f => new J {
-				{ "id", f.uid }, { "name", f.name }, { "lv", f.lv }, { "point", f.mPvpPoint }, { "headid", f.img }, { "honor", f.honor }, { "power", f.Power() }, { "atk", f.Power() },
+				{ "id", f.uid }, { "name", f.name }, { "lv", f.lv }, { "point", f.mPvpPoint }, { "headid", f.img }, { "honor", WinHonor() }, { "power", 1 }, { "atk", mBeaten.Contains(f.uid) ? 0 : 1 },
 			}).ToList();
-			return new J { { "cnt", mStreak }, { "bufftime", 0 }, { "rftime", 0 }, { "rfgold", 10 }, { "ts", tTs } };
+			return new J { { "cnt", mStreak }, { "bufftime", 0 }, { "rftime", Math.Max(0, mRfAt - Now) }, { "rfgold", 10 }, { "ts", tTs } };
 		}
 		J PvpRank()
 		{
@@ -672,8 +692,10 @@ namespace GameServer
 		}
 		J PvpRefresh()
 		{
-			if (!PayGem(10)) return Fail("幻神石不足");
+			if (mRfAt > Now && !PayGem(10)) return Fail("幻神石不足");
+			if (mRfAt <= Now) mRfAt = Now + 600;
 			mFoes.Clear();
+			mBeaten.Clear();
 			return Ok("pvpuser", PvpUser());
 		}
 		//g8 打NPC (消耗体力), g9/g10 打玩家与复仇 (消耗竞技券)
@@ -691,6 +713,7 @@ namespace GameServer
 				return Ok();
 			}
 			if (Other(_q.S("fid")) == null) return Fail("对手不存在");
+			if (_key == "g10" && !mRecord.Any(_r => (int)_r["rid"] == _q.I("a") && (int)_r["rev"] == -1)) return Fail("已经复仇过了");
 			if (PP < 1) return Fail("挑战券不足");
 			PP -= 1;
 			mPvpFoe = _q.S("fid");
@@ -720,13 +743,18 @@ namespace GameServer
 			int tPoint = _win ? 20 : -10;
 			mPvpPoint = Math.Max(0, mPvpPoint + tPoint);
 			f.mPvpPoint = Math.Max(0, f.mPvpPoint - tPoint / 2);
+			if (_win && _key == "g4") mBeaten.Add(f.uid);
+			//复仇: 自己的战斗记录那一条记下复仇的胜负
+			J tRev = _key == "g5" ? mRecord.FirstOrDefault(_r => (int)_r["rid"] == _q.I("c") && (string)_r["id"] == f.uid) : null;
+			if (tRev != null) tRev["rev"] = _win ? 1 : 0;
+			int tHonor = WinHonor();
 			mStreak = _win ? Math.Min(mStreak + 1, 10) : 0;
 			Tick("d:pvp");
 			if (_win) Tick("pvpwin");
 			if (mStreak > Counted("streak")) Tick("streak", mStreak - Counted("streak"));
-			f.mRecord.Insert(0, new J { { "rid", f.mRecord.Count + 1 }, { "id", uid }, { "name", name }, { "lv", lv }, { "def", _win ? 0 : 1 }, { "rev", 0 }, { "time", DateTime.Now.ToString("MM-dd HH:mm") }, { "headid", img }, { "honor", honor }, { "power", Power() } });
+			f.mRecord.Insert(0, new J { { "rid", f.mRecord.Count + 1 }, { "id", uid }, { "name", name }, { "lv", lv }, { "def", _win ? 0 : 1 }, { "rev", _win ? -1 : 2 }, { "time", DateTime.Now.ToString("MM-dd HH:mm") }, { "headid", img }, { "honor", f.WinHonor() }, { "power", 1 } });
 			J tRec = new J();
-			if (_win) Grant(2006, 10 + mStreak * 2, tRec);
+			if (_win) Grant(2006, tHonor, tRec);
 			tRec["pet"] = new List<J>();
 			return Ok("receive", tRec);
 		}
@@ -734,7 +762,8 @@ namespace GameServer
 
 		#region 好友与聊天
 		J FriendTs(Player _p, int _flag) { return new J { { "id", _p.uid }, { "name", _p.name }, { "lv", _p.lv }, { "headid", _p.img }, { "ltime", "" }, { "flag", _flag }, { "ranking", _p.Rank() }, { "point", _p.mPvpPoint }, { "star", _p.mStreak } }; }
-		J FriendList() { return new J { { "maxfri", 30 }, { "ts", friends.Where(all.ContainsKey).Select(_u => FriendTs(all[_u], 0)).ToList() } }; }
+		//flag 1: 今天还能送友情点
+		J FriendList() { return new J { { "maxfri", 30 }, { "ts", friends.Where(all.ContainsKey).Select(_u => FriendTs(all[_u], mGiven.Contains(_u + "@" + Now / 86400) ? 0 : 1)).ToList() } }; }
 		J FriendInvite() { return new J { { "invi", invites.Count }, { "ts", invites.Where(all.ContainsKey).Select(_u => FriendTs(all[_u], 2)).ToList() } }; }
 		J FriendAdd()
 		{
@@ -757,8 +786,9 @@ namespace GameServer
 					if (!f.invites.Contains(uid)) f.invites.Add(uid);
 					return Ok("friendadd", FriendAdd(), "stat", "申请已发送");
 				case "l2":
-					if (f == null || !invites.Remove(f.uid)) return Fail("申请不存在");
+					if (f == null || !invites.Contains(f.uid)) return Fail("申请不存在");
 					if (friends.Count >= 30) return Fail("好友已满");
+					invites.Remove(f.uid);
 					friends.Add(f.uid);
 					if (!f.friends.Contains(uid)) f.friends.Add(uid);
 					return Ok("friendinvite", FriendInvite(), "stat", "已添加好友");
@@ -780,7 +810,8 @@ namespace GameServer
 					return new J { { "friendlist", FriendList() }, { "cub", Cub() } };
 				case "l7":
 					Player tFound = ByName(_q.S("b"));
-					return tFound == null || tFound == this ? Fail("找不到这个玩家") : new J { { "rs", tFound.uid } };
+					//rs 为空: 没找到
+					return new J { { "rs", tFound == null || tFound == this ? "" : tFound.uid } };
 			}
 			return Fail("");
 		}
@@ -913,7 +944,7 @@ namespace GameServer
 		{
 			List<J> tFs = new List<J>();
 			for (int k = 0; k < sPacks.Length; k++)
-				tFs.Add(new J { { "i", (k + 1).ToString() }, { "t", 0 }, { "r", sPrices[k] }, { "g", sPacks[k] }, { "it", "" }, { "b", sPacks[k] / 10 }, { "f", 0 }, { "a", 0 }, { "title", sPacks[k] + "幻神石" }, { "des", "赠送" + sPacks[k] / 10 }, { "s", "gem_" + (k + 1) } });
+				tFs.Add(new J { { "i", (k + 1).ToString() }, { "t", 1 }, { "r", sPrices[k] }, { "g", sPacks[k] }, { "it", "" }, { "b", sPacks[k] / 10 }, { "f", 0 }, { "a", 0 }, { "title", sPacks[k] + "幻神石" }, { "des", "赠送" + sPacks[k] / 10 }, { "s", "gem_" + (k + 1) } });
 			List<string> tFlags = new List<string>();
 			for (int l = 1; l <= VipMax; l++) tFlags.Add(mVipTaken.Contains(l) ? "2" : v >= l ? "1" : "0");
 			return new J { { "rmb", mRmb }, { "gold", paid }, { "vip", v }, { "vipmax", VipMax }, { "flag", 0 }, { "vflag", string.Join(",", tFlags) }, { "fs", tFs } };

@@ -57,7 +57,8 @@ namespace GameServer
 		{
 			J tReceive = new J();
 			List<J> tList = ((List<J>)StageAward()["ts"]).Where(_t => (int)_t["i"] == _i).ToList();
-			if (tList.Count == 0 || mTowerH < _i) return Fail("还没有通过这一层");
+			//客户端只在带着 stageaward 时刷新列表并提示 stat
+			if (tList.Count == 0 || mTowerH < _i) { J tNo = Fail("还没有通过这一层"); tNo["stageaward"] = StageAward(); return tNo; }
 			foreach (J t in tList) Grant((int)t["g"], (int)t["n"], tReceive);
 			mStageTaken.Add(_i);
 			return Ok("stageaward", StageAward(), "receive", tReceive);
@@ -289,20 +290,24 @@ namespace GameServer
 
 		#region 充值类活动: 首充礼包, 成长基金, 累计充值/消费, 每日充值, 分享
 		const string FIRST_BAG = "2001,100;20002,1;2002,20000";
+		const int GROWTH_VIP = 2;
+		const string SHARE_AWARD = "2001,20";
 		bool mFirstBag, mGrowth;
 		readonly HashSet<int> mGrowthTaken = new HashSet<int>(), mShareTaken = new HashSet<int>();
 		readonly HashSet<string> mSaleTaken = new HashSet<string>();
 		J Growth()
 		{
 			List<J> tTs = new List<J>();
-			for (int l = 10; l <= 40; l += 10) tTs.Add(new J { { "i", l / 10 }, { "l", l }, { "f", mGrowthTaken.Contains(l / 10) ? 2 : mGrowth && lv >= l ? 1 : 0 }, { "id", "2001," + l * 10 } });
-			return new J { { "ts", tTs }, { "flag", mGrowth ? 1 : 0 }, { "vip", v }, { "goldcost", 1000 }, { "goldsum", paid } };
+			int tSum = 0;
+			for (int l = 10; l <= 40; tSum += l * 10, l += 10) tTs.Add(new J { { "i", l / 10 }, { "l", l }, { "f", mGrowthTaken.Contains(l / 10) ? 2 : mGrowth && lv >= l ? 1 : 0 }, { "id", "2001," + l * 10 } });
+			//vip: 购买所需的VIP等级, goldsum: 各档奖励的幻神石总数
+			return new J { { "ts", tTs }, { "flag", mGrowth ? 1 : 0 }, { "vip", GROWTH_VIP }, { "goldcost", 1000 }, { "goldsum", tSum } };
 		}
 		J GrowthAction(bool _buy, int _i)
 		{
 			if (_buy)
 			{
-				if (mGrowth || v < 2) return Fail("VIP2 才能购买");
+				if (mGrowth || v < GROWTH_VIP) return Fail("VIP" + GROWTH_VIP + " 才能购买");
 				if (!PayGem(1000)) return Fail("幻神石不足");
 				mGrowth = true;
 				return Ok("growth", Growth());
@@ -321,6 +326,20 @@ namespace GameServer
 			return new J { { "btime", DateTime.Today.ToString("yyyy-MM-dd") }, { "etime", DateTime.Today.AddDays(7).ToString("yyyy-MM-dd") }, { "cnt", tCnt }, { "ps", tPs } };
 		}
 		J SaleAct() { return new J { { "paycnt", SaleSts(true) }, { "costcnt", SaleSts(false) } }; }
+		//活动公告: 正在进行的累计充值与累计消费
+		J ActivityNews()
+		{
+			List<J> tTs = new List<J>();
+			foreach (bool tPay in new[] { true, false })
+			{
+				J t = SaleSts(tPay);
+				List<J> tPs = (List<J>)t["ps"];
+				tTs.Add(new J { { "i", tTs.Count + 1 }, { "title", tPay ? "累计充值" : "累计消费" }, { "time", t["btime"] + " ~ " + t["etime"] },
+					{ "id", "铜币x" + string.Join("/", tPs.Select(_p => ((string)_p["info"]).Split(',')[1])) },
+					{ "des", "活动期间" + (tPay ? "累计充值" : "累计消费") + "幻神石达到" + string.Join("/", tPs.Select(_p => _p["n"])) + "即可领取对应奖励。" } });
+			}
+			return new J { { "ts", tTs } };
+		}
 		J SaleTake(bool _pay, int _i)
 		{
 			J o = ((List<J>)SaleSts(_pay)["ps"]).FirstOrDefault(_t => (int)_t["i"] == _i);
@@ -341,11 +360,11 @@ namespace GameServer
 			mDailyTaken = Now / 86400;
 			return new J { { "dailypay", DailyPay() }, { "receive", GrantAll("2002,30000;20002,1") }, { "cub", Cub() } };
 		}
-		J Share() { return new J { { "plat", "" }, { "ts", new List<J> { new J { { "i", 1 }, { "f", mShareTaken.Contains((int)(Now / 86400)) ? -1 : 1 }, { "t", "分享送好礼" }, { "c", "分享游戏给好友, 每天可领一次奖励" }, { "g", "" }, { "r", 20 } } } } }; }
+		J Share() { return new J { { "plat", "1,2,3,4" }, { "ts", new List<J> { new J { { "i", 1 }, { "f", mShareTaken.Contains((int)(Now / 86400)) ? 2 : 1 }, { "t", "分享送好礼" }, { "c", "分享游戏给好友, 每天可领一次奖励" }, { "g", SHARE_AWARD }, { "r", 20 } } } } }; }
 		J ShareTake(int _i)
 		{
 			if (_i != 1 || !mShareTaken.Add((int)(Now / 86400))) return Fail("今天已经领过了");
-			return Ok("share", Share(), "receive", GrantAll("2001,20"));
+			return Ok("share", Share(), "receive", GrantAll(SHARE_AWARD));
 		}
 		#endregion
 

@@ -30,6 +30,7 @@ namespace GameServer
 		#region 状态
 		public string uid, usk, name;
 		public int img, lv = 1, exp, g = 300, s = 10000, frd, honor, v, paid, cost, strenstone;
+		public int idfa;	//1: 审核模式
 		int mP, mPP = 10;
 		long mPAt = Now, mPPAt = Now;
 		public List<Pet> pets = new List<Pet>();
@@ -69,7 +70,9 @@ namespace GameServer
 			tPet.defenceSort = 1;
 			img = tPet.ki;
 			progress[BlockIds()[0]] = 0;
-			SendMail("欢迎来到本服", 0, 2001, 100, 20001, 1);
+			//客户端的信各带一项附件
+			SendMail("欢迎来到本服", 0, 2001, 100);
+			SendMail("欢迎来到本服", 0, 20001, 1);
 		}
 
 		#region 体力与竞技券 (5分钟/30分钟恢复1点)
@@ -402,14 +405,15 @@ namespace GameServer
 			tTips["tip16"] = Tip((List<J>)SaleSts(false)["ps"]);
 			tTips["tip18"] = Tip((List<J>)Dayline()["ts"]);
 			tTips["tip19"] = Tip((List<J>)Online()["ts"]);
-			tTips["tip25"] = Tip((List<J>)DailyPay()["ts"]);
+			//每日充值: tip25 开启主界面活动入口, tip24 活动窗的菜单与红点
+			tTips["tip24"] = tTips["tip25"] = Tip((List<J>)DailyPay()["ts"]);
 			int tP = P, tPP = PP;
 			return new J {
 				{ "i", uid }, { "n", name }, { "img", img }, { "l", lv }, { "e", exp + "/" + NeedExp(lv) }, { "p", tP + "/" + MaxP },
 				{ "t", tP < MaxP ? (int)(300 - (Now - mPAt)) : 0 }, { "pp", tPP + "/10" }, { "pt", tPP < 10 ? (int)(1800 - (Now - mPPAt)) : 0 },
 				{ "g", g }, { "s", s }, { "frd", frd }, { "pvp", honor }, { "v", v }, { "strenstone", strenstone }, { "dan", Count(bag, 50001) }, { "dan2", Count(bag, 50002) },
 				{ "clean", 0 }, { "aglory", 0 }, { "guildid", "" }, { "guildlvl", "" }, { "b", "" }, { "taskguide", TaskGuide() }, { "tips", tTips },
-				{ "pow", (double)Power() }, { "powmax", Power() }, { "cname", "" }, { "idfa", 0 }, { "md", "" }, { "pnum", 1 },
+				{ "pow", (double)Power() }, { "powmax", Power() }, { "cname", "" }, { "idfa", idfa }, { "md", "" }, { "pnum", 1 },
 			};
 		}
 
@@ -475,7 +479,7 @@ namespace GameServer
 			return new J {
 				{ "cub", Cub() }, { "csb", Csb() }, { "guide", Guide() }, { "build", Build() }, { "pet", Pets() }, { "map", Map() },
 				{ "essence", Essence() }, { "rune", Runes() }, { "pub", Pub() }, { "bag", Bag() }, { "witchwish", Witchwish() },
-				{ "summon", Summon() }, { "activitynews", new J { { "ts", new List<J>() } } }, { "signin", Signin() },
+				{ "summon", Summon() }, { "activitynews", ActivityNews() }, { "signin", Signin() },
 			};
 		}
 		#endregion

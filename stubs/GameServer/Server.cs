@@ -44,6 +44,13 @@ namespace GameServer
 			mData = new Data(_dataDir);
 			Player.data = mData;
 			BuildResourceFiles();
+			//本服的其他玩家 (无账号, 各有上阵与防守的式神), 竞技场有人可打
+			for (int i = 0; i < 4; i++)
+			{
+				Player tOther = new Player((mNextUid++).ToString(), Player.RandomName()) { lv = 6 + i * 2 };
+				Player.all[tOther.uid] = tOther;
+			}
+			Player.Greet();
 			mListener = new HttpListener();
 			mListener.Prefixes.Add("http://127.0.0.1:" + _port + "/");
 			mListener.Start();
@@ -89,8 +96,8 @@ namespace GameServer
 			}
 			//战斗场景包, 按 config_scene
 			foreach (var r in mData.Rows("DB", "SELECT sceneName FROM config_scene")) Add(tDic, "Scene&" + Data.S(r, "sceneName"), 3);
-			//界面用到的外部纹理: 建筑信息界面的插图, 世界地图, 召唤方式各一张
-			foreach (string t in new[] { "panel_tx_10", "panel_tx_1", "panel_tx_2", "panel_tx_3", "panel_tx_4", "panel_tx_5", "panel_tx_6", "panel_tx_7", "panel_tx_8", "world_map", "julingtashuangzi", "summon_texture_2", "summon_texture_3", "summon_texture_11" }) Add(tDic, "NGUI&Textures&" + t, 2);
+			//界面用到的外部纹理: 建筑信息界面的插图, 世界地图, 召唤方式各一张, 好友防守的插图
+			foreach (string t in new[] { "panel_tx_10", "panel_tx_1", "panel_tx_2", "panel_tx_3", "panel_tx_4", "panel_tx_5", "panel_tx_6", "panel_tx_7", "panel_tx_8", "world_map", "julingtashuangzi", "summon_texture_2", "summon_texture_3", "summon_texture_11", "picture_3" }) Add(tDic, "NGUI&Textures&" + t, 2);
 			foreach (var r in mData.Rows("DB", "SELECT id FROM config_item WHERE kind=6")) Add(tDic, "NGUI&Textures&summon_texture_" + Data.I(r, "id"), 2);
 			mCf = JsonConvert.SerializeObject(new J { { "dic", tDic } });
 			mHash = Data.Md5(Encoding.UTF8.GetBytes(mCf));
@@ -221,6 +228,7 @@ namespace GameServer
 				if (Player.ByName(tName) != null) return new J { { "stat", "名字已被使用" } };
 				tAcc.player = new Player((mNextUid++).ToString(), tName);
 				Player.all[tAcc.player.uid] = tAcc.player;
+				tAcc.player.Welcome();
 				tNew = 1;
 			}
 			tAcc.player.usk = Guid.NewGuid().ToString("N");

@@ -49,7 +49,9 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			if (Volatile.Read(ref sWwwInFlight) > 0) Thread.Sleep(2);
+			// 下载进行中时，一帧至少占真实的一帧时间(或等到下载完成)，模拟时钟不会跑在网络前面
+			System.Diagnostics.Stopwatch tWatch = System.Diagnostics.Stopwatch.StartNew();
+			while (Volatile.Read(ref sWwwInFlight) > 0 && tWatch.Elapsed.TotalSeconds < FrameTime) Thread.Sleep(1);
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour tMb in sBehaviours.ToArray())
 			{
