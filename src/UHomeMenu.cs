@@ -128,7 +128,7 @@ namespace mivitia.VeldeTor
 
         void updateNum( string num )
         {
-            if ( numContainer != null && numContainer.tf != null && num != null )
+            if ( numContainer != null && numContainer.parent != null && num != null )
             {
                 if ( num.Length > 0 )
                 {
