@@ -24,7 +24,8 @@ public static class Game
 			sUrl = "http://127.0.0.1:" + tPort + "/";
 		}
 		Environment.SetEnvironmentVariable("RG_SERVER_URL", sUrl);
-		Environment.SetEnvironmentVariable("RG_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rg-" + Guid.NewGuid().ToString("N")));
+		string tData = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rg-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("RG_DATA", tData);
 		Environment.SetEnvironmentVariable("RG_ACCOUNT", "t" + Guid.NewGuid().ToString("N").Substring(0, 10));
 		AppDomain tDomain = AppDomain.CreateDomain("game", null, AppDomain.CurrentDomain.SetupInformation);
 		try
@@ -35,7 +36,11 @@ public static class Game
 			string tFail = (string)tDomain.GetData("fail");
 			if (tFail != null) Assert.Fail(tFail);
 		}
-		finally { AppDomain.Unload(tDomain); }
+		finally
+		{
+			AppDomain.Unload(tDomain);
+			if (Directory.Exists(tData)) Directory.Delete(tData, true);
+		}
 	}
 
 	// xunit's exceptions don't cross AppDomains: the failure comes back as text. An exception that the engine caught and logged fails the test too.

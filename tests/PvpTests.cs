@@ -144,8 +144,8 @@ public class PvpTests
 	static void Strong(GameServer.Player _p)
 	{
 		_p.lv = 6;
-		_p.AddPet(400004).lv = 30;
-		_p.AddPet(100003).lv = 30;
+		_p.AddPet(400004).lv = 60;
+		_p.AddPet(100003).lv = 60;
 	}
 
 	//主城左侧的竞技场图标打开 UWinPk, 再点第 _tab 个页签
