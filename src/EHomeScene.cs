@@ -305,6 +305,15 @@ namespace mivitia.VeldeTor
 		{
 			ShowCollect(Cf.BuildEnum.Mined, Cf.ItemKindEnum.Gold, _num);
 			UpdateSilverInBuild(Dt.inst.dCsb.s);
+			//引导第一步收完铜币: 完成, 下一步去召唤
+			if (Cf.IS_GUIDE && Cf.GUIDE_STEP == Cf.GuideStep.Step_one && Cf.GUIDE_STEP_IDX == 2)
+			{
+				RgNetwork.SendHttp(mRt, "guide", "&a=" + (int)Cf.GuideStep.Step_one);
+				Cf.RemoveGuideInfo(Cf.GuideStep.Step_one);
+				Cf.GUIDE_STEP = Cf.GuideStep.Step_one_one;
+				Cf.GUIDE_STEP_IDX = 1;
+				mRt.UpdateGuide();
+			}
 		}
 
 		void ShowCollect(Cf.BuildEnum _build, Cf.ItemKindEnum _kind, int _num)

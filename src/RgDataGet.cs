@@ -358,6 +358,7 @@ namespace mivitia.VeldeTor
                 }
                 if (_data.rs != null && int.Parse(_data.rs) == 1)
                 {
+                    Dt.inst.dDailypay = null; //今天已充值: 每日充值的状态重新向服务器取
                     if (_data.palipay != null)
                     {
                         UtilG.Log("rs=1 充值成功  通知阿明444");

@@ -602,6 +602,10 @@ namespace mivitia.VeldeTor {
 						UI.instance.uMain.UpdateGuide ();
 					}
 					
+				} else if (Cf.IsHaveGuide (Cf.GuideStep.Step_four) && Cf.GUIDE_STEP == Cf.GuideStep.Step_four && Cf.GUIDE_STEP_IDX == 3 && isCanClose) {
+					//珊瑚打完, 掉的东西都看过了: 讲御守
+					Cf.GUIDE_STEP_IDX = 4;
+					UI.instance.uMain.UpdateGuide ();
 				}
 			}
 		}
@@ -612,6 +616,7 @@ namespace mivitia.VeldeTor {
 			
 			switch (_step) {
 			case Cf.GuideStep.Step_four_one:
+			case Cf.GuideStep.Step_four:
 				IsStore = true;
 				break;
 			}
@@ -1090,6 +1095,7 @@ namespace mivitia.VeldeTor {
 			} else {
 				isCanClose = true;
 				AddFriends ();
+				InitGuide ();
 			}
 			
 		}

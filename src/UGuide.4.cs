@@ -14,7 +14,7 @@ namespace mivitia.VeldeTor
             { (int)Cf.GuideStep.Step_two, 1, 14, 14, 0 },
             { (int)Cf.GuideStep.Step_four_one, 6, 15, 15, 0 },
             { (int)Cf.GuideStep.Step_three, 4, 16, 16, 5 },
-            { (int)Cf.GuideStep.Step_four, 1, 17, 17, 0 },
+            { (int)Cf.GuideStep.Step_four, 4, 17, 17, 0 },
             { (int)Cf.GuideStep.Step_five, 5, 18, 18, 0 },
             { (int)Cf.GuideStep.Step_nine, 5, 19, 19, 0 },
             { (int)Cf.GuideStep.Step_nine, 6, 20, 20, 7 },
@@ -87,7 +87,91 @@ namespace mivitia.VeldeTor
                     Cf.GUIDE_STEP_IDX = mNextIdx;
                     mNextIdx = 0;
                 }
-                if (Cf.GUIDE_STEP == Cf.GuideStep.Step_three)
+                if (Cf.GUIDE_STEP == Cf.GuideStep.Step_one && Cf.GUIDE_STEP_IDX == 1)
+                {
+                    //小黑屋对白完: 镜头到藏宝船(金矿), 强制点击收铜币
+                    EHomeScene.instance.SetSceneBuildCamPos(Cf.BuildEnum.Mined, false, delegate ()
+                    {
+                        Cf.GUIDE_STEP_IDX = 2;
+                        GuideManager.DoCompulsionGuide(EHomeScene.instance, mRt);
+                    }, true, false);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_one_one && Cf.GUIDE_STEP_IDX == 1)
+                {
+                    //召唤引导: 主城界面出来, 手指点召唤
+                    Cf.GUIDE_STEP_IDX = 3;
+                    mRt.UpdateInitial(true);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_two)
+                {
+                    //只有对白的一步: 说完即完成, 主城引导去传送门
+                    StepDone(Cf.GuideStep.Step_two);
+                    mRt.UpdateInitial(true);
+                    EHomeScene.instance.ClickGuideHouse(Cf.BuildEnum.Transport, true);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_four_one && Cf.GUIDE_STEP_IDX == 7)
+                {
+                    //咒符讲完: 灵力恢复增长, 战斗开始
+                    World.instance.policyCenterWe.policyCard.policyCardUser.enabledPowerGrow = true;
+                    World.instance.policyCenterEnemy.franticTicking = true;
+                    World.instance.policyCenterWe.CallGuidFunc();
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_four_one && Cf.GUIDE_STEP_IDX == 8 && mRt.uFightResult != null)
+                {
+                    //第一场战斗打完: 完成, 回主城召唤
+                    StepDone(Cf.GuideStep.Step_four_one);
+                    Cf.GUIDE_STEP = Cf.GuideStep.Step_three;
+                    Cf.GUIDE_STEP_IDX = 1;
+                    mRt.uFightResult.BcakHomeClick(null);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_four && Cf.GUIDE_STEP_IDX == 1)
+                {
+                    //五行相克看完: 去世界地图讨伐珊瑚
+                    Cf.GUIDE_STEP_IDX = 2;
+                    mRt.UpdateUBg();
+                    mRt.UpdateWorldMap();
+                    mRt.RemoveHomeMenu();
+                    mRt.RemoveHomeInfo();
+                    mRt.RemoveInitial();
+                    mRt.RemoveUBg();
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_four && Cf.GUIDE_STEP_IDX < 4)
+                {
+                    //已在去战斗的路上 (召唤引导的延时刷新): 由地图、选关与布阵窗口引导
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_four && Cf.GUIDE_STEP_IDX == 4 && mRt.uFightResult != null)
+                {
+                    //打败珊瑚, 得了它掉的御守: 完成, 回主城
+                    StepDone(Cf.GuideStep.Step_four);
+                    mRt.uFightResult.BcakHomeClick(null);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_five && Cf.GUIDE_STEP_IDX == 5)
+                {
+                    //御守戴上了: 完成; 有强化御守的引导时接着在御守页强化
+                    StepDone(Cf.GuideStep.Step_five);
+                    if (Cf.IsHaveGuide(Cf.GuideStep.Step_nine) && mRt.uWinRune != null)
+                    {
+                        Cf.GUIDE_STEP = Cf.GuideStep.Step_nine;
+                        Cf.GUIDE_STEP_IDX = 2;
+                        GuideManager.DoCompulsionGuide(mRt.uWinRune, mRt);
+                    }
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_nine && Cf.GUIDE_STEP_IDX == 5 && mRt.uWinRune != null)
+                {
+                    //强化顺利: 手指指再强化
+                    GuideManager.DoCompulsionGuide(mRt.uWinRune, mRt);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_nine && Cf.GUIDE_STEP_IDX == 7)
+                {
+                    //讲完强化三次的加成与套装: 完成
+                    StepDone(Cf.GuideStep.Step_nine);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_eleven && Cf.GUIDE_STEP_IDX == 9)
+                {
+                    //强化完式神, 确认后强化界面刷新: 完成
+                    StepDone(Cf.GuideStep.Step_eleven);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_three)
                 {
                     GuideManager.DoGuide(this, mRt, Cf.GUIDE_STEP);
                 }
@@ -101,6 +185,13 @@ namespace mivitia.VeldeTor
             sceneList.RemoveAt(0);
             sceneFinList.Insert(0, tScene);
             tScene.Show(this, mCont);
+        }
+
+        //一步引导完成: 告诉服务器, 从列表去掉
+        private void StepDone(Cf.GuideStep _step)
+        {
+            RgNetwork.SendHttp(mRt, "guide", "&a=" + (int)_step);
+            Cf.RemoveGuideInfo(_step);
         }
 
         //回到上一场(当前场与上一场放回待播列表)

@@ -1683,6 +1683,7 @@ public class UWinGuide : UWin {
                     UIEventListener tGo = GuideContainer(guideContainer, 383.0f, -231.0f, 140, 94, 12, true, 1);
                     tGo.onClick += delegate(GameObject _go1)
                     {
+                        Cf.GUIDE_STEP_IDX = 5;
                         tTeam.FightClick(null);
 
                         if (guideContainer != null)

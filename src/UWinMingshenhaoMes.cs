@@ -1,75 +1,18 @@
-using UnityEngine;
-
 namespace mivitia.VeldeTor
 {
 	// 神殿信息界面: 建筑说明, 返回
-	public class UWinMingshenhaoMes : UWin
+	public class UWinMingshenhaoMes : UWinBuildMes
 	{
-		public UMain mRt;
-		public RgContainer mWinMingshenhaoMes;
-		private RgContainer mBgCont;
-
-		public override void Init(UMain _uMain)
+		protected override void AddStatic()
 		{
-			mRt = _uMain;
-			AddStatic();
-			UtilUI.SetWinNewEffect2(mWinMingshenhaoMes, null);
-		}
-
-		private void AddStatic()
-		{
-			UtilUI.CreateColorCoverLayer(this);
-			mWinMingshenhaoMes = RgCreator.CreateContainer(this, "mWinMingshenhaoMes", 0, 0, 0);
-			mWinMingshenhaoMes.SetPanel(false).depth = 3;
-
-			RgSprite tBg = RgCreator.CreateSprite(mWinMingshenhaoMes, Cf.Path_Atlas_Base + "Base", "panel_bg_7", 242, -6, 1);
-			tBg.SetStyle(UIBasicSprite.Type.Sliced);
-			tBg.SetWH(458, 626);
-
-			mBgCont = UWinTool.CreatPetPainted(this, -1000, -86, 5, 1, 1, true, 2);
-			UtilUI.ContLeftShowEffect(mBgCont, -323, 0.35f);
-
-			RgSprite tClose = RgCreator.CreateSprite(mWinMingshenhaoMes, Cf.Path_Atlas_Base + "Base", "close_btn", 418, 284, 5);
-			tClose.GetEventLis().onClick += CloseWin;
-
-			RgCreator.CreateSprite(mWinMingshenhaoMes, Cf.Path_Atlas_Base + "Base", "panel_name_bg", 248, 290, 2);
-			RgCreator.CreateSprite(mWinMingshenhaoMes, Cf.Path_Atlas_Text + "Text", "mingshenhao", 248, 292, 4);
-			RgCreator.CreateTexture(mWinMingshenhaoMes, Cf.Path_ExternalTextures + "panel_tx_1", "panel_tx_1", 242, 113, 2);
-
-			UtilIcon.GetResourceIcon(mWinMingshenhaoMes, -57.5f, 233, 3, Cf.ItemKindEnum.Gem);
-			UtilIcon.GetResourceIcon(mWinMingshenhaoMes, -57.5f, 273, 3, Cf.ItemKindEnum.Gold);
-
-			RgSprite tDescBg = RgCreator.CreateSprite(mWinMingshenhaoMes, Cf.Path_Atlas_Base + "Base", "panel_bg_1", 242, -131, 2);
-			tDescBg.SetStyle(UIBasicSprite.Type.Sliced);
-			tDescBg.SetWH(426, 188);
-			RgLabel tDesc = RgCreator.CreateText(mWinMingshenhaoMes, RDBuild.GetById(Cf.BuildEnum.Hospital).desc, 40, -49, 10, 18, UIWidget.Pivot.TopLeft).SetMaxWidth(404);
-			tDesc.SetSpacling(1, 5);
-			tDesc.SetShadow(Color.black);
-
+			AddInfo(1, "mingshenhao", "panel_tx_1", Cf.BuildEnum.Hospital);
 			//返回
-			RgSprite tBtn = RgCreator.CreateSprite(mWinMingshenhaoMes, Cf.Path_Atlas_Base + "Base", "bg_3", 242, -266, 9);
-			tBtn.SetStyle(UIBasicSprite.Type.Sliced);
-			tBtn.SetWH(430, 66);
-			RgCreator.CreateSprite(mWinMingshenhaoMes, Cf.Path_Atlas_Text + "Text", "fanhui", 242, -266, 10);
-			RgSprite tPress = UtilUI.AddPressEffect(mWinMingshenhaoMes, "bg_3", 242, -266, 9);
-			tPress.SetStyle(UIBasicSprite.Type.Sliced);
-			tPress.SetWH(430, 66);
-			tPress.active = false;
-			UIEventListener tLis = tBtn.GetEventLis(false);
-			tLis.onPress += (GameObject _go, bool _press) => { tPress.active = _press; };
-			tLis.onClick += CloseWin;
+			AddBtn("fanhui", 242, 430, null);
 		}
 
-		public override void CloseWin(GameObject _go)
+		protected override void RemoveSelf()
 		{
-			UtilUI.ContLeftOutEffect(mBgCont, -1000, 0.35f);
-			UtilUI.SetWinNewEffect3(mWinMingshenhaoMes, () =>
-			{
-				base.CloseWin(_go);
-				mRt.RemoveWinMingshenhaoMes();
-				mRt.RemoveUBg();
-				mRt.UpdateInitial(false);
-			});
+			mRt.RemoveWinMingshenhaoMes();
 		}
 	}
 }

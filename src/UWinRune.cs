@@ -6,9 +6,9 @@ namespace mivitia.VeldeTor
 	//式神界面的御守页: 所选式神的6个御守位与御守背包; i1 镶嵌, i2 解除, i3 强化, i4 出售
 	public class UWinRune : UWin
 	{
-		//御守位(RuneIdx 1~6)的位置
+		//御守位(RuneIdx 1~6)的位置, 围着 (144,103) 一圈; 1号位在引导所指的 (144,195)
 		private static readonly Vector2[] SLOT_POS = {
-			new Vector2(120, 210), new Vector2(205, 165), new Vector2(200, 75), new Vector2(125, 28), new Vector2(33, 67), new Vector2(32, 163)
+			new Vector2(144, 195), new Vector2(229, 150), new Vector2(224, 60), new Vector2(149, 13), new Vector2(57, 52), new Vector2(56, 148)
 		};
 
 		//背包筛选: 0 全部, 1~6 只看该位置的御守
@@ -37,7 +37,8 @@ namespace mivitia.VeldeTor
 			UpdatePetRune();
 			UpdateBagRuneData();
 			RuneItemBtn();
-			if (Cf.IS_GUIDE && (Cf.GUIDE_STEP == Cf.GuideStep.Step_five || Cf.GUIDE_STEP == Cf.GuideStep.Step_five_one || Cf.GUIDE_STEP == Cf.GuideStep.Step_six_one))
+			//式神界面默认开在御守页: 引导的手指先指御守页签 (序号1), 点过后才到本页的引导
+			if (Cf.IS_GUIDE && Cf.GUIDE_STEP_IDX >= 2 && (Cf.GUIDE_STEP == Cf.GuideStep.Step_five || Cf.GUIDE_STEP == Cf.GuideStep.Step_nine || Cf.GUIDE_STEP == Cf.GuideStep.Step_five_one || Cf.GUIDE_STEP == Cf.GuideStep.Step_six_one))
 			{
 				GuideManager.DoCompulsionGuide(this, mRt);
 			}
@@ -54,13 +55,18 @@ namespace mivitia.VeldeTor
 			}
 			mPetRuneCont = UtilG.Destory(mPetRuneCont);
 			mPetRuneCont = RgCreator.CreateContainer(mWinRune, "mPetRuneCont", 0, 0, 1);
-			RgCreator.CreateTexture(mPetRuneCont, "internalNGUI/Textures/BaseBig/fuwen_bg", "fuwen_bg", 120, 118, 0);
+			RgCreator.CreateTexture(mPetRuneCont, "internalNGUI/Textures/BaseBig/fuwen_bg", "fuwen_bg", 144, 103, 0);
 			for (int i = 0; i < SLOT_POS.Length; i++)
 			{
 				RDRune tRune = GetPetRune((RDRune.RuneIdx)(i + 1));
 				if (tRune == null)
 				{
-					RgCreator.CreateSprite(mPetRuneCont, "internalNGUI/Atlas/IconRune/IconRune", "rune_slot_" + (i + 1), SLOT_POS[i].x, SLOT_POS[i].y, 1);
+					//空位: 背包里这个位置最好的御守, 没有时打开这个位置的背包
+					RgSprite tSlot = RgCreator.CreateSprite(mPetRuneCont, "internalNGUI/Atlas/IconRune/IconRune", "rune_slot_" + (i + 1), SLOT_POS[i].x, SLOT_POS[i].y, 1);
+					tSlot.go.name = "runeSlot" + (i + 1);
+					UIEventListener tLis = tSlot.GetEventLis(false, true);
+					tLis.parameter = i + 1;
+					tLis.onClick += EmptySlotClick;
 					continue;
 				}
 				UtilIcon.GetRuneItem1(mPetRuneCont, tRune, SLOT_POS[i].x, SLOT_POS[i].y, 1, false, RuneUnmountBoard, tRune);
@@ -77,15 +83,38 @@ namespace mivitia.VeldeTor
 				RDRune.RuneSet tSet = mUnit.runeList[i].runeSet;
 				tSetNum[tSet] = tSetNum.ContainsKey(tSet) ? tSetNum[tSet] + 1 : 1;
 			}
-			float tY = -20;
+			float tY = -35;
 			foreach (KeyValuePair<RDRune.RuneSet, int> tPair in tSetNum)
 			{
 				int tFull = tPair.Value / UtilText.RuneSetNum(tPair.Key);
 				if (tFull > 0)
 				{
-					RgCreator.CreateText(mPetRuneCont, UtilText.RuneSetEnum(tPair.Key) + " x" + tFull + ": " + UtilText.RuneSetEffect(tPair.Key), 20, tY, 2, 18, UIWidget.Pivot.Left, 0, 0xF9E6A2FF);
+					RgCreator.CreateText(mPetRuneCont, UtilText.RuneSetEnum(tPair.Key) + " x" + tFull + ": " + UtilText.RuneSetEffect(tPair.Key), 44, tY, 2, 18, UIWidget.Pivot.Left, 0, 0xF9E6A2FF);
 					tY -= 24;
 				}
+			}
+		}
+
+		private void EmptySlotClick(GameObject _go)
+		{
+			int tIdx = (int)RgView.GetListener(_go).parameter;
+			RDRune tRune = mBagRunes.Find(delegate (RDRune _r) { return (int)_r.runeIdx == tIdx; });
+			if (tRune == null)
+			{
+				UpdateRuneList(tIdx);
+				return;
+			}
+			GuideNext(Cf.GuideStep.Step_five, 2);
+			ShowBagBoard(tRune);
+		}
+
+		//引导中点了所指之处 (或所指的强化有了结果): 引导到下一处
+		private void GuideNext(Cf.GuideStep _step, int _idx)
+		{
+			if (Cf.IS_GUIDE && Cf.GUIDE_STEP == _step && Cf.GUIDE_STEP_IDX == _idx)
+			{
+				Cf.GUIDE_STEP_IDX = _idx + 1;
+				GuideManager.DoCompulsionGuide(this, mRt);
 			}
 		}
 
@@ -106,8 +135,9 @@ namespace mivitia.VeldeTor
 		{
 			RDRune tRune = (RDRune)RgView.GetListener(_go).parameter;
 			RgContainer tBoard = ShowBoard(tRune);
-			AddButton(tBoard, "btnStrength", "qianghua", -90, delegate () { RuneStrength(tRune); });
-			AddButton(tBoard, "btnUnmount", "jiechu", 90, delegate ()
+			GuideNext(Cf.GuideStep.Step_nine, 2);
+			AddButton(tBoard, "btnStrength", "qianghua", -73, 150, delegate () { DoStrength(tRune); });
+			AddButton(tBoard, "btnUnmount", "jiechu", 80, 150, delegate ()
 			{
 				if (Dt.inst.dCub.s < tRune.removePrice)
 				{
@@ -194,25 +224,34 @@ namespace mivitia.VeldeTor
 		//背包里的御守: 镶嵌, 强化或出售
 		private void RuneBagBoard(GameObject _go)
 		{
-			RDRune tRune = (RDRune)RgView.GetListener(_go).parameter;
-			RgContainer tBoard = ShowBoard(tRune);
-			AddButton(tBoard, "btnMount", "xiangqian", -150, delegate ()
+			ShowBagBoard((RDRune)RgView.GetListener(_go).parameter);
+		}
+
+		private void ShowBagBoard(RDRune _rune)
+		{
+			RgContainer tBoard = ShowBoard(_rune);
+			AddButton(tBoard, "btnMount", "xiangqian", -73, 150, delegate ()
 			{
 				if (mUnit == null)
 				{
 					return;
 				}
-				UWinTool.ShowSubmitAlert(this, Lang.inst().Get(2, GetPetRune(tRune.runeIdx) != null ? 452 : 451), 20, delegate ()
+				//确认镶嵌
+				RgContainer tSure = ShowBoard(_rune);
+				RgCreator.CreateText(tSure, Lang.inst().Get(2, GetPetRune(_rune.runeIdx) != null ? 452 : 451), -40, -115, 3, 20, UIWidget.Pivot.Center, 0, 0xF9E6A2FF);
+				AddButton(tSure, UWinTool.BTN_SURE, "queren", -40, -167, delegate ()
 				{
-					RgNetwork.SendHttp(mRt, "action", "&key=i1&a=" + mUnit.id + "&b=" + tRune.id, 0);
+					RgNetwork.SendHttp(mRt, "action", "&key=i1&a=" + mUnit.id + "&b=" + _rune.id, 0);
+					GuideNext(Cf.GuideStep.Step_five, 4);
 				});
+				GuideNext(Cf.GuideStep.Step_five, 3);
 			});
-			AddButton(tBoard, "btnStrength", "qianghua", 0, delegate () { RuneStrength(tRune); });
-			AddButton(tBoard, "btnSell", Cf.TEXT_chushou, 150, delegate ()
+			AddButton(tBoard, "btnStrength", "qianghua", 80, 150, delegate () { DoStrength(_rune); });
+			AddButton(tBoard, "btnSell", Cf.TEXT_chushou, 110, -167, delegate ()
 			{
-				UWinTool.SaleSurePanel(this, tRune.salePrice, Cf.ItemKindEnum.Gold, 7, 20, delegate ()
+				UWinTool.SaleSurePanel(this, _rune.salePrice, Cf.ItemKindEnum.Gold, 7, 20, delegate ()
 				{
-					RgNetwork.SendHttp(mRt, "action", "&key=i4&b=" + tRune.id, tRune.salePrice);
+					RgNetwork.SendHttp(mRt, "action", "&key=i4&b=" + _rune.id, _rune.salePrice);
 				});
 			});
 		}
@@ -226,22 +265,23 @@ namespace mivitia.VeldeTor
 			mBoard = RgCreator.CreateContainer(mWinRune, "mBoard", 0, 0, 10, -500);
 			mBoard.SetPanel(false).depth = 15;
 			UtilUI.CreateCoverLayer(mBoard, 170u).GetEventLis(false, false).onClick += delegate (GameObject _go) { RemoveBoard(); };
-			RgSprite tBg = RgCreator.CreateSprite(mBoard, Cf.ATLAS_BASE, Cf.PANEL_BG_7, 0, 0, 1);
+			//按钮: 上排 (-73,150) 起, 下排确认 (-40,-167), 与引导所指之处一致
+			RgSprite tBg = RgCreator.CreateSprite(mBoard, Cf.ATLAS_BASE, Cf.PANEL_BG_7, 0, -10, 1);
 			tBg.SetStyle(UIBasicSprite.Type.Sliced);
-			tBg.SetWH(480, 360);
+			tBg.SetWH(640, 400);
 			tBg.GetCollider();
-			UtilIcon.GetRuneItem2(mBoard, _rune, -160, 110, 2);
-			RgCreator.CreateText(mBoard, UtilText.RuneName(_rune, true) + " +" + _rune.strenLv, -100, 125, 3, 24, UIWidget.Pivot.Left);
-			RgCreator.CreateText(mBoard, (int)_rune.runeIdx + Lang.inst().Get(2, 369), -100, 92, 3, 20, UIWidget.Pivot.Left, 0, 0xF9E6A2FF);
-			float tY = 40;
+			UtilIcon.GetRuneItem2(mBoard, _rune, -220, 145, 2);
+			RgCreator.CreateText(mBoard, UtilText.RuneName(_rune, true) + " +" + _rune.strenLv, -265, 88, 3, 24, UIWidget.Pivot.Left);
+			RgCreator.CreateText(mBoard, (int)_rune.runeIdx + Lang.inst().Get(2, 369), -265, 62, 3, 20, UIWidget.Pivot.Left, 0, 0xF9E6A2FF);
+			float tY = 34;
 			List<RDRuneProp> tProps = new List<RDRuneProp> { _rune.mainProp, _rune.prefProp };
 			tProps.AddRange(_rune.extProp);
 			for (int i = 0; i < tProps.Count; i++)
 			{
 				if (tProps[i] != null)
 				{
-					RgCreator.CreateText(mBoard, PropText(tProps[i]), -200, tY, 3, 20, UIWidget.Pivot.Left, 0, i == 0 ? 0xFFFF00FFu : 0xFAECBBFFu);
-					tY -= 28;
+					RgCreator.CreateText(mBoard, PropText(tProps[i]), -265, tY, 3, 20, UIWidget.Pivot.Left, 0, i == 0 ? 0xFFFF00FFu : 0xFAECBBFFu);
+					tY -= 25;
 				}
 			}
 			return mBoard;
@@ -253,11 +293,11 @@ namespace mivitia.VeldeTor
 			return Lang.inst().Get(1, 10 + (int)_prop.propEnum) + " +" + _prop.propValue;
 		}
 
-		private void AddButton(RgContainer _board, string _name, string _text, float _x, MDele.MCallback _click)
+		private void AddButton(RgContainer _board, string _name, string _text, float _x, float _y, MDele.MCallback _click)
 		{
-			RgSprite tBtn = RgCreator.CreateSprite(_board, Cf.ATLAS_BASE, Cf.BG_3, _x, -130, 3);
+			RgSprite tBtn = RgCreator.CreateSprite(_board, Cf.ATLAS_BASE, Cf.BG_3, _x, _y, 3);
 			tBtn.go.name = _name;
-			RgCreator.CreateSprite(_board, Cf.ATLAS_TEXT, _text, _x, -130, 4);
+			RgCreator.CreateSprite(_board, Cf.ATLAS_TEXT, _text, _x, _y, 4);
 			tBtn.GetEventLis(false, true).onClick += delegate (GameObject _go) { _click(); };
 		}
 
@@ -266,23 +306,27 @@ namespace mivitia.VeldeTor
 			mBoard = UtilG.Destory(mBoard);
 		}
 
-		//强化板: 消耗1个强化石
+		//强化板: 右边是强化等级与剩下的强化石, 再强化一次消耗1个强化石
 		public void RuneStrength(RDRune _rune)
 		{
-			selectRuneId = _rune.id;
 			RgContainer tBoard = ShowBoard(_rune);
-			RgCreator.CreateText(tBoard, Lang.inst().Get(1, 4) + ": " + Dt.inst.dCub.strenstone, 0, -85, 3, 20, UIWidget.Pivot.Center, 0, 0xF9E6A2FF);
+			RgCreator.CreateText(tBoard, "+" + _rune.strenLv, 200, 16, 3, 40, UIWidget.Pivot.Center, 0, 0xFFFF00FF);
+			RgCreator.CreateText(tBoard, Lang.inst().Get(1, 4) + ": " + Dt.inst.dCub.strenstone, 200, -80, 3, 20, UIWidget.Pivot.Center, 0, 0xF9E6A2FF);
+			AddButton(tBoard, "btnDoStrength", "qianghua", -40, -167, delegate () { DoStrength(_rune); });
+		}
+
+		//强化一次: 消耗1个强化石
+		private void DoStrength(RDRune _rune)
+		{
+			if (Dt.inst.dCub.strenstone < 1)
+			{
+				UWinTool.ShowTextPrompt(this, Lang.inst().Get(2, 448), 30);
+				return;
+			}
+			selectRuneId = _rune.id;
 			RDRune tOn = GetPetRune(_rune.runeIdx);
 			bool tMounted = tOn != null && tOn.id == _rune.id;
-			AddButton(tBoard, "btnDoStrength", "qianghua", 0, delegate ()
-			{
-				if (Dt.inst.dCub.strenstone < 1)
-				{
-					UWinTool.ShowTextPrompt(this, Lang.inst().Get(2, 448), 30);
-					return;
-				}
-				RgNetwork.SendHttp(mRt, "action", "&key=i3&b=" + _rune.id + (tMounted ? "&a=" + mUnit.id : string.Empty), 0);
-			});
+			RgNetwork.SendHttp(mRt, "action", "&key=i3&b=" + _rune.id + (tMounted ? "&a=" + mUnit.id : string.Empty), 0);
 		}
 
 		//强化成功: 刷新式神御守与背包
@@ -309,6 +353,9 @@ namespace mivitia.VeldeTor
 			}
 			UWinTool.ShowTextPrompt(this, (victory ? string.Empty : "[ff0000]") + UtilText.RuneName(_rune, false) + " +" + _rune.strenLv, 30);
 			RuneStrength(_rune);
+			//强化引导: 看强化石 (序号4), 看强化等级 (序号6)
+			GuideNext(Cf.GuideStep.Step_nine, 5);
+			GuideNext(Cf.GuideStep.Step_nine, 3);
 		}
 		#endregion
 	}

@@ -152,6 +152,15 @@ namespace mivitia.VeldeTor
 
                     }
                 }
+                else if (Cf.IsHaveGuide(Cf.GuideStep.Step_four) && Cf.GUIDE_STEP == Cf.GuideStep.Step_four && Cf.GUIDE_STEP_IDX == 2)
+                {
+                    //上一战的阵容已恢复: 直接引导出战
+                    if (GuideManager.IsChoosePet(1).Count > 1)
+                    {
+                        Cf.GUIDE_STEP_IDX = 3;
+                    }
+                    GuideManager.DoGuide(this, UI.instance.uMain, Cf.GUIDE_STEP);
+                }
                 else if (Cf.IsHaveGuide(Cf.GuideStep.Step_eight_one) && (m_Levels != null) && (m_Levels.id == 100107))
                 {
                     Cf.GUIDE_STEP = Cf.GuideStep.Step_eight_one;

@@ -1,86 +1,22 @@
-using UnityEngine;
-
 namespace mivitia.VeldeTor
 {
 	// 传送门信息界面: 建筑说明, 前往世界地图
-	public class UWinWaiyumenMes : UWin
+	public class UWinWaiyumenMes : UWinBuildMes
 	{
-		public UMain mRt;
-		public RgContainer mWinWaiyumenMes;
-		private RgContainer mBgCont;
-
-		public override void Init(UMain _uMain)
+		protected override void AddStatic()
 		{
-			mRt = _uMain;
-			AddStatic();
-			UtilUI.SetWinNewEffect2(mWinWaiyumenMes, null);
-		}
-
-		private void AddStatic()
-		{
-			UtilUI.CreateColorCoverLayer(this);
-			mWinWaiyumenMes = RgCreator.CreateContainer(this, "mWinWaiyumenMes", 0, 0, 0);
-			mWinWaiyumenMes.SetPanel(false).depth = 3;
-
-			RgSprite tBg = RgCreator.CreateSprite(mWinWaiyumenMes, Cf.Path_Atlas_Base + "Base", "panel_bg_7", 242, -6, 1);
-			tBg.SetStyle(UIBasicSprite.Type.Sliced);
-			tBg.SetWH(458, 626);
-
-			mBgCont = UWinTool.CreatPetPainted(this, -1000, -86, 5, 15, 1, true, 2);
-			UtilUI.ContLeftShowEffect(mBgCont, -323, 0.35f);
-
-			RgSprite tClose = RgCreator.CreateSprite(mWinWaiyumenMes, Cf.Path_Atlas_Base + "Base", "close_btn", 418, 284, 5);
-			tClose.GetEventLis().onClick += CloseWin;
-
-			RgCreator.CreateSprite(mWinWaiyumenMes, Cf.Path_Atlas_Base + "Base", "panel_name_bg", 248, 290, 2);
-			RgCreator.CreateSprite(mWinWaiyumenMes, Cf.Path_Atlas_Text + "Text", "waiyumen", 248, 292, 4);
-			RgCreator.CreateTexture(mWinWaiyumenMes, Cf.Path_ExternalTextures + "panel_tx_2", "panel_tx_2", 242, 113, 2);
-
-			UtilIcon.GetResourceIcon(mWinWaiyumenMes, -57.5f, 233, 3, Cf.ItemKindEnum.Gem);
-			UtilIcon.GetResourceIcon(mWinWaiyumenMes, -57.5f, 273, 3, Cf.ItemKindEnum.Gold);
-
-			RgSprite tDescBg = RgCreator.CreateSprite(mWinWaiyumenMes, Cf.Path_Atlas_Base + "Base", "panel_bg_1", 242, -131, 2);
-			tDescBg.SetStyle(UIBasicSprite.Type.Sliced);
-			tDescBg.SetWH(426, 188);
-			RgLabel tDesc = RgCreator.CreateText(mWinWaiyumenMes, RDBuild.GetById(Cf.BuildEnum.Transport).desc, 40, -49, 10, 18, UIWidget.Pivot.TopLeft).SetMaxWidth(404);
-			tDesc.SetSpacling(1, 5);
-			tDesc.SetShadow(Color.black);
-
+			AddInfo(15, "waiyumen", "panel_tx_2", Cf.BuildEnum.Transport);
 			//前往
-			RgSprite tBtn = RgCreator.CreateSprite(mWinWaiyumenMes, Cf.Path_Atlas_Base + "Base", "bg_3", 242, -266, 9);
-			tBtn.SetStyle(UIBasicSprite.Type.Sliced);
-			tBtn.SetWH(430, 66);
-			RgCreator.CreateSprite(mWinWaiyumenMes, Cf.Path_Atlas_Text + "Text", "qianwang", 242, -266, 10);
-			RgSprite tPress = UtilUI.AddPressEffect(mWinWaiyumenMes, "bg_3", 242, -266, 9);
-			tPress.SetStyle(UIBasicSprite.Type.Sliced);
-			tPress.SetWH(430, 66);
-			tPress.active = false;
-			UIEventListener tLis = tBtn.GetEventLis(false);
-			tLis.onPress += (GameObject _go, bool _press) => { tPress.active = _press; };
-			tLis.onClick += GoWin;
-		}
-
-		public void GoWin(GameObject _go)
-		{
-			UtilUI.ContLeftOutEffect(mBgCont, -1000, 0.35f);
-			UtilUI.SetWinNewEffect3(mWinWaiyumenMes, () =>
+			AddBtn("qianwang", 242, 430, () =>
 			{
-				mRt.RemoveWinWaiyumenMes();
 				mRt.RemoveUBg();
 				mRt.UpdateWorldMap();
 			});
 		}
 
-		public override void CloseWin(GameObject _go)
+		protected override void RemoveSelf()
 		{
-			UtilUI.ContLeftOutEffect(mBgCont, -1000, 0.35f);
-			UtilUI.SetWinNewEffect3(mWinWaiyumenMes, () =>
-			{
-				base.CloseWin(_go);
-				mRt.RemoveWinWaiyumenMes();
-				mRt.RemoveUBg();
-				mRt.UpdateInitial(false);
-			});
+			mRt.RemoveWinWaiyumenMes();
 		}
 	}
 }

@@ -264,7 +264,7 @@ namespace mivitia.VeldeTor
 			{
 				GuideManager.DoGuide(this, mRt, Cf.GUIDE_STEP);
 			}
-			else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_nineteen || Cf.GUIDE_STEP == Cf.GuideStep.Step_eleven || Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen_three)
+			else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_four_one || Cf.GUIDE_STEP == Cf.GuideStep.Step_nineteen || Cf.GUIDE_STEP == Cf.GuideStep.Step_eleven || Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen_three)
 			{
 				GuideManager.DoCompulsionGuide(this, mRt);
 			}

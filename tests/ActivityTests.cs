@@ -41,6 +41,14 @@ public class ActivityTests
 		Game.Until(Idle);
 	}
 
+	// In the recharge window: buys the goods of that id (the billing stand-in pays only once the test has set isPaid).
+	static void Buy(string _id)
+	{
+		TapIf(null, _l => _l.parameter is DNetPayradio.Fs _f && _f.i == _id);
+		Game.Tap("btnSure");
+		Game.Until(Idle);
+	}
+
 	[Fact]
 	public void J49_TheTaskListsShowAndADoneTaskGivesItsReward()
 	{
@@ -85,14 +93,12 @@ public class ActivityTests
 	}
 
 	[Fact]
-	public void J51_LevelAndServerDayRewardsAreClaimedTheTimedSummonAndOnlineRewardCountDown()
+	public void J51_LevelAndServerDayRewardsAreClaimed()
 	{
 		Game.Run(() =>
 		{
 			Home(_p => _p.lv = 12);
 			Welfare();
-			Tab(UWinActivity.Kind.AwardTimed);
-			Game.Until(() => Game.Shows("距离领取还有"));
 			Tab(UWinActivity.Kind.AwardLevelUp);
 			int tGem = Dt.inst.dCub.g;
 			TapLive("bg_3");
@@ -107,12 +113,33 @@ public class ActivityTests
 			TapLive("btnGet1");
 			Game.Until(() => Dt.inst.dCub.g == tGem + 170 && !Game.Can("btnGet1"));
 			Assert.Equal(new[] { 2, 0 }, Dt.inst.dDayline.ts.Take(2).Select(_t => _t.f));
-			//在线奖励: 第一档 (5分钟) 倒计时中
+		});
+	}
+
+	[Fact]
+	public void J51_TheTimedSummonAndTheOnlineRewardAreClaimedWhenDueAndCountDownAgain()
+	{
+		Game.Run(() =>
+		{
+			//一小时前领过神秘召唤, 五分钟前上线
+			Home(_p => { _p.timingTaken -= 3600; _p.onlineSince -= 300; });
+			Welfare();
+			Tab(UWinActivity.Kind.AwardTimed);
+			Assert.Equal(0, Dt.inst.dTiming.rtime);
+			int tTickets = RDBag.GetBagItemNum(20002);
+			TapLive("bg_3");
+			Game.Until(() => Dt.inst.dTiming.rtime == 3600 && Game.Shows("距离领取还有") && Idle());
+			Assert.Equal(tTickets + 1, RDBag.GetBagItemNum(20002));
 			Game.Tap("close_btn");
-			Game.Until(() => UI.instance.uMain.uWinServerAward == null && Game.Can("home_btn_online"));
+			Game.Until(() => UI.instance.uMain.uWinActivity == null && Game.Can("home_btn_online"));
 			Game.Tap("home_btn_online");
-			Game.Until(() => Game.Shows("在线5分钟") && Idle());
-			Assert.True(Dt.inst.dOnline.ts[0].f == 0 && Dt.inst.dOnline.time > 0 && !Game.Can("btnGet1"));
+			Game.Until(() => Game.Can("btnGet1") && Idle());
+			int tCoin = Dt.inst.dCub.s;
+			TapLive("btnGet1");
+			//第二档 (15分钟) 还差约10分钟, 按钮置灰
+			Game.Until(() => Dt.inst.dCub.s == tCoin + 1000 && Dt.inst.dOnline.ts[0].f == 2 && Idle());
+			Assert.InRange(Dt.inst.dOnline.time, 540, 600);
+			Assert.True(Dt.inst.dOnline.ts[1].f == 0 && !Game.Can("btnGet1") && Game.Shows("x1000"), Player.Look());
 		});
 	}
 
@@ -159,6 +186,30 @@ public class ActivityTests
 	}
 
 	[Fact]
+	public void J53_TheMonthCardIsOfferedAndBecomesActiveOnlyOncePaid()
+	{
+		Game.Run(() =>
+		{
+			Home();
+			Welfare();
+			Tab(UWinActivity.Kind.CardMonth);
+			Assert.True(Game.Shows("月卡") && Game.Shows("US $4.99") && Dt.inst.dMonthCard.fs[0].d == -1, Player.Look());
+			TapLive("bg_3");
+			Game.Until(() => UI.instance.uMain.uWinFirstPay != null && UI.instance.uMain.uWinActivity == null);
+			Buy("7");
+			Assert.Equal(300, Dt.inst.dCub.g);
+			com.unity3d.player.UnityPlayerActivity.isPaid = true;
+			Buy("7");
+			Game.Until(() => Dt.inst.dCub.g == 600);
+			Game.Tap("close_btn");
+			Game.Until(() => UI.instance.uMain.uWinFirstPay == null && Game.Can("home_btn_fuli"));
+			Welfare();
+			Tab(UWinActivity.Kind.CardMonth);
+			Assert.True(Dt.inst.dMonthCard.fs[0].d == 30 && Game.Shows("剩余：[00ff00]30[-] 天"), Player.Look());
+		});
+	}
+
+	[Fact]
 	public void J53_UnpaidTheFirstChargeGiftLeadsToRechargeAndBelowVip2TheFundIsShut()
 	{
 		Game.Run(() =>
@@ -178,7 +229,7 @@ public class ActivityTests
 	}
 
 	[Fact]
-	public void J54_RechargeAndConsumptionTiersAreClaimedAndTheUnpaidDailyPackLeadsToRecharge()
+	public void J54_RechargeAndConsumptionTiersAreClaimedAndTheDailyPackAfterTheDaysPayment()
 	{
 		Game.Run(() =>
 		{
@@ -200,6 +251,18 @@ public class ActivityTests
 			Assert.Equal(0, Dt.inst.dDailypay.ts[0].f);
 			TapLive("bg_3");
 			Game.Until(() => UI.instance.uMain.uWinFirstPay != null && UI.instance.uMain.uWinShortTermActivity == null);
+			//付款后回来领取
+			com.unity3d.player.UnityPlayerActivity.isPaid = true;
+			Buy("1");
+			Game.Tap("close_btn");
+			Game.Until(() => UI.instance.uMain.uWinFirstPay == null && Game.Can("home_icon_event"));
+			Game.Tap("home_icon_event");
+			Game.Until(() => UI.instance.uMain.uWinShortTermActivity != null && Idle());
+			TapWith("activity_btn_7", 2);
+			Game.Until(() => Dt.inst.dDailypay != null && Dt.inst.dDailypay.ts[0].f == 1 && Idle());
+			int tCoin = Dt.inst.dCub.s;
+			TapLive("bg_3");
+			Game.Until(() => Dt.inst.dDailypay.ts[0].f == 2 && Dt.inst.dCub.s == tCoin + 30000 && Idle());
 		});
 	}
 

@@ -81,6 +81,8 @@ public class FightTests
 			Game.Home(_p => { _p.lv = 5; _p.AddPet(400004).lv = 10; });
 			OpenCity();
 			Assert.True(Game.Shows("剩余挑战次数：[00ff00]3[-]"));
+			//次数没用过: 城市菜单上没有重置倒计时
+			Assert.DoesNotContain("flag_8", Player.Look());
 			Game.Tap("bg_4");
 			Game.Until(() => Game.Can("bg_5"));
 			TapBeside("icon_400004", "head_frame");
@@ -93,6 +95,9 @@ public class FightTests
 			Game.Until(() => Game.Shows("水之遗迹深处") && Game.Shows("剩余挑战次数：[00ff00]2[-]"));
 			Assert.Contains("cleared_1", Player.Look());
 			Assert.Contains("ready_1", Player.Look());
+			//用过一次: 倒数到零点次数重置
+			Game.Until(() => Player.Look().Contains("flag_8") && System.Text.RegularExpressions.Regex.IsMatch(Player.Look(), @"\| (\d\d:)?\d\d:\d\d \|"));
+			Assert.DoesNotMatch(@"\| (00:)?00:00 \|", Player.Look());
 		});
 	}
 
@@ -166,6 +171,56 @@ public class FightTests
 	}
 
 	[Fact]
+	public void J32_DroppedPetAndRuneAreSoldFromTheResult()
+	{
+		Game.Run(() =>
+		{
+			//第3关的守宝水灵掉一只水灵 (100001, 卖100) 和一个永生符文 (90101, 卖50, 显示为"永生守护者")
+			Game.Home(_p => _p.progress[1] = 100102);
+			OpenLevel(3);
+			Game.Tap("head_frame");
+			Fight();
+			//掉落先装在宝箱里, 点开后逐张出卡
+			Game.Until(() => Game.Can("victory_baoxiang_1"));
+			Game.Tap("victory_baoxiang_1");
+			Game.Until(() => Game.Can("btnSell") && Game.Shows("水灵，水属性的式神。"));
+			RDUnit tPet = Dt.inst.dPetTest.unitList.OrderBy(_u => _u.id).Last();
+			Assert.Equal(100001, tPet.kindId);
+			int tRune = Dt.inst.dRune.runeList.Single().id, tGold = Dt.inst.dCub.s;
+			Game.Tap("btnSell");
+			Game.Tap("btnSure");
+			Game.Until(() => Dt.inst.dCub.s == tGold + 100 && !Dt.inst.dPetTest.unitList.Any(_u => _u.id == tPet.id));
+			Game.Until(() => Game.Can("btnSell") && Game.Shows("永生守护者"));
+			Game.Tap("btnSell");
+			Game.Tap("btnSure");
+			Game.Until(() => Dt.inst.dCub.s == tGold + 150 && (Dt.inst.dRune == null || !Dt.inst.dRune.runeList.Any(_r => _r.id == tRune)));
+		});
+	}
+
+	[Fact]
+	public void J32_AStrangersHelperIsOfferedAsAFriendAndAsked()
+	{
+		Game.Run(() =>
+		{
+			Game.Home();
+			OpenLevel(1);
+			Game.Until(() => Dt.inst.dFriendPet != null && Dt.inst.dFriendPet.Count > 0);
+			//陌生人的助战 flag 为 0, 阵容界面上标 15 友情点
+			RDFriend.RDFriendpet tHelper = Dt.inst.dFriendPet[0];
+			Assert.Equal(0, tHelper.flag);
+			TapParam(_o => _o is object[] _a && _a[1] == Dt.inst.dPetTest.unitList[0]);
+			TapParam(_o => _o is object[] _a && _a[1] == tHelper.unit);
+			Fight();
+			Assert.Equal(World.Result.Win, Dt.inst.isWinOrLoser);
+			Assert.Equal(15, Dt.inst.dCub.frd);
+			//结算后问要不要加这位助战为好友, 接受即发 l1
+			Game.Until(() => Game.Shows("为好友？") && Game.Shows(tHelper.name));
+			TapUnder("jieshou", "bg_3");
+			Game.Until(() => Game.Shows("申请成功") && !Game.Shows("为好友？"));
+		});
+	}
+
+	[Fact]
 	public void J38_TowerFloorWonOpensItsChestThatPaysTheRewardAndMovesOn()
 	{
 		Game.Run(() =>
@@ -193,22 +248,36 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J39_TowerStageAwardsNeedTheFloorClearedAndTheRulesShow()
+	public void J39_TowerStageAwardIsPaidOnceItsFloorIsClearedAndTheRulesShow()
 	{
 		Game.Run(() =>
 		{
-			Game.Home(_p => _p.lv = 12);
+			//第1层已通过 (最高 800110), 正在第2层
+			Game.Home(_p => { _p.lv = 12; _p.towerH = 800110; _p.towerC = 800201; });
+			int tGold = Dt.inst.dCub.s;
 			OpenTower();
 			TapUnder("jieduanjiangli", "bg_80");
 			Game.Until(() => Game.Shows("通关 1-10 BOSS奖励") && Game.Shows("通关 3-10 BOSS奖励"));
-			//第1层没通过就领: q2 被拒, 列表不变
-			Player.Active().First(_g => _g.name == "bg_white" && _g.GetComponent<UIEventListener>() != null && Equals(_g.GetComponent<UIEventListener>().parameter, 800110)).SendMessage("OnClick");
+			//第2层没通过就领: q2 被拒, 列表不变
+			TapStage(800210);
 			Game.Until(() => Game.Shows("还没有通过这一层"));
 			Assert.Equal(3, Dt.inst.dStageAward.ts.Count(_t => _t.t == 2));
+			//第1层的: 铜币 1000 到账, 这一行从列表里去掉
+			TapStage(800110);
+			Game.Until(() => Game.Shows("领取成功") && !Game.Shows("通关 1-10 BOSS奖励"));
+			Assert.Equal(tGold + 1000, Dt.inst.dCub.s);
+			Assert.Equal(2, Dt.inst.dStageAward.ts.Count(_t => _t.t == 2));
 			//规则
 			TapUnder("guize", "bg_80");
 			Game.Until(() => Game.Shows("试炼塔规则") && Game.Shows("试炼塔一共十五层"));
 		});
+	}
+
+	//阶段奖励列表里第 _i 关那一行
+	static void TapStage(int _i)
+	{
+		Player.Active().First(_g => _g.name == "bg_white" && _g.GetComponent<UIEventListener>() != null && Equals(_g.GetComponent<UIEventListener>().parameter, _i)).SendMessage("OnClick");
+		Engine.Frame();
 	}
 
 	//主城: 关掉活动公告, 地面菜单的"战斗"进世界地图
@@ -263,6 +332,13 @@ public class FightTests
 		Game.Until(() => Player.Active().Any(_g => _g.name == "fight_btn_zidong"));
 		if (!Dt.inst.cachedFightAutoState) TapBeside("fight_btn_zidong", "fight_btn_bg_white");
 		Game.Until(() => UI.instance.uMain.uFightResult != null, 300f);
+	}
+
+	//点监听参数合 _param 的按钮 (如阵容里某只式神的头像)
+	static void TapParam(System.Func<object, bool> _param)
+	{
+		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _param(_g.GetComponent<UIEventListener>().parameter)).SendMessage("OnClick");
+		Engine.Frame();
 	}
 
 	//点文字 _text 底下的按钮 _name (同一处的几个按钮同名时)

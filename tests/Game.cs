@@ -14,7 +14,7 @@ public static class Game
 	static GameServer.Server sServer;
 	static string sUrl;
 
-	public static void Run(CrossAppDomainDelegate _body)
+	public static void Run(CrossAppDomainDelegate _body, bool _guide = false)
 	{
 		if (sServer == null)
 		{
@@ -23,6 +23,8 @@ public static class Game
 			sServer.Start(tPort, System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
 			sUrl = "http://127.0.0.1:" + tPort + "/";
 		}
+		//新手引导只给引导的测试, 其余的新角色直接到主城
+		sServer.newGuide = _guide;
 		Environment.SetEnvironmentVariable("RG_SERVER_URL", sUrl);
 		string tData = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rg-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("RG_DATA", tData);

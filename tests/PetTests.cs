@@ -135,7 +135,6 @@ public class PetTests
 			Assert.NotNull(tOn());
 			TapFor(tIsRune);
 			Game.Tap("btnStrength");
-			Game.Tap("btnDoStrength");
 			Game.Until(() => tOn().strenLv == 1);
 			Assert.Equal(0, Dt.inst.dCub.strenstone);
 			int tCoins = Dt.inst.dCub.s;
@@ -229,7 +228,7 @@ public class PetTests
 			Engine.Frame();
 			Assert.Null(UI.instance.uMain.uWinFormation);
 			Game.Tap("bg_5");
-			Game.Until(() => Dt.inst.dCub.frd == 15);
+			Game.Until(() => Dt.inst.dCub.frd == 10);
 			Assert.Equal(new[] { tMine.id, tHelper.id }, Dt.inst.chooseFightTeamer.Select(_u => _u.id));
 			Assert.Contains(tHelper, Dt.inst.chooseFightTeamer);
 		});

@@ -56,6 +56,8 @@ namespace GameServer
 					tHome["guidearea2"] = TaskArea(2);
 					return tHome;
 				case "guide":
+					//第一场战斗的引导完成: 得引导第3步召唤用的未知召唤卷
+					if (_q.S("a") == "401" && HasGuide(401)) bag[20001] = Count(bag, 20001) + 1;
 					guides = string.Join(";", guides.Split(';').Where(_g => _g.Length > 0 && _g.Split(',')[0] != _q.S("a")));
 					return new J { { "guide", Guide() }, { "build", Build() } };
 				case "build": return new J { { "build", Build() } };
@@ -83,7 +85,7 @@ namespace GameServer
 				case "running": return new J { { "running", Running(_q.I("a")) } };
 				case "towertips": return new J { { "towertips", TowerTips() } };
 				case "signin": return new J { { "signin", Signin() } };
-				case "timing": return new J { { "timing", new J { { "rtime", Math.Max(0, (int)(mTimingAt - Now)) } } } };
+				case "timing": return new J { { "timing", new J { { "rtime", TimingLeft } } } };
 				case "levelup": return new J { { "levelup", LevelUpAward() } };
 				case "payratio": return new J { { "payratio", PayRatio() } };
 				case "task": return Tasks(0);
@@ -100,7 +102,7 @@ namespace GameServer
 				case "online": return new J { { "online", Online() } };
 				case "dayline": return new J { { "dayline", Dayline() } };
 				case "activitynews": return new J { { "activitynews", ActivityNews() } };
-				case "paycard": return new J { { "paycard", new J { { "fs", new List<J>() } } } };
+				case "paycard": return new J { { "paycard", new J { { "fs", new List<J> { Card() } } } } };
 				case "firstpaybag": return new J { { "firstpaybag", new J { { "f", mFirstBag ? 2 : paid > 0 ? 1 : 0 }, { "id", FIRST_BAG } } } };
 				case "growth": return new J { { "growth", Growth() } };
 				case "share": return new J { { "share", Share() } };
@@ -558,7 +560,7 @@ namespace GameServer
 
 		#region 战斗: f3/f4 开战, f1/f2 结果, f6 扫荡
 		int mFightLevel, mFightTimes;
-		//_fid: 助战的玩家, 好友的给15友情点, 陌生人的给10
+		//_fid: 助战的玩家, 陌生人 (friendpet 的 flag 0) 的给15友情点, 好友的给10
 		J PreFight(int _level, int _times, string _units, string _fid)
 		{
 			var l = data.Level(_level);
@@ -568,7 +570,7 @@ namespace GameServer
 			int tPower = Data.I(l, "power") * _times;
 			if (P < tPower) return Fail("体力不足");
 			P -= tPower;
-			if (Other(_fid) != null) frd += friends.Contains(_fid) ? 15 : 10;
+			if (Other(_fid) != null) frd += friends.Contains(_fid) ? 10 : 15;
 			mFightLevel = _level;
 			mFightTimes = _times;
 			return Ok("mcid", FixedAward(l, _times), "overnum", _level + "," + Tries(_level));
@@ -619,6 +621,7 @@ namespace GameServer
 				int tId, tNum;
 				if (tPart.Length == 2 && int.TryParse(tPart[0], out tId) && int.TryParse(tPart[1], out tNum) && tAllowed.Contains(tId)) Grant(tId, tNum, tReceive);
 			}
+			GuideDrop(tReceive);
 			List<J> tNew = tReceive.ContainsKey("pet") ? (List<J>)tReceive["pet"] : new List<J>();
 			tReceive["pet"] = TeamExp(PetsOf(_units), Data.I(l, "awardExp") * mFightTimes, Data.I(l, "teamMax")).Concat(tNew).ToList();
 			int tLv = AddExp(Data.I(l, "awardExp") * mFightTimes);
@@ -773,7 +776,7 @@ namespace GameServer
 		List<J> FriendPet()
 		{
 			return all.Values.Where(_p => _p != this).OrderBy(_p => friends.Contains(_p.uid) ? 0 : 1).Take(10).Select(f => new J {
-				{ "uid", f.uid }, { "name", f.name }, { "flag", friends.Contains(f.uid) ? 0 : 1 }, { "fs", f.PetJson(f.pets.FirstOrDefault(_p => _p.leader > 0) ?? f.pets[0]) } }).ToList();
+				{ "uid", f.uid }, { "name", f.name }, { "flag", friends.Contains(f.uid) ? 1 : 0 }, { "fs", f.PetJson(f.pets.FirstOrDefault(_p => _p.leader > 0) ?? f.pets[0]) } }).ToList();
 		}
 		//l1 申请, l2 接受, l3 拒绝 (b=uid或all), l4 删除, l5 换一批, l6 送友情点, l7 按名字找
 		J FriendAction(string _key, Q _q)
@@ -874,7 +877,7 @@ namespace GameServer
 
 		#region 活动: 签到, 神秘召唤, 等级奖励, 兑换码
 		int mSignDays;
-		long mSignDay = -1, mTimingAt = Now + 3600;
+		long mSignDay = -1;
 		bool SignedToday { get { return mSignDay == Now / 86400; } }
 		//每月签到奖励: 单日铜币, 双日幻神石, 每7天一个召唤卷
 		static string[] SignAward(int _day) { return _day % 7 == 0 ? new[] { "8", "20001,1" } : _day % 2 == 0 ? new[] { "5", "20" } : new[] { "6", (1000 * _day).ToString() }; }
@@ -902,12 +905,14 @@ namespace GameServer
 			return Ok("signin", Signin(), "receive", tReceive);
 		}
 
-		//神秘召唤: 每小时可领一个神秘召唤卷
+		//神秘召唤: 上次领取 (新角色从创建时算起) 一小时后可领一个神秘召唤卷
+		public long timingTaken = Now;
+		int TimingLeft { get { return Math.Max(0, (int)(timingTaken + 3600 - Now)); } }
 		J TimingAward()
 		{
-			if (mTimingAt > Now) return Fail("时间还没到");
-			mTimingAt = Now + 3600;
-			return Ok("timing", new J { { "rtime", 3600 } }, "receive", GrantAll("20002,1"));
+			if (TimingLeft > 0) return Fail("时间还没到");
+			timingTaken = Now;
+			return Ok("timing", new J { { "rtime", TimingLeft } }, "receive", GrantAll("20002,1"));
 		}
 
 		//等级奖励: 每5级一档, 奖励幻神石
@@ -945,6 +950,7 @@ namespace GameServer
 			List<J> tFs = new List<J>();
 			for (int k = 0; k < sPacks.Length; k++)
 				tFs.Add(new J { { "i", (k + 1).ToString() }, { "t", 1 }, { "r", sPrices[k] }, { "g", sPacks[k] }, { "it", "" }, { "b", sPacks[k] / 10 }, { "f", 0 }, { "a", 0 }, { "title", sPacks[k] + "幻神石" }, { "des", "赠送" + sPacks[k] / 10 }, { "s", "gem_" + (k + 1) } });
+			tFs.Add(Card());
 			List<string> tFlags = new List<string>();
 			for (int l = 1; l <= VipMax; l++) tFlags.Add(mVipTaken.Contains(l) ? "2" : v >= l ? "1" : "0");
 			return new J { { "rmb", mRmb }, { "gold", paid }, { "vip", v }, { "vipmax", VipMax }, { "flag", 0 }, { "vflag", string.Join(",", tFlags) }, { "fs", tFs } };
@@ -952,10 +958,16 @@ namespace GameServer
 		readonly Dictionary<string, int> mOrders = new Dictionary<string, int>();
 		J Order(int _pack)
 		{
-			if (_pack < 1 || _pack > sPacks.Length) return Fail("商品不存在");
+			if ((_pack < 1 || _pack > sPacks.Length) && _pack != CARD) return Fail("商品不存在");
 			string tOrder = uid + "-" + (mOrders.Count + 1);
 			mOrders[tOrder] = _pack;
-			return new J { { "palipay", new J { { "d", sPacks[_pack - 1] + "幻神石" }, { "o", tOrder }, { "i", "gem_" + _pack }, { "p", sPrices[_pack - 1].ToString(System.Globalization.CultureInfo.InvariantCulture) }, { "c", 1 }, { "f", 0 }, { "s", "gem_" + _pack } } } };
+			return new J { { "palipay", Palipay(_pack, tOrder) } };
+		}
+		J Palipay(int _pack, string _order)
+		{
+			bool tCard = _pack == CARD;
+			string tSku = tCard ? CARD_SKU : "gem_" + _pack;
+			return new J { { "d", tCard ? "月卡" : sPacks[_pack - 1] + "幻神石" }, { "o", _order }, { "i", tSku }, { "p", (tCard ? CARD_PRICE : sPrices[_pack - 1]).ToString(System.Globalization.CultureInfo.InvariantCulture) }, { "c", 1 }, { "f", 0 }, { "s", tSku } };
 		}
 		//VIP礼包: 每级一次, config_vip 的 content 按 price 幻神石购买
 		J VipBox(int _lv)

@@ -9,7 +9,7 @@ namespace GameServer
 	public partial class Player
 	{
 		#region 试炼塔: c 当前关卡, h 最高通关; 战斗在客户端, q1 领宝箱即通关
-		int mTowerC, mTowerH;
+		public int towerC, towerH;
 		readonly HashSet<int> mStageTaken = new HashSet<int>();
 		static List<int> TowerLevels(int _lv)
 		{
@@ -20,21 +20,21 @@ namespace GameServer
 		J Tower()
 		{
 			List<int> tAll = TowerLevels(99);
-			if (mTowerC == 0) mTowerC = tAll.Count > 0 ? tAll[0] : 0;
-			List<J> tTs = Data.S(data.Level(mTowerC), "item").Split(';').Select(_t => _t.Split(',')).Where(_t => _t.Length == 3)
+			if (towerC == 0) towerC = tAll.Count > 0 ? tAll[0] : 0;
+			List<J> tTs = Data.S(data.Level(towerC), "item").Split(';').Select(_t => _t.Split(',')).Where(_t => _t.Length == 3)
 				.Select(_t => new J { { "g", int.Parse(_t[2]) }, { "i", int.Parse(_t[0]) }, { "n", int.Parse(_t[1]) } }).ToList();
-			return new J { { "c", mTowerC }, { "h", mTowerH }, { "t", (int)(604800 - Now % 604800) }, { "t1", 0 }, { "sin", 0 }, { "a", 0 }, { "il", 0 }, { "w", 0 }, { "bl", 0 }, { "x", 0 }, { "ts", tTs } };
+			return new J { { "c", towerC }, { "h", towerH }, { "t", (int)(604800 - Now % 604800) }, { "t1", 0 }, { "sin", 0 }, { "a", 0 }, { "il", 0 }, { "w", 0 }, { "bl", 0 }, { "x", 0 }, { "ts", tTs } };
 		}
 		J TowerTake(int _c)
 		{
 			Tower();
 			List<int> tOpen = TowerLevels(lv);
-			if (_c != mTowerC || !tOpen.Contains(_c)) return Fail("还不能挑战这一关");
+			if (_c != towerC || !tOpen.Contains(_c)) return Fail("还不能挑战这一关");
 			J tReceive = GrantAll(FixedAward(data.Level(_c), 1));
-			mTowerH = Math.Max(mTowerH, _c);
+			towerH = Math.Max(towerH, _c);
 			List<int> tAll = TowerLevels(99);
 			int tAt = tAll.IndexOf(_c);
-			mTowerC = tAt + 1 < tAll.Count ? tAll[tAt + 1] : 801511;
+			towerC = tAt + 1 < tAll.Count ? tAll[tAt + 1] : 801511;
 			return Ok("tower", Tower(), "receive", tReceive);
 		}
 		//阶段奖励: 每层通关 (该层最后一关) 一份, 取 config_shilianta.dropList '#' 前的 "id{数量,类型"
@@ -58,23 +58,23 @@ namespace GameServer
 			J tReceive = new J();
 			List<J> tList = ((List<J>)StageAward()["ts"]).Where(_t => (int)_t["i"] == _i).ToList();
 			//客户端只在带着 stageaward 时刷新列表并提示 stat
-			if (tList.Count == 0 || mTowerH < _i) { J tNo = Fail("还没有通过这一层"); tNo["stageaward"] = StageAward(); return tNo; }
+			if (tList.Count == 0 || towerH < _i) { J tNo = Fail("还没有通过这一层"); tNo["stageaward"] = StageAward(); return tNo; }
 			foreach (J t in tList) Grant((int)t["g"], (int)t["n"], tReceive);
 			mStageTaken.Add(_i);
-			return Ok("stageaward", StageAward(), "receive", tReceive);
+			return Ok("stageaward", StageAward(), "receive", tReceive, "stat", "领取成功");
 		}
 		//试炼塔的提示: 爬得最高的玩家
 		static string TowerTips()
 		{
-			Player p = all.Values.OrderByDescending(_p => _p.mTowerH).First();
-			return p.mTowerH == 0 ? "" : p.name + " 已通过试炼塔第" + p.mTowerH % 100000 / 100 + "层第" + p.mTowerH % 100 + "关！";
+			Player p = all.Values.OrderByDescending(_p => _p.towerH).First();
+			return p.towerH == 0 ? "" : p.name + " 已通过试炼塔第" + p.towerH % 100000 / 100 + "层第" + p.towerH % 100 + "关！";
 		}
 		J TowerRank()
 		{
-			List<Player> tList = all.Values.Where(_p => _p.mTowerH > 0).OrderByDescending(_p => _p.mTowerH).ToList();
+			List<Player> tList = all.Values.Where(_p => _p.towerH > 0).OrderByDescending(_p => _p.towerH).ToList();
 			int k = 0;
-			return new J { { "r", tList.IndexOf(this) + 1 }, { "n", name }, { "l", mTowerH }, { "t", "" },
-				{ "ts", tList.Take(50).Select(_p => new J { { "r", ++k }, { "n", _p.name }, { "l", _p.mTowerH }, { "t", "" } }).ToList() } };
+			return new J { { "r", tList.IndexOf(this) + 1 }, { "n", name }, { "l", towerH }, { "t", "" },
+				{ "ts", tList.Take(50).Select(_p => new J { { "r", ++k }, { "n", _p.name }, { "l", _p.towerH }, { "t", "" } }).ToList() } };
 		}
 		#endregion
 
@@ -246,17 +246,19 @@ namespace GameServer
 		#region 在线奖励 (按当天在线时长) 与开服奖励 (按登录天数)
 		static readonly int[] sOnlineMin = { 5, 15, 30, 60, 120 };
 		readonly HashSet<int> mOnlineTaken = new HashSet<int>();
-		long mOnlineDay, mOnlineStart = Now;
+		//今天上线的时刻: 新角色从创建时, 跨天从跨天后第一次查看时算起
+		public long onlineSince = Now;
+		long mOnlineDay = Now / 86400;
 		J Online()
 		{
-			if (mOnlineDay != Now / 86400) { mOnlineDay = Now / 86400; mOnlineTaken.Clear(); mOnlineStart = Now; }
-			long tMin = (Now - mOnlineStart) / 60;
+			if (mOnlineDay != Now / 86400) { mOnlineDay = Now / 86400; mOnlineTaken.Clear(); onlineSince = Now; }
+			long tMin = (Now - onlineSince) / 60;
 			List<J> tTs = new List<J>();
 			int tNext = 0;
 			for (int k = 0; k < sOnlineMin.Length; k++)
 			{
 				int f = mOnlineTaken.Contains(k + 1) ? 2 : tMin >= sOnlineMin[k] ? 1 : 0;
-				if (f == 0 && tNext == 0) tNext = (int)(sOnlineMin[k] * 60 - (Now - mOnlineStart));
+				if (f == 0 && tNext == 0) tNext = (int)(sOnlineMin[k] * 60 - (Now - onlineSince));
 				tTs.Add(new J { { "i", k + 1 }, { "f", f }, { "t", 0 }, { "id", 2002 }, { "num", 1000 * (k + 1) }, { "des", "在线" + sOnlineMin[k] + "分钟" } });
 			}
 			return new J { { "time", tNext }, { "ts", tTs } };
@@ -288,7 +290,18 @@ namespace GameServer
 		}
 		#endregion
 
-		#region 充值类活动: 首充礼包, 成长基金, 累计充值/消费, 每日充值, 分享
+		#region 充值类活动: 月卡, 首充礼包, 成长基金, 累计充值/消费, 每日充值, 分享
+		//月卡 (充值商品7): 购买立即得 CARD_GEM 幻神石, 有效 CARD_DAYS 天 (再买顺延); 每天的 CARD_DAILY 客户端没有领取的入口, 不发
+		const int CARD = 7, CARD_GEM = 300, CARD_DAILY = 100, CARD_DAYS = 30;
+		const double CARD_PRICE = 4.99;
+		const string CARD_SKU = "month_card";
+		long mCardEnd;
+		J Card()
+		{
+			long tLeft = mCardEnd - Now / 86400;
+			return new J { { "i", CARD.ToString() }, { "t", 2 }, { "r", CARD_PRICE }, { "g", CARD_GEM }, { "it", "" }, { "b", 0 }, { "f", tLeft > 0 ? 1 : 0 }, { "a", CARD_DAILY },
+				{ "d", tLeft > 0 ? (int)tLeft : -1 }, { "title", "月卡" }, { "des", "每日登录可领取 " + CARD_DAILY + " 幻神石" }, { "s", CARD_SKU } };
+		}
 		const string FIRST_BAG = "2001,100;20002,1;2002,20000";
 		const int GROWTH_VIP = 2;
 		const string SHARE_AWARD = "2001,20";
@@ -395,7 +408,7 @@ namespace GameServer
 				case 104: return Counted("d:strength");
 				case 201: int b = BlockIds()[0]; return progress.ContainsKey(b) ? Data.Ints(Data.S(data.Row("DB", "config_block", "id", b), "levelsListNormal"), ';').Count(_l => _l <= progress[b]) : 0;
 				case 202: return pets.Count;
-				case 203: return TowerLevels(99).Take(10).Count(_l => _l <= mTowerH);
+				case 203: return TowerLevels(99).Take(10).Count(_l => _l <= towerH);
 				case 301: return Counted("pvpwin");
 				case 302: return Counted("streak");
 				case 303: return Counted("honor");
@@ -442,14 +455,15 @@ namespace GameServer
 			string tOrder = t.FirstOrDefault(mOrders.ContainsKey) ?? "";
 			int tPack = tOrder.Length > 0 ? mOrders[tOrder] : 0;
 			if (tPack == 0 || !mPaidOrders.Add(tOrder)) return Fail("订单不存在");
-			int tGems = sPacks[tPack - 1];
-			g += tGems + tGems / 10;
+			bool tCard = tPack == CARD;
+			int tGems = tCard ? CARD_GEM : sPacks[tPack - 1];
+			g += tCard ? tGems : tGems + tGems / 10;
 			paid += tGems;
+			if (tCard) mCardEnd = Math.Max(mCardEnd, Now / 86400) + CARD_DAYS;
 			mDailyPaid = Now / 86400;
-			mRmb += sPrices[tPack - 1];
+			mRmb += tCard ? CARD_PRICE : sPrices[tPack - 1];
 			while (data.Row("DB", "config_vip", "lv", v + 1) != null && paid >= Data.I(data.Row("DB", "config_vip", "lv", v + 1), "openGold")) v++;
-			J tPal = new J { { "d", tGems + "幻神石" }, { "o", tOrder }, { "i", "gem_" + tPack }, { "p", sPrices[tPack - 1].ToString(System.Globalization.CultureInfo.InvariantCulture) }, { "c", 1 }, { "f", 0 }, { "s", "gem_" + tPack } };
-			return Ok("palipay", tPal, "payratio", PayRatio());
+			return Ok("palipay", Palipay(tPack, tOrder), "payratio", PayRatio());
 		}
 		#endregion
 	}

@@ -46,6 +46,8 @@ namespace GameServer
 		Dictionary<int, int> mTries = new Dictionary<int, int>();
 		long mTriesDay;
 		public string guides = "";
+		//新角色的引导步骤 "id;…", 按引导的次序: 小黑屋与藏宝船(1), 两次召唤, 对白, 第一场战斗, 召唤卷召唤, 讨伐珊瑚, 佩戴与强化御守
+		public const string NEW_GUIDES = "1;101;102;2;401;3;4;5;9";
 		long mPoolAt = Now, mMineAt = Now;
 		public List<Mail> mails = new List<Mail>();
 		public List<string> friends = new List<string>(), invites = new List<string>();
@@ -336,8 +338,10 @@ namespace GameServer
 				if (Data.I(r, "needLv") > lv) continue;
 				int tProg = progress.ContainsKey(100000 + c) ? progress[100000 + c] : 0;
 				List<int> tLevels = Data.Ints(Data.S(r, "levelsList"), ';');
-				tCities.Add(new J { { "i", c }, { "c", tProg }, { "f", tProg >= tLevels.Last() ? "1" : "0" }, { "t", 0 }, { "pkstr", "" }, { "fightNum", 0 } });
 				foreach (int l in tLevels) tCnum.Add(l + "," + Tries(l));
+				//t: 今天用过这座城的次数时, 离次数重置 (零点) 的秒数; 倒计时完客户端再要 map
+				int tReset = tLevels.Any(mTries.ContainsKey) ? (int)(86400 - Now % 86400) : 0;
+				tCities.Add(new J { { "i", c }, { "c", tProg }, { "f", tProg >= tLevels.Last() ? "1" : "0" }, { "t", tReset }, { "pkstr", "" }, { "fightNum", 0 } });
 			}
 			return new J {
 				{ "blocks", tBlocks }, { "city", new List<J> { new J { { "i", 1 }, { "ts", tCities }, { "f", "" } } } },
@@ -473,6 +477,15 @@ namespace GameServer
 		public J Essence() { return new J { { "ts", essence.Select(_b => new J { { "id", _b.Key }, { "num", _b.Value } }).ToList() } }; }
 		public J Runes() { return new J { { "ts", runes.Where(_r => _r.pet == 0).Select(RuneJson).ToList() } }; }
 		public J Guide() { return new J { { "guides", guides } }; }
+		bool HasGuide(int _id) { return guides.Split(';').Any(_g => _g.Split(',')[0] == _id.ToString()); }
+		//引导正走到第4步讨伐珊瑚 (之前的步骤都已完成): 打赢时珊瑚掉下它的永生御守, 第5步佩戴用; 有第9步时还有强化它用的两个强化石
+		const int CORAL_AMULET = 90101, GUIDE_STONES = 2;
+		void GuideDrop(J _receive)
+		{
+			if (guides.Split(';')[0].Split(',')[0] != "4") return;
+			Grant(CORAL_AMULET, 1, _receive);
+			if (HasGuide(9)) strenstone += GUIDE_STONES;
+		}
 
 		public J Home()
 		{

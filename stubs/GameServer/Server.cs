@@ -30,6 +30,8 @@ namespace GameServer
 		string mCf, mHash;
 		readonly Dictionary<string, Account> mAccounts = new Dictionary<string, Account>();
 		int mNextUid = 10001;
+		//新角色是否带新手引导的步骤 (真服务器总带)
+		public bool newGuide = true;
 
 		public static void Main(string[] _args)
 		{
@@ -229,6 +231,7 @@ namespace GameServer
 				tAcc.player = new Player((mNextUid++).ToString(), tName);
 				Player.all[tAcc.player.uid] = tAcc.player;
 				tAcc.player.Welcome();
+				if (newGuide) tAcc.player.guides = Player.NEW_GUIDES;
 				tNew = 1;
 			}
 			tAcc.player.usk = Guid.NewGuid().ToString("N");

@@ -1,0 +1,195 @@
+using System.Linq;
+using mivitia.VeldeTor;
+using UnityEngine;
+using Xunit;
+
+public class GuideTests
+{
+	// J57: a new role gets the tutorial from the server: the cartoon (skipped) and the dialogues, the forced clicks of the silver mine,
+	// the first summons, the first fight, the scroll summon, the fight against Coral, whose amulet it keeps, wearing that amulet and strengthening it;
+	// each step done is sent with guide&a=step and leaves the server's list.
+	[Fact]
+	public void J57_NewRoleIsLedThroughTheTutorialToAFreeHomeScreen()
+	{
+		Game.Run(() =>
+		{
+			Player.Start();
+			Game.Until(() => Game.Can("btnSure"));
+			Game.Tap("btnSure");
+			Game.Until(() => Game.Can("sanzi"));
+			Game.Tap("sanzi");
+			Game.Until(() => !Game.Shows("请输入游戏昵称"));
+			Game.Tap("bg_3");
+			Game.Until(() => Game.Can("skip"), 120f);
+			Assert.Equal(Cf.GuideStep.Step_one, Cf.GUIDE_STEP);
+			Game.Tap("skip");
+			Talk();
+			//藏宝船: 收铜币
+			Finger(1);
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_one_one && Steps()[0] == 101);
+			//救世主召唤
+			Finger(3);
+			Talk();
+			Game.Tap("bg_3");
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_one_two && Steps()[0] == 102);
+			//幻神石召唤
+			Finger(3);
+			Game.Tap("btnSure");
+			Talk();
+			Game.Tap("bg_3");
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_two);
+			Talk();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_four_one && Steps()[0] == 401);
+			//传送门 → 世界地图 → 第一关 → 两个式神上阵 → 战斗: 咒符讲解后战斗继续, 打完回主城
+			Finger(6);
+			Talk();
+			Finger(1);
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_three && Steps()[0] == 3, 120f);
+			//用战斗后得到的未知召唤卷召唤
+			Finger(3);
+			Talk();
+			Game.Tap("bg_3");
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_four && Steps()[0] == 4);
+			//五行相克图, 然后世界地图 → 珊瑚所在区域 → 第一关 → 上一战的阵容出战
+			Game.Tap("btnSure");
+			Finger(3);
+			//珊瑚掉的御守: 引导中只能收下, 不能出售
+			Game.Until(() => Game.Can("victory_baoxiang_1"), 120f);
+			Engine.RunSeconds(1f);
+			Game.Tap("victory_baoxiang_1");
+			Game.Until(() => Game.Shows("永生守护者"));
+			Assert.False(Game.Can("btnSell"));
+			Game.Tap("btnSure");
+			Talk();
+			Assert.Single(Dt.inst.dRune.runeList);
+			//回主城: 式神按钮 → 御守页签 → 空的1号位 → 镶嵌 → 确认, 每处都在引导留出的亮处
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_five && Steps()[0] == 5, 60f);
+			Finger(2);
+			TapInHole("runeSlot1");
+			TapInHole("btnMount");
+			TapInHole("btnSure");
+			Talk();
+			//接着强化它: 1号位的御守 → 强化, 看强化石, 对白, 再强化, 看强化等级, 对白
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_nine && Steps()[0] == 9 && Dt.inst.dCub.strenstone == 2);
+			TapInHole("rune_icon_quality_1");
+			TapInHole("btnStrength");
+			Glance();
+			Talk();
+			TapInHole("btnDoStrength");
+			Glance();
+			Talk();
+			Game.Until(() => !Cf.IS_GUIDE);
+			Assert.Empty(Steps());
+			Assert.Equal(0, Dt.inst.dCub.strenstone);
+			Assert.Empty(Dt.inst.dRune.runeList);
+			Assert.True(Dt.inst.dPetTest.unitList.Single(_u => _u.runeList.Count > 0).runeList.Single().strenLv >= 1);
+			//引导完了: 关掉强化板、镶嵌后打开的御守背包与式神界面, 没有遮罩, 建筑可点
+			Game.Tap("bg_white");
+			Game.Tap("close_btn");
+			Game.Tap("close_btn");
+			Assert.DoesNotContain(Player.Active(), _g => _g.name == "guide" || _g.name == "mSubCont");
+			Game.Until(() => UI.instance.uMain.uHomeMenu != null && !UI.instance.uMain.uHomeMenu.isMoving);
+			Game.Tap("Summon");
+			Game.Until(() => Game.Can("home_btn_zhaohuan"));
+			Game.Tap("home_btn_zhaohuan");
+			Game.Until(() => UI.instance.uMain.uWinSummon != null);
+		}, true);
+	}
+
+	// A role that left the tutorial after the silver mine comes back to the step it has left: no cartoon, the finger on the summon.
+	[Fact]
+	public void J57_ReturningRoleResumesAtItsRemainingStep()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => _p.guides = "101;102;2;401;3");
+			Assert.False(Game.Can("skip"));
+			Finger(1);
+			Game.Until(() => UI.instance.uMain.uWinSummon != null);
+			Assert.Equal(Cf.GuideStep.Step_one_one, Cf.GUIDE_STEP);
+			Assert.Equal(new[] { 101, 102, 2, 401, 3 }, Steps());
+		});
+	}
+
+	// J57, step 11: a role whose remaining step is strengthening a pet is led from the home screen to the Spirit Tower and through
+	// choosing the pet and a material, strengthening and confirming; the step ends when the tower's window comes back.
+	[Fact]
+	public void J57_PetIsStrengthenedAtTheSpiritTower()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.guides = "11"; for (int k = 0; k < 3; k++) _p.AddPet(_p.pets[0].ki); });
+			//聚灵塔的菜单: 强化
+			Finger(1);
+			TapInHole("head_bg");
+			TapInHole("head_bg");
+			TapInHole("bg_3");
+			TapInHole("bg_3");
+			Game.Until(() => !Cf.IS_GUIDE);
+			Assert.Empty(Steps());
+			Assert.Equal(3, Dt.inst.dPetTest.unitList.Count);
+			Assert.DoesNotContain(Player.Active(), _g => _g.name == "guide" || _g.name == "mSubCont");
+		});
+	}
+
+	//引导框出一处给人看, 稍后 "点击继续"
+	static void Glance()
+	{
+		Game.Until(() => Target() != null);
+		Engine.RunSeconds(0.5f);
+		Finger(1);
+	}
+
+	//引导遮住别处时, 点引导留出的亮处里那个名字的按钮 (GuideContainerStyle 的上方与左方遮块围出亮处)
+	static void TapInHole(string _name)
+	{
+		Game.Until(() => Game.Can(_name) && Hole(UIWidget.Pivot.Bottom) != null);
+		//引导窗口弹出的缩放动画完了再看
+		Engine.RunSeconds(0.5f);
+		UIWidget tTop = Hole(UIWidget.Pivot.Bottom), tLeft = Hole(UIWidget.Pivot.Right);
+		Transform tGuide = tTop.transform.parent;
+		GameObject tIn = Player.Active().FirstOrDefault(_g =>
+		{
+			Vector3 tAt = tGuide.InverseTransformPoint(_g.transform.position);
+			return _g.name == _name && _g.GetComponent<UIEventListener>() != null
+				&& Mathf.Abs(tAt.x - tTop.transform.localPosition.x) <= tTop.width / 2f && Mathf.Abs(tAt.y - tLeft.transform.localPosition.y) <= tLeft.height / 2f;
+		});
+		Assert.True(tIn != null, "no " + _name + " inside the guide's hole");
+		tIn.SendMessage("OnClick");
+		Engine.Frame();
+	}
+	static UIWidget Hole(UIWidget.Pivot _pivot)
+	{
+		GameObject tGo = Player.Active().FirstOrDefault(_g => _g.name == "bg_white" && _g.transform.parent.name == "guide" && _g.GetComponent<UIWidget>() != null && _g.GetComponent<UIWidget>().pivot == _pivot);
+		return tGo == null ? null : tGo.GetComponent<UIWidget>();
+	}
+
+	//对白: 点遮罩直到这一段说完
+	static void Talk()
+	{
+		Game.Until(() => Cover() != null);
+		while (Cover() != null)
+		{
+			Cover().SendMessage("OnClick");
+			Engine.RunSeconds(1.5f);
+		}
+	}
+	static GameObject Cover() { return Player.Active().FirstOrDefault(_g => _g.name == "bg_white" && _g.transform.parent.name == "mSubCont"); }
+
+	//强制点击: 依次点手指所指之处
+	static void Finger(int _times)
+	{
+		for (int i = 0; i < _times; i++)
+		{
+			Game.Until(() => Target() != null);
+			Target().SendMessage("OnClick");
+			Engine.Frame();
+		}
+	}
+	static GameObject Target()
+	{
+		return Player.Active().FirstOrDefault(_g => _g.name == "bg_white" && _g.transform.parent.name == "guide" && _g.GetComponent<UIEventListener>() != null && _g.GetComponent<UIEventListener>().onClick != null);
+	}
+
+	static int[] Steps() { return Cf.GUIDE_ARR.Select(_g => _g.id).ToArray(); }
+}
