@@ -18,7 +18,8 @@ namespace mivitia.VeldeTor
             { (int)Cf.GuideStep.Step_five, 5, 18, 18, 0 },
             { (int)Cf.GuideStep.Step_nine, 5, 19, 19, 0 },
             { (int)Cf.GuideStep.Step_nine, 6, 20, 20, 7 },
-            { (int)Cf.GuideStep.Step_eight, 1, 21, 23, 0 },
+            { (int)Cf.GuideStep.Step_six, 2, 21, 22, 0 },
+            { (int)Cf.GuideStep.Step_seven, 1, 23, 23, 0 },
             { (int)Cf.GuideStep.Step_eight_two, 1, 24, 24, 0 },
             { (int)Cf.GuideStep.Step_twelve_one, 6, 25, 26, 7 },
             { (int)Cf.GuideStep.Step_nine_one, 3, 27, 27, 0 },
@@ -27,8 +28,13 @@ namespace mivitia.VeldeTor
             { (int)Cf.GuideStep.Step_eight_one, 1, 30, 30, 0 },
             { (int)Cf.GuideStep.Step_seventeen, 3, 31, 31, 0 },
             { (int)Cf.GuideStep.Step_twenty, 4, 32, 32, 0 },
-            { (int)Cf.GuideStep.Step_seventeen_two, 4, 33, 35, 5 },
-            { (int)Cf.GuideStep.Step_seventeen_three, 2, 36, 37, 0 },
+            { (int)Cf.GuideStep.Step_seventeen_one, 3, 33, 33, 0 },
+            { (int)Cf.GuideStep.Step_seventeen_one, 6, 34, 34, 0 },
+            { (int)Cf.GuideStep.Step_seventeen_two, 4, 35, 35, 5 },
+            { (int)Cf.GuideStep.Step_seventeen_three, 3, 36, 36, 0 },
+            { (int)Cf.GuideStep.Step_seventeen_three, 6, 37, 37, 0 },
+            { (int)Cf.GuideStep.Step_nineteen, 1, 38, 38, 3 },
+            { (int)Cf.GuideStep.Step_nineteen, 3, 39, 39, 0 },
             //副本: 进入, 首领战前, 首领战后
             { (int)Cf.GuideStep.Step_twenty_seven, 1, 44, 45, 0 },
             { (int)Cf.GuideStep.Step_twenty_five, 1, 46, 46, 0 },
@@ -165,6 +171,66 @@ namespace mivitia.VeldeTor
                 {
                     //讲完强化三次的加成与套装: 完成
                     StepDone(Cf.GuideStep.Step_nine);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_six && Cf.GUIDE_STEP_IDX == 2)
+                {
+                    //到了聚灵塔: 完成, 接着引导强化式神 (手指点塔的菜单)
+                    StepDone(Cf.GuideStep.Step_six);
+                    if (Cf.IsHaveGuide(Cf.GuideStep.Step_eleven))
+                    {
+                        Cf.GUIDE_STEP = Cf.GuideStep.Step_eleven;
+                        Cf.GUIDE_STEP_IDX = 4;
+                        GuideManager.DoCompulsionGuide(mRt.uHomeMenu, mRt);
+                    }
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_seven)
+                {
+                    //收尾的对白完: 完成, 出现任务提示
+                    StepDone(Cf.GuideStep.Step_seven);
+                    if (mRt.uHomeInfo != null)
+                    {
+                        mRt.uHomeInfo.IsAddTaskIcon();
+                    }
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen && Cf.GUIDE_STEP_IDX == 5)
+                {
+                    //防守阵容保存了, 竞技场打开: 完成
+                    StepDone(Cf.GuideStep.Step_seventeen);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_nineteen && Cf.GUIDE_STEP_IDX == 3 && mRt.uWinUnderCity != null)
+                {
+                    //进了幻之渊: 完成
+                    StepDone(Cf.GuideStep.Step_nineteen);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_nineteen && Cf.GUIDE_STEP_IDX == 3 && mRt.uWorldMap != null)
+                {
+                    //地图上说完: 手指指幻之渊
+                    GuideManager.DoCompulsionGuide(mRt.uWorldMap, mRt);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen_one && Cf.GUIDE_STEP_IDX == 6)
+                {
+                    //御神坛的转换讲完: 完成
+                    StepDone(Cf.GuideStep.Step_seventeen_one);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen_three && Cf.GUIDE_STEP_IDX == 6)
+                {
+                    //试炼塔讲完: 完成
+                    StepDone(Cf.GuideStep.Step_seventeen_three);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_eighteen && mRt.uWinMagicShop != null)
+                {
+                    //法术店打开了: 完成
+                    StepDone(Cf.GuideStep.Step_eighteen);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_twenty && Cf.GUIDE_STEP_IDX == 4 && mRt.uWinTavern != null)
+                {
+                    //鹤子婶婶说完: 手指指免费抽取
+                    GuideManager.DoCompulsionGuide(mRt.uWinTavern, mRt);
+                }
+                else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_twenty && Cf.GUIDE_STEP_IDX == 5)
+                {
+                    //免费抽到的奖励收下了: 完成
+                    StepDone(Cf.GuideStep.Step_twenty);
                 }
                 else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_eleven && Cf.GUIDE_STEP_IDX == 9)
                 {

@@ -1180,6 +1180,7 @@ namespace mivitia.VeldeTor
                         Cf.GUIDE_STEP = Cf.GuideStep.Step_six;
                         Cf.GUIDE_STEP_IDX = 1;
                         GuideManager.ShelterGuide();
+                        this.RegisterDelay( DelayGuideStep, 1 );
                         isGuide = false;
                     }
                     else if ( Cf.IsHaveGuide( Cf.GuideStep.Step_eleven ) &&

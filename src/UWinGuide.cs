@@ -1855,6 +1855,13 @@ public class UWinGuide : UWin {
                 }
             }
         }
+        else if (Cf.IsHaveGuide(Cf.GuideStep.Step_six) && Cf.GUIDE_STEP == Cf.GuideStep.Step_six)//聚灵塔开启: 镜头到塔, 对白
+        {
+            if (Cf.GUIDE_STEP_IDX == 2 && "UHomeMenu".Equals(_obj.GetType().Name))
+            {
+                UI.instance.uMain.UpdateGuide();
+            }
+        }
         else if (Cf.IsHaveGuide(Cf.GuideStep.Step_six_one) && Cf.GUIDE_STEP == Cf.GuideStep.Step_six_one)
         {            
             if (Cf.GUIDE_STEP_IDX == 1)
@@ -2567,7 +2574,7 @@ public class UWinGuide : UWin {
         }
         else if (Cf.IsHaveGuide(Cf.GuideStep.Step_eighteen) && Cf.GUIDE_STEP == Cf.GuideStep.Step_eighteen)
         {
-            if (Cf.GUIDE_STEP_IDX == 3)
+            if (Cf.GUIDE_STEP_IDX == 2 || Cf.GUIDE_STEP_IDX == 3)//镜头到了法术店 (第2步) 或回到主城: 手指指菜单
             {
                 guideContainer.RegulateAdapter(UIWidget.Pivot.Bottom);
                 UIEventListener uGet = GuideContainer(guideContainer, -50.0f, -269.0f, 100, 90, 7, true, 3);
@@ -3017,6 +3024,10 @@ public class UWinGuide : UWin {
         else if (Cf.IsHaveGuide(Cf.GuideStep.Step_nineteen) && Cf.GUIDE_STEP == Cf.GuideStep.Step_nineteen)
         {
             UtilG.Log("【新手引导15】==============================》》》》》》》》》");
+            if (Cf.GUIDE_STEP_IDX == 1 && "UWorldMap".Equals(_obj.GetType().Name))//地下城开启: 先在地图上对白
+            {
+                UI.instance.uMain.UpdateGuide();
+            }
             if (Cf.GUIDE_STEP_IDX == 3)
             {
                 if ("UWorldMap".Equals(_obj.GetType().Name))
@@ -3044,7 +3055,7 @@ public class UWinGuide : UWin {
         }
         else if (Cf.IsHaveGuide(Cf.GuideStep.Step_twenty) && Cf.GUIDE_STEP == Cf.GuideStep.Step_twenty)
         {            
-            if (Cf.GUIDE_STEP_IDX == 3)
+            if (Cf.GUIDE_STEP_IDX == 2 || Cf.GUIDE_STEP_IDX == 3)//镜头到了酒馆 (第2步) 或回到主城: 手指指菜单
             {
                 if ("UHomeMenu".Equals(_obj.GetType().Name))
                 {

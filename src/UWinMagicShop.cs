@@ -15,6 +15,11 @@ namespace mivitia.VeldeTor
 			AddStatic();
 			UtilUI.SetWinNewEffect2(mWinMagicShop);
 			RgNetwork.SendHttp(mRt, "magicshop", string.Empty, 0);
+			//法术店开启引导: 店打开了, 交给引导收尾
+			if (Cf.IS_GUIDE && Cf.GUIDE_STEP == Cf.GuideStep.Step_eighteen)
+			{
+				mRt.UpdateGuide();
+			}
 		}
 
 		private void AddStatic()

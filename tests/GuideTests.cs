@@ -6,8 +6,8 @@ using Xunit;
 public class GuideTests
 {
 	// J57: a new role gets the tutorial from the server: the cartoon (skipped) and the dialogues, the forced clicks of the silver mine,
-	// the first summons, the first fight, the scroll summon, the fight against Coral, whose amulet it keeps, wearing that amulet and strengthening it;
-	// each step done is sent with guide&a=step and leaves the server's list.
+	// the first summons, the first fight, the scroll summon, the fight against Coral, whose amulet it keeps, wearing that amulet and strengthening it,
+	// the Spirit Tower's keeper and strengthening a pet there, the closing dialogue; each step done is sent with guide&a=step and leaves the server's list.
 	[Fact]
 	public void J57_NewRoleIsLedThroughTheTutorialToAFreeHomeScreen()
 	{
@@ -78,15 +78,35 @@ public class GuideTests
 			TapInHole("btnDoStrength");
 			Glance();
 			Talk();
-			Game.Until(() => !Cf.IS_GUIDE);
-			Assert.Empty(Steps());
+			Game.Until(() => !Steps().Contains(9));
 			Assert.Equal(0, Dt.inst.dCub.strenstone);
 			Assert.Empty(Dt.inst.dRune.runeList);
 			Assert.True(Dt.inst.dPetTest.unitList.Single(_u => _u.runeList.Count > 0).runeList.Single().strenLv >= 1);
-			//引导完了: 关掉强化板、镶嵌后打开的御守背包与式神界面, 没有遮罩, 建筑可点
+			//关掉强化板、镶嵌后打开的御守背包与式神界面: 镜头到聚灵塔, 塔主登场 (第6步), 接着强化式神: 塔的菜单 → 选式神 → 选材料 → 强化 → 确认
 			Game.Tap("bg_white");
 			Game.Tap("close_btn");
 			Game.Tap("close_btn");
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_six);
+			Talk();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_eleven && Steps()[0] == 11);
+			int tPets = Dt.inst.dPetTest.unitList.Count;
+			Finger(1);
+			TapInHole("head_bg");
+			TapInHole("head_bg");
+			TapInHole("bg_3");
+			TapInHole("bg_3");
+			Game.Until(() => Steps()[0] == 7);
+			Assert.Equal(tPets - 1, Dt.inst.dPetTest.unitList.Count);
+			//关掉聚灵塔: 收尾的对白 (第7步), 之后才有任务提示
+			Assert.False(Game.Can("home_btn_task"));
+			Engine.RunSeconds(1f);
+			Game.Tap("close_btn");
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_seven);
+			Talk();
+			//新手引导完了, 只留下等级开启的引导: 没有遮罩, 建筑可点
+			Game.Until(() => Steps()[0] == 80);
+			Assert.Equal(new[] { 80, 17, 81, 18, 82, 20, 83, 19, 86, 84, 1701, 85, 1703 }, Steps());
+			Assert.True(Game.Can("home_btn_task"));
 			Assert.DoesNotContain(Player.Active(), _g => _g.name == "guide" || _g.name == "mSubCont");
 			Game.Until(() => UI.instance.uMain.uHomeMenu != null && !UI.instance.uMain.uHomeMenu.isMoving);
 			Game.Tap("Summon");
@@ -111,25 +131,120 @@ public class GuideTests
 		});
 	}
 
-	// J57, step 11: a role whose remaining step is strengthening a pet is led from the home screen to the Spirit Tower and through
-	// choosing the pet and a material, strengthening and confirming; the step ends when the tower's window comes back.
+	// A role that left the tutorial before the Spirit Tower comes back to it: the camera flies to the tower, the keeper's dialogue, then the finger on the tower's menu.
 	[Fact]
-	public void J57_PetIsStrengthenedAtTheSpiritTower()
+	public void J57_ReturningRoleResumesAtTheSpiritTower()
 	{
 		Game.Run(() =>
 		{
-			Game.Home(_p => { _p.guides = "11"; for (int k = 0; k < 3; k++) _p.AddPet(_p.pets[0].ki); });
-			//聚灵塔的菜单: 强化
+			Game.Home(_p => _p.guides = "6;11");
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_six);
+			Talk();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_eleven && Target() != null);
+			Assert.Equal(new[] { 11 }, Steps());
+			Assert.Null(Cover());
+		});
+	}
+
+	// J57, steps 80 and 17: at the arena's level the opening bar leads the camera to the arena (80 done); the finger then opens the defence
+	// team, the dialogue explains it, and saving the team ends step 17.
+	[Fact]
+	public void J57_ArenaOpensAtItsLevelWithTheDefenceTeamGuide()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.lv = 6; _p.guides = "80;17"; });
+			OpenBar();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen && Cf.GUIDE_STEP_IDX == 2 && Steps()[0] == 17);
 			Finger(1);
-			TapInHole("head_bg");
-			TapInHole("head_bg");
-			TapInHole("bg_3");
-			TapInHole("bg_3");
+			Talk();
+			Game.Tap("btnSave");
 			Game.Until(() => !Cf.IS_GUIDE);
 			Assert.Empty(Steps());
-			Assert.Equal(3, Dt.inst.dPetTest.unitList.Count);
-			Assert.DoesNotContain(Player.Active(), _g => _g.name == "guide" || _g.name == "mSubCont");
+			Assert.True(Game.Shows("防守阵容已保存"));
 		});
+	}
+
+	// J57, steps 82, 20, 83 and 19: at the tavern's level its opening bar leads the camera there (82 done); the finger on the menu opens the
+	// wishing wheel, its keeper talks, the finger on the free wish; taking the prize ends step 20. The dungeon's bar (83) opens the world map:
+	// a dialogue, the finger on the Abyss, whose window ends step 19 after the last words.
+	[Fact]
+	public void J57_TavernAndDungeonOpenAtTheirLevels()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.lv = 5; _p.guides = "82;20;83;19"; });
+			OpenBar();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_twenty && Cf.GUIDE_STEP_IDX == 2 && Steps()[0] == 20);
+			Finger(1);
+			Talk();
+			Finger(1);
+			Game.Until(() => Game.Shows("恭喜获得"));
+			Game.Tap("btnSure");
+			Game.Until(() => Steps()[0] == 83);
+			Assert.True(Game.Shows("距下次免费许愿还需："));
+			Game.Tap("close_btn");
+			OpenBar();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_nineteen && Steps()[0] == 19);
+			Talk();
+			Finger(1);
+			Talk();
+			Game.Until(() => !Cf.IS_GUIDE);
+			Assert.Empty(Steps());
+			Assert.NotNull(UI.instance.uMain.uWinUnderCity);
+		});
+	}
+
+	// J57, the later buildings' opening bars in their order, at a level that has them all: the magic shop (81; the finger on the menu opens
+	// it: 18), the mystery shop (86, done when the camera reaches it), the altar (84; the finger on its exchange, the keeper's dialogues
+	// around the three parts of the window shown: 1701) and the trial tower (85; the same on the tower's window: 1703).
+	[Fact]
+	public void J57_LaterBuildingsOpenAtTheirLevels()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.lv = 15; _p.guides = "81;18;86;84;1701;85;1703"; });
+			OpenBar();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_eighteen && Cf.GUIDE_STEP_IDX == 2 && Steps()[0] == 18);
+			Finger(1);
+			Game.Until(() => Steps()[0] == 86);
+			Assert.True(Game.Can("btnBuy1"));
+			//关掉法术店: 下一个开启条是神秘商店 (86), 镜头飞去即完成
+			Game.Tap("close_btn");
+			OpenBar();
+			//御神坛的开启条 (84): 手指指转换, 对白, 三处框出给人看, 再对白, 完成
+			Game.Until(() => Steps()[0] == 84);
+			OpenBar();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen_one && Cf.GUIDE_STEP_IDX == 2 && Steps()[0] == 1701);
+			Finger(1);
+			Talk();
+			Glance();
+			Glance();
+			Glance();
+			Talk();
+			Game.Until(() => Steps()[0] == 85);
+			Assert.NotNull(UI.instance.uMain.uWinPetResolve);
+			//关掉它, 试炼塔的开启条 (85): 手指指塔的菜单, 塔里对白, 三处框出给人看, 再对白, 完成
+			OpenBar();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen_three && Cf.GUIDE_STEP_IDX == 2 && Steps()[0] == 1703);
+			Finger(1);
+			Talk();
+			Glance();
+			Glance();
+			Glance();
+			Talk();
+			Game.Until(() => !Cf.IS_GUIDE);
+			Assert.Empty(Steps());
+			Assert.NotNull(UI.instance.uMain.uWinShiLianTa);
+		});
+	}
+
+	//等级开启条: 左边的开启图标 → 它的提示条
+	static void OpenBar()
+	{
+		if (Game.Can("close_btn")) Game.Tap("close_btn");
+		Game.Tap("home_btn_open");
+		Player.Active().First(_g => _g.name == "panel_bg_18" && _g.transform.parent.parent.name == "mOpenBuildTaskIconCont").SendMessage("OnClick");
 	}
 
 	//引导框出一处给人看, 稍后 "点击继续"
