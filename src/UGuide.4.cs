@@ -23,9 +23,9 @@ namespace mivitia.VeldeTor
             { (int)Cf.GuideStep.Step_eight_two, 1, 24, 24, 0 },
             { (int)Cf.GuideStep.Step_twelve_one, 6, 25, 26, 7 },
             { (int)Cf.GuideStep.Step_nine_one, 3, 27, 27, 0 },
-            { (int)Cf.GuideStep.Step_nine_one, 4, 28, 28, 0 },
+            { (int)Cf.GuideStep.Step_eight, 1, 28, 28, 0 },
             { (int)Cf.GuideStep.Step_nine_one, 6, 29, 29, 0 },
-            { (int)Cf.GuideStep.Step_eight_one, 1, 30, 30, 0 },
+            { (int)Cf.GuideStep.Step_eight_two, 1, 30, 30, 0 },
             { (int)Cf.GuideStep.Step_seventeen, 3, 31, 31, 0 },
             { (int)Cf.GuideStep.Step_twenty, 4, 32, 32, 0 },
             { (int)Cf.GuideStep.Step_seventeen_one, 3, 33, 33, 0 },
@@ -236,6 +236,11 @@ namespace mivitia.VeldeTor
                 {
                     //强化完式神, 确认后强化界面刷新: 完成
                     StepDone(Cf.GuideStep.Step_eleven);
+                }
+                else if (Cf.GUIDE_STEP_IDX == 1 && mRt.uFightResult != null)
+                {
+                    //战败引导的对白完: 手指指回城
+                    GuideManager.DoCompulsionGuide(mRt.uFightResult, mRt);
                 }
                 else if (Cf.GUIDE_STEP == Cf.GuideStep.Step_three)
                 {

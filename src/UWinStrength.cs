@@ -375,7 +375,7 @@ namespace mivitia.VeldeTor
 		private void AddStatic ()
 		{
 			mBg = UtilUI.CreateColorCoverLayer (this, 1);
-			this.priceRatio = RDBuild.GetBuildValue (EHomeScene.instance.mBuildDic [Cf.BuildEnum.Strength].data) [0] / 100f;
+			this.priceRatio = RDBuild.GetBuildValue (EHomeScene.instance != null ? EHomeScene.instance.mBuildDic [Cf.BuildEnum.Strength].data : Dt.inst.dBuild.buildList.Find (_b => _b.idEnum == Cf.BuildEnum.Strength)) [0] / 100f;
 			this.mWinStrength = RgCreator.CreateContainer (this, "mWinStrength", 0, 0, 0);
 			this.mWinStrength.SetPanel(false).depth =3;
 			RgSprite tBaseBgSkin = RgCreator.CreateSprite (this.mWinStrength, "internalNGUI/Atlas/Base/Base", "panel_bg_7", 240, - 6, 0, UIWidget.Pivot.Center);

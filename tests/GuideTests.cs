@@ -239,6 +239,41 @@ public class GuideTests
 		});
 	}
 
+	// J57, step 8 after a lost fight: a team without amulets and no stronger pet left out loses a level; the guide talks of strengthening,
+	// the finger on "back to town", and the home menu opens the Spirit Tower's strengthening window, which ends step 8.
+	[Fact]
+	public void J57_LostFightLeadsToStrengthening()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.progress[1] = 100106; _p.guides = "8"; });
+			if (Game.Can("close_btn")) Game.Tap("close_btn");
+			Game.Tap("EHomeScene");
+			Game.Until(() => Game.Can("home_btn_zhandou"));
+			Game.Tap("home_btn_zhandou");
+			Game.Until(() => Game.Can("map_block_1"));
+			Game.Tap("map_block_1");
+			Game.Until(() => Game.Can("btnFight7"));
+			Game.Tap("btnFight7");
+			Game.Until(() => Game.Can("bg_5"));
+			//只让自己的式神上阵
+			Player.Active().First(_g => _g.name == "head_frame" && _g.transform.parent.Find("icon_" + Dt.inst.dCub.img) != null && _g.GetComponent<Collider>() != null).SendMessage("OnClick");
+			Engine.Frame();
+			Game.Tap("bg_5");
+			Game.Until(() => Player.Active().Any(_g => _g.name == "fight_btn_zidong"));
+			if (!Dt.inst.cachedFightAutoState) Player.Active().First(_g => _g.name == "fight_btn_bg_white" && _g.GetComponent<Collider>() != null && _g.transform.parent.Find("fight_btn_zidong") != null).SendMessage("OnClick");
+			Game.Until(() => UI.instance.uMain.uFightResult != null, 300f);
+			Assert.Equal(World.Result.Lose, Dt.inst.isWinOrLoser);
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_eight);
+			Talk();
+			//手指指回城: 回到主城就打开聚灵塔的强化, 第8步完成
+			Finger(1);
+			Game.Until(() => !Cf.IS_GUIDE);
+			Assert.Empty(Steps());
+			Assert.NotNull(UI.instance.uMain.uWinStrength);
+		});
+	}
+
 	//等级开启条: 左边的开启图标 → 它的提示条
 	static void OpenBar()
 	{
