@@ -116,15 +116,7 @@ public class BattleTests
 	//开始第一区块第 _idx 关 (只带初始式神), 等双方单位出场
 	static void StartLevel(int _idx)
 	{
-		if (Game.Can("close_btn")) Game.Tap("close_btn");
-		Game.Tap("EHomeScene");
-		Game.Until(() => Game.Can("home_btn_zhandou"));
-		Game.Tap("home_btn_zhandou");
-		Game.Until(() => Game.Can("map_block_1"));
-		Game.Tap("map_block_1");
-		Game.Until(() => Game.Can("btnFight" + _idx));
-		Game.Tap("btnFight" + _idx);
-		Game.Until(() => Game.Can("bg_5"));
+		FightTests.OpenLevel(_idx);
 		Game.Tap("head_frame");
 		Game.Tap("bg_5");
 		Game.Until(() => World.instance.policyCenterEnemy != null && World.instance.policyCenterEnemy.unitList.Count > 0 && World.instance.policyCenterWe.unitList.Count > 0);

@@ -316,8 +316,8 @@ public class FightTests
 		Game.Until(() => Game.Can("btnFight1"));
 	}
 
-	//第一区块第 _idx 关的阵容界面
-	static void OpenLevel(int _idx)
+	//第一区块第 _idx 关的阵容界面 (BattleTests, GuideTests 也用)
+	internal static void OpenLevel(int _idx)
 	{
 		Home();
 		OpenBlock();

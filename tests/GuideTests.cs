@@ -214,29 +214,28 @@ public class GuideTests
 			OpenBar();
 			//御神坛的开启条 (84): 手指指转换, 对白, 三处框出给人看, 再对白, 完成
 			Game.Until(() => Steps()[0] == 84);
-			OpenBar();
-			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen_one && Cf.GUIDE_STEP_IDX == 2 && Steps()[0] == 1701);
-			Finger(1);
-			Talk();
-			Glance();
-			Glance();
-			Glance();
-			Talk();
+			Tour(Cf.GuideStep.Step_seventeen_one, 1701);
 			Game.Until(() => Steps()[0] == 85);
 			Assert.NotNull(UI.instance.uMain.uWinPetResolve);
 			//关掉它, 试炼塔的开启条 (85): 手指指塔的菜单, 塔里对白, 三处框出给人看, 再对白, 完成
-			OpenBar();
-			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_seventeen_three && Cf.GUIDE_STEP_IDX == 2 && Steps()[0] == 1703);
-			Finger(1);
-			Talk();
-			Glance();
-			Glance();
-			Glance();
-			Talk();
+			Tour(Cf.GuideStep.Step_seventeen_three, 1703);
 			Game.Until(() => !Cf.IS_GUIDE);
 			Assert.Empty(Steps());
 			Assert.NotNull(UI.instance.uMain.uWinShiLianTa);
 		});
+	}
+
+	//建筑的开启条之后: 手指指它的菜单, 对白, 三处框出给人看, 再对白
+	static void Tour(Cf.GuideStep _step, int _id)
+	{
+		OpenBar();
+		Game.Until(() => Cf.GUIDE_STEP == _step && Cf.GUIDE_STEP_IDX == 2 && Steps()[0] == _id);
+		Finger(1);
+		Talk();
+		Glance();
+		Glance();
+		Glance();
+		Talk();
 	}
 
 	// J57, step 8 after a lost fight: a team without amulets and no stronger pet left out loses a level; the guide talks of strengthening,
@@ -247,15 +246,7 @@ public class GuideTests
 		Game.Run(() =>
 		{
 			Game.Home(_p => { _p.progress[1] = 100106; _p.guides = "8"; });
-			if (Game.Can("close_btn")) Game.Tap("close_btn");
-			Game.Tap("EHomeScene");
-			Game.Until(() => Game.Can("home_btn_zhandou"));
-			Game.Tap("home_btn_zhandou");
-			Game.Until(() => Game.Can("map_block_1"));
-			Game.Tap("map_block_1");
-			Game.Until(() => Game.Can("btnFight7"));
-			Game.Tap("btnFight7");
-			Game.Until(() => Game.Can("bg_5"));
+			FightTests.OpenLevel(7);
 			//只让自己的式神上阵
 			Player.Active().First(_g => _g.name == "head_frame" && _g.transform.parent.Find("icon_" + Dt.inst.dCub.img) != null && _g.GetComponent<Collider>() != null).SendMessage("OnClick");
 			Engine.Frame();
