@@ -20,7 +20,6 @@ namespace mivitia.VeldeTor
             { (int)Cf.GuideStep.Step_nine, 6, 20, 20, 7 },
             { (int)Cf.GuideStep.Step_six, 2, 21, 22, 0 },
             { (int)Cf.GuideStep.Step_seven, 1, 23, 23, 0 },
-            { (int)Cf.GuideStep.Step_eight_two, 1, 24, 24, 0 },
             { (int)Cf.GuideStep.Step_twelve_one, 6, 25, 26, 7 },
             { (int)Cf.GuideStep.Step_nine_one, 3, 27, 27, 0 },
             { (int)Cf.GuideStep.Step_eight, 1, 28, 28, 0 },
@@ -280,7 +279,7 @@ namespace mivitia.VeldeTor
             const string TEX_PATH = "internalNGUI/Textures/Guide/";
             const string FACE_ATLAS = "internalNGUI/Atlas/Face/Face";
             static readonly Dictionary<int, string> SAY_ACTION = new Dictionary<int, string>() {
-                { 152, "AnRunBegin" }, { 305, "GuideOneEnd" }, { 457, "AnRun" }, { 524, "AnPushBegin" }, { 525, "AnPush" },
+                { 152, "AnRunBegin" }, { 457, "AnRun" }, { 524, "AnPushBegin" }, { 525, "AnPush" },
                 { 622, "AnAlpha" }, { 728, "AnRun" }, { 854, "AnGoAway" }, { 889, "AnPushBegin" }, { 891, "AnPush" },
                 { 892, "AnGoAway" }, { 893, "AnPushEnd" },
             };

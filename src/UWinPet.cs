@@ -1123,6 +1123,8 @@ namespace mivitia.VeldeTor
 										RDRune tRune=(RDRune)gardGuideParams[2];
 										ShowCard (resultUnit.id + "");
 										GuideManager.RemoveGuideCont ();
+										//御守页还没打开 (它在下一帧才建): 先打开, 好在上面强化
+										if (mRt != null && mRt.uWinRune == null) mRt.UpdateWinRune ();
 										if (mRt != null && mRt.uWinRune != null&&tRune!=null) {
 											mRt.uWinRune.RuneStrength (tRune);
 										}

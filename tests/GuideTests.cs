@@ -105,7 +105,7 @@ public class GuideTests
 			Talk();
 			//新手引导完了, 只留下等级开启的引导: 没有遮罩, 建筑可点
 			Game.Until(() => Steps()[0] == 80);
-			Assert.Equal(new[] { 80, 17, 81, 18, 82, 20, 83, 19, 86, 84, 1701, 85, 1703 }, Steps());
+			Assert.Equal(new[] { 80, 17, 81, 18, 82, 20, 83, 19, 86, 84, 1701, 85, 1703, 8, 802 }, Steps());
 			Assert.True(Game.Can("home_btn_task"));
 			Assert.DoesNotContain(Player.Active(), _g => _g.name == "guide" || _g.name == "mSubCont");
 			Game.Until(() => UI.instance.uMain.uHomeMenu != null && !UI.instance.uMain.uHomeMenu.isMoving);
@@ -246,15 +246,7 @@ public class GuideTests
 		Game.Run(() =>
 		{
 			Game.Home(_p => { _p.progress[1] = 100106; _p.guides = "8"; });
-			FightTests.OpenLevel(7);
-			//只让自己的式神上阵
-			Player.Active().First(_g => _g.name == "head_frame" && _g.transform.parent.Find("icon_" + Dt.inst.dCub.img) != null && _g.GetComponent<Collider>() != null).SendMessage("OnClick");
-			Engine.Frame();
-			Game.Tap("bg_5");
-			Game.Until(() => Player.Active().Any(_g => _g.name == "fight_btn_zidong"));
-			if (!Dt.inst.cachedFightAutoState) Player.Active().First(_g => _g.name == "fight_btn_bg_white" && _g.GetComponent<Collider>() != null && _g.transform.parent.Find("fight_btn_zidong") != null).SendMessage("OnClick");
-			Game.Until(() => UI.instance.uMain.uFightResult != null, 300f);
-			Assert.Equal(World.Result.Lose, Dt.inst.isWinOrLoser);
+			LoseLevel7();
 			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_eight);
 			Talk();
 			//手指指回城: 回到主城就打开聚灵塔的强化, 第8步完成
@@ -263,6 +255,40 @@ public class GuideTests
 			Assert.Empty(Steps());
 			Assert.NotNull(UI.instance.uMain.uWinStrength);
 		});
+	}
+
+	// J57, step 802 after a lost fight: the leader wears an amulet, so of the two lost-fight guides the amulet's is taken; the guide
+	// advises strengthening amulets, the finger on "back to town", and the pet window opens on that amulet's strengthening (step 802 done), where it is strengthened.
+	[Fact]
+	public void J57_LostFightWithAnAmuletLeadsToStrengtheningIt()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.progress[1] = 100106; _p.guides = "8;802"; _p.strenstone = 1; _p.AddRune(90101).pet = _p.pets.First(_x => _x.leader == 1).i; });
+			LoseLevel7();
+			Game.Until(() => Cf.GUIDE_STEP == Cf.GuideStep.Step_eight_two);
+			Talk();
+			Finger(1);
+			Game.Until(() => !Steps().Contains(802));
+			Assert.Equal(new[] { 8 }, Steps());
+			//强化的正是队长戴着的那个御守
+			Game.Until(() => Game.Can("btnDoStrength"));
+			Game.Tap("btnDoStrength");
+			Game.Until(() => Dt.inst.dPetTest.unitList.Single(_u => _u.runeList.Count > 0).runeList.Single().strenLv == 1);
+		});
+	}
+
+	//第7关只让自己的式神上阵, 自动战斗到输
+	static void LoseLevel7()
+	{
+		FightTests.OpenLevel(7);
+		Player.Active().First(_g => _g.name == "head_frame" && _g.transform.parent.Find("icon_" + Dt.inst.dCub.img) != null && _g.GetComponent<Collider>() != null).SendMessage("OnClick");
+		Engine.Frame();
+		Game.Tap("bg_5");
+		Game.Until(() => Player.Active().Any(_g => _g.name == "fight_btn_zidong"));
+		if (!Dt.inst.cachedFightAutoState) Player.Active().First(_g => _g.name == "fight_btn_bg_white" && _g.GetComponent<Collider>() != null && _g.transform.parent.Find("fight_btn_zidong") != null).SendMessage("OnClick");
+		Game.Until(() => UI.instance.uMain.uFightResult != null, 300f);
+		Assert.Equal(World.Result.Lose, Dt.inst.isWinOrLoser);
 	}
 
 	//等级开启条: 左边的开启图标 → 它的提示条
@@ -305,11 +331,11 @@ public class GuideTests
 		return tGo == null ? null : tGo.GetComponent<UIWidget>();
 	}
 
-	//对白: 点遮罩直到这一段说完
+	//对白: 点遮罩直到这一段说完 (或说完的一句留着, 手指已经出来)
 	static void Talk()
 	{
 		Game.Until(() => Cover() != null);
-		while (Cover() != null)
+		while (Cover() != null && Target() == null)
 		{
 			Cover().SendMessage("OnClick");
 			Engine.RunSeconds(1.5f);

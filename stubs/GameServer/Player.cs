@@ -47,7 +47,7 @@ namespace GameServer
 		long mTriesDay;
 		public string guides = "";
 		//新角色的引导步骤 "id;…", 按引导的次序: 小黑屋与藏宝船(1), 两次召唤, 对白, 第一场战斗, 召唤卷召唤, 讨伐珊瑚, 佩戴与强化御守, 聚灵塔与强化式神, 收尾的对白; 到等级时开启竞技场(80)与布置防守, 法术店(81), 酒馆(82)与免费许愿, 地下城(83)与幻之渊, 神秘商店(86), 御神坛(84)与转换, 试炼塔(85)
-		public const string NEW_GUIDES = "1;101;102;2;401;3;4;5;9;6;11;7;80;17;81;18;82;20;83;19;86;84;1701;85;1703";
+		public const string NEW_GUIDES = "1;101;102;2;401;3;4;5;9;6;11;7;80;17;81;18;82;20;83;19;86;84;1701;85;1703;8;802";
 		long mPoolAt = Now, mMineAt = Now;
 		public List<Mail> mails = new List<Mail>();
 		public List<string> friends = new List<string>(), invites = new List<string>();
