@@ -21,7 +21,7 @@ namespace mivitia.VeldeTor
 		private void AddStatic()
 		{
 			mWinFormation = RgCreator.CreateContainer(this, "mWinFormation", 0, 0, 0);
-			mWinFormation.SetPanel(false).depth = 6;
+			mWinFormation.SetPanel(false).depth = UIPanel.nextUnusedDepth;
 			UtilUI.CreateCoverLayer(mWinFormation, 170u);
 
 			RgSprite tBg = RgCreator.CreateSprite(mWinFormation, Cf.ATLAS_BASE, Cf.PANEL_BG_7, 0, 0, 1);

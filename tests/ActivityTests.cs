@@ -174,6 +174,8 @@ public class ActivityTests
 			Tab(UWinActivity.Kind.AwardFirstCharge);
 			TapLive("bg_3");
 			Game.Until(() => Dt.inst.dFirstPayBag.f == 2 && Dt.inst.dCub.g == 1600 && Idle());
+			//领到的礼物窗在最上层, 先点掉
+			Game.Tap("btnSure");
 			Tab(UWinActivity.Kind.AwardChargeLevelUp);
 			Assert.True(Game.Shows("VIP2[-]方可购买") && Game.Shows("总计可获得[fff000] 1000"), Player.Look());
 			TapLive("bg_3");
