@@ -1,4 +1,5 @@
-// The console of the player: `tap NAME`, `type NAME TEXT`, `wait SECONDS`, `look`, `quit`; frames run between the commands.
+// The console of the player: `tap NAME`, `type NAME TEXT`, `key NAME`, `wait SECONDS`, `look`, `quit`; frames run between the commands.
+// NAME#N names the Nth (from 0) of that name; a wait runs in real time, which runs on while the game is paused.
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
@@ -15,7 +16,7 @@ public static class Program
 		while (!Engine.QuitRequested)
 		{
 			Engine.Frame();
-			if (Time.time < tWaitUntil) continue;
+			if (Time.realtimeSinceStartup < tWaitUntil) continue;
 			string tCmd;
 			if (!tLines.TryTake(out tCmd))
 			{
@@ -29,10 +30,16 @@ public static class Program
 			{
 				case "tap": Console.WriteLine(tArgs.Length > 1 && Player.Tap(tArgs[1]) ? "> tapped " + tArgs[1] : "> nothing to tap of that name"); break;
 				case "type": Console.WriteLine(tArgs.Length > 2 && Player.TypeText(tArgs[1], tArgs[2]) ? "> typed" : "> no input of that name"); break;
-				case "wait": tWaitUntil = Time.time + (tArgs.Length > 1 ? float.Parse(tArgs[1]) : 1f); break;
+				case "key":
+					KeyCode tKey = 0;
+					bool tKnown = tArgs.Length > 1 && Enum.TryParse(tArgs[1], out tKey) && Enum.IsDefined(typeof(KeyCode), tKey);
+					if (tKnown) Engine.PressKey(tKey);
+					Console.WriteLine(tKnown ? "> pressed " + tArgs[1] : "> no key of that name");
+					break;
+				case "wait": tWaitUntil = Time.realtimeSinceStartup + (tArgs.Length > 1 ? float.Parse(tArgs[1]) : 1f); break;
 				case "look": Console.WriteLine(Player.Look()); break;
 				case "quit": return;
-				default: Console.WriteLine("> tap NAME | type NAME TEXT | wait SECONDS | look | quit"); break;
+				default: Console.WriteLine("> tap NAME[#N] | type NAME[#N] TEXT | key NAME | wait SECONDS | look | quit"); break;
 			}
 		}
 	}

@@ -355,7 +355,7 @@ namespace mivitia.VeldeTor
          uQuitGame = UtilUI.CreateConfirm(this, "退出遊戲？", delegate()
         {
           Application.Quit();
-         }, null);
+         }, delegate() { uQuitGame = null; });
       }
       else
       {

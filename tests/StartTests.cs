@@ -235,9 +235,14 @@ public class StartTests
 			Game.Tap("btnSure");
 			Game.Until(() => Game.Can("sanzi"));
 			Assert.Equal(Environment.GetEnvironmentVariable("RG_ACCOUNT"), Dt.inst.dUid);
-			//返回键: SDK 退出 → 确认框
-			VeldeTor.instance.theSDK.Exit();
+			//返回键: SDK 退出 → 确认框; 取消后游戏照常, 再按返回键确认则退出
+			Engine.PressKey(KeyCode.Escape);
+			Engine.Frame();
 			Assert.True(Game.Shows("退出遊戲？"));
+			TapIn("mInfoPanelCont", "bg_3", 1);
+			Assert.False(Game.Shows("退出遊戲？") || Engine.QuitRequested);
+			Engine.PressKey(KeyCode.Escape);
+			Engine.Frame();
 			TapIn("mInfoPanelCont", "bg_3");
 			Assert.True(Engine.QuitRequested);
 		});
@@ -252,14 +257,14 @@ public class StartTests
 		for (int i = 0; i < _values.Length; i++) tInputs[i].value = _values[i];
 	}
 
-	// 某容器下的同名物体; 点它
-	static GameObject In(string _parent, string _name)
+	// 某容器下的(第几个)同名物体; 点它
+	static GameObject In(string _parent, string _name, int _nth = 0)
 	{
-		return Player.Active().FirstOrDefault(_g => _g.name == _name && _g.transform.parent != null && _g.transform.parent.name == _parent);
+		return Player.Active().Where(_g => _g.name == _name && _g.transform.parent != null && _g.transform.parent.name == _parent).ElementAtOrDefault(_nth);
 	}
-	static void TapIn(string _parent, string _name)
+	static void TapIn(string _parent, string _name, int _nth = 0)
 	{
-		In(_parent, _name).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		In(_parent, _name, _nth).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Engine.Frame();
 	}
 }

@@ -25,6 +25,8 @@ namespace UnityEngine
 		public static string dataPath { get { return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
 		public static bool isPlaying { get { return true; } }
+		// The player is the Android build.
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool runInBackground { get; set; }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }

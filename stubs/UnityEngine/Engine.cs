@@ -35,6 +35,9 @@ namespace UnityEngine
 		public static void RegisterScene(string _name, Action _builder) { sScenes[_name] = _builder; }
 		internal static bool HasScene(string _name) { return sScenes.ContainsKey(_name); }
 
+		// A key pressed down: it is down during the next frame.
+		public static void PressKey(KeyCode _key) { Input.sPending = _key; }
+
 		public static void RunFrames(int _n) { for (int i = 0; i < _n; i++) Frame(); }
 		public static void RunSeconds(float _s) { RunFrames((int)Math.Ceiling(_s / FrameTime - 1e-4)); }
 		public static bool RunUntil(Func<bool> _cond, int _maxFrames)
@@ -53,6 +56,8 @@ namespace UnityEngine
 			System.Diagnostics.Stopwatch tWatch = System.Diagnostics.Stopwatch.StartNew();
 			while (Volatile.Read(ref sWwwInFlight) > 0 && tWatch.Elapsed.TotalSeconds < FrameTime) Thread.Sleep(1);
 			Time.Advance(FrameTime);
+			Input.sDown = Input.sPending;
+			Input.sPending = null;
 			foreach (MonoBehaviour tMb in sBehaviours.ToArray())
 			{
 				if (tMb.mStarted || !tMb.mAwoken || !tMb.isActiveAndEnabled) continue;
@@ -120,6 +125,7 @@ namespace UnityEngine
 			sLoadedLevel = "";
 			lock (sJavaMessages) sJavaMessages.Clear();
 			QuitRequested = false;
+			Input.sPending = Input.sDown = null;
 			Time.Reset();
 			PlayerPrefs.Reset();
 			Resources.Reset();

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.RuntimePlatform: the platforms the game tells apart.
+namespace UnityEngine
+{
+	public enum RuntimePlatform { Android, WP8Player }
+}
