@@ -307,6 +307,7 @@ namespace mivitia.VeldeTor {
 			World.instance.Reset ();
 
 			mRt.RemoveUFight ();
+			mRt.RemoveUMenu ();
 			mRt.RemoveHomeMenu ();
 			Cf.HOMEMENU_TYPE = Cf.BuildEnum.Undefined;
 			mRt.RemoveWinPk ();

@@ -167,6 +167,8 @@ public class FightTests
 			Game.Until(() => Game.Can("home_btn_map"));
 			Game.Tap("home_btn_huicheng");
 			Game.Until(() => Game.Can("Summon") && UI.instance.uMain.uFightResult == null && UI.instance.uMain.uWorldMap == null);
+			//战斗的按钮条与卡牌不留在主城
+			Assert.DoesNotMatch("fight_btn_bg|element_help|card_all_bg", Player.Look());
 		});
 	}
 
