@@ -867,7 +867,7 @@ namespace mivitia.VeldeTor
             tBtnLis.onClick += (GameObject _go) =>
             {
                 UtilG.Log("领取兑换码奖励！");
-                String tInputContent = mInput.Text;
+                String tInputContent = mInput.Value;
 
                 if (!String.IsNullOrEmpty(tInputContent))
                 {

@@ -152,6 +152,9 @@ public class ActivityTests
 			Welfare();
 			Tab(UWinActivity.Kind.CDKEY);
 			int tGem = Dt.inst.dCub.g;
+			//空的输入框: 客户端自己提示 (输入框的提示之外又弹出同一句), 不发出请求
+			Game.Tap("bg_3");
+			Assert.True(Player.Look().IndexOf("请输入兑换码") != Player.Look().LastIndexOf("请输入兑换码") && Idle());
 			Assert.True(Player.TypeText("UILabel(Clone)", "nonesuch"));
 			Game.Tap("bg_3");
 			Game.Until(() => Game.Shows("兑换码无效") && Idle());
