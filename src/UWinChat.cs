@@ -82,10 +82,16 @@ namespace mivitia.VeldeTor
 			RgSprite tBtn1 = RgCreator.CreateSprite(mWinChat, "internalNGUI/Atlas/Base/Base", "bg_white", -375.5f, 275, 3);
 			tBtn1.SetWH(134, 52);
 			tBtn1.SetAlpha (0.01f);
+			UIEventListener tLis1 = tBtn1.GetEventLis(false, false);
+			tLis1.parameter = ChatTagEnum.Common;
+			tLis1.onClick += TagClick;
 			
 			RgSprite tBtn2 = RgCreator.CreateSprite(mWinChat, "internalNGUI/Atlas/Base/Base", "bg_white", -242, 275, 3);
 			tBtn2.SetWH(134, 52);
 			tBtn2.SetAlpha (0.01f);
+			UIEventListener tLis2 = tBtn2.GetEventLis(false, false);
+			tLis2.parameter = ChatTagEnum.Sociaty;
+			tLis2.onClick += TagClick;
 			
 			RgSprite mBtnCloseSprite=RgCreator.CreateSprite (mWinChat, "internalNGUI/Atlas/Base/Base", "close_btn", 429, 288, 1);
 			UIEventListener tLis = mBtnCloseSprite.GetEventLis(true);

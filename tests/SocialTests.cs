@@ -84,6 +84,11 @@ public class SocialTests
 			TapButton("pingbi");
 			Game.Tap("btnSure");
 			Game.Until(() => Game.Shows("已屏蔽成功"));
+			//公会页签未开放; 公共页签重建列表, 屏蔽的人的话消失
+			TapHandler("TagClick", UWinChat.ChatTagEnum.Sociaty);
+			Assert.True(Game.Shows(Lang.inst().Get(2, 282)) && Game.Shows("我是" + tUser.name));
+			TapHandler("TagClick", UWinChat.ChatTagEnum.Common);
+			Assert.False(Game.Shows("我是" + tUser.name));
 			//屏蔽的人的话在列表下次刷新时消失
 			Say("还有谁");
 			Assert.False(Game.Shows("我是" + tUser.name));
