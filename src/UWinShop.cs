@@ -229,8 +229,8 @@ namespace mivitia.VeldeTor
 		{
 			UtilUI.CreateLookMail(this, Lang.inst().Get(2, 237), 0, 0, delegate ()
 			{
-				base.CloseWin(null);
-				mRt.RemoveShop();
+				CloseWin(null);
+				mRt.UpdateWinMail();
 			});
 		}
 
