@@ -272,7 +272,7 @@ public class ActivityTests
 	}
 
 	[Fact]
-	public void J55_SharingOnceADayGivesItsReward()
+	public void J55_SharingOnceADaySendsItsRewardToTheMailbox()
 	{
 		Game.Run(() =>
 		{
@@ -282,9 +282,11 @@ public class ActivityTests
 			int tGem = Dt.inst.dCub.g;
 			TapLive("bg_3");
 			Game.Tap("share_plat_3");
-			Game.Until(() => Dt.inst.dCub.g == tGem + 20 && Idle());
-			Assert.Equal(2, Dt.inst.dShare.ts[0].f);
-			Assert.True(Game.Shows("x20"));
+			Game.Until(() => Dt.inst.dShare.ts[0].f == 2 && Idle());
+			//奖励寄到邮箱: 两封欢迎信之外多一封, 幻神石还没加
+			Assert.True(Game.Shows("x20") && Game.Shows("奖励已发送至邮箱"));
+			Assert.Equal(3, Dt.inst.dCub.GetTipNum(4));
+			Assert.Equal(tGem, Dt.inst.dCub.g);
 		});
 	}
 

@@ -217,6 +217,8 @@ public class FightTests
 			Assert.Equal(15, Dt.inst.dCub.frd);
 			//结算后问要不要加这位助战为好友, 接受即发 l1
 			Game.Until(() => Game.Shows("为好友？") && Game.Shows(tHelper.name));
+			//经验一栏是自己的式神, 不是助战的
+			Assert.False(Dt.inst.chooseFightTeamer.Single().isFrd);
 			TapUnder("jieshou", "bg_3");
 			Game.Until(() => Game.Shows("申请成功") && !Game.Shows("为好友？"));
 		});

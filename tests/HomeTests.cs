@@ -110,13 +110,13 @@ public class HomeTests
 	{
 		Game.Run(() =>
 		{
-			Game.Home();
+			//聚宝箱已产了两小时 (每小时2000, VIP0 的容量10000)
+			Game.Home(_p => _p.mineAt -= 7200);
 			CloseNotice();
-			System.Threading.Thread.Sleep(3000);	//服务器的聚宝箱按真实时间产出, 每小时2000; 界面上的按游戏时间
-			Game.Until(() => Dt.inst.dCsb.s > 0);
+			Assert.InRange(Dt.inst.dCsb.s, 4000, 4010);
 			Ring("Mined", "home_btn_qianbi");
 			Game.Tap("home_btn_qianbi");
-			Game.Until(() => Dt.inst.dCub.s > 10000 && Game.Shows(" " + Dt.inst.dCub.s));
+			Game.Until(() => Dt.inst.dCub.s >= 14000 && Game.Shows(" " + Dt.inst.dCub.s));
 			Ring("Pool", "home_btn_baoshi");
 			Game.Tap("home_btn_baoshi");
 			Game.Until(() => Game.Shows(Lang.inst().Get(2, 691)));

@@ -62,6 +62,10 @@ public class PetTests
 			Assert.Single(Dt.inst.dPetTest.unitList);
 			Assert.Equal(2, Dt.inst.dPetTest.unitList[0].lv);
 			Assert.Equal(10000 - 50, Dt.inst.dCub.s);
+			//强化后的属性即强化界面预览的 (UWinStrength.CurrentProperty)
+			RDUnit tPet = Dt.inst.dPetTest.unitList[0];
+			UWinStrength.Property tShown = UWinStrength.CurrentProperty(tPet, 2);
+			Assert.Equal(new[] { (int)tShown.hp, (int)tShown.atk, (int)tShown.def }, new[] { (int)tPet.hpBase, (int)tPet.atkBase, (int)tPet.defBase });
 		});
 	}
 
@@ -222,6 +226,8 @@ public class PetTests
 			RDUnit tMine = Dt.inst.dPetTest.unitList[0], tHelper = Dt.inst.dFriendPet[0].unit;
 			TapFor(_o => _o is object[] _a && _a[1] == tMine);
 			TapFor(_o => _o is object[] _a && _a[1] == tHelper);
+			//队长框只在队长身上, 助战的是绿框
+			Assert.Single(Player.Active(), _g => _g.name == "leader_frame");
 			TapLabel("zhenxing_2");
 			Game.Until(() => Game.Shows("近战") && Game.Shows("远程"));
 			Player.Active().First(_g => _g.name == "close_btn" && _g.transform.IsChildOf(UI.instance.uMain.uWinFormation.mWinFormation.tf)).SendMessage("OnClick");

@@ -46,6 +46,8 @@ public class PvpTests
 			//g1: config_pvp 的幻神石 5 与荣誉 20, 关卡 900101 的固定荣誉 20
 			Assert.Equal(tGem + 5, Dt.inst.dCub.g);
 			Assert.Equal(tHonor + 40, Dt.inst.dCub.pvp);
+			//关卡 900101 的 consumpPVP: 1张竞技券
+			Assert.Equal("9", Dt.inst.dCub.pp.Split('/')[0]);
 			Back();
 			Game.Until(() => Game.Shows("琉璃") && Game.Can("panel_0"));
 			Assert.Equal(2, UI.instance.uMain.uWinPk.style);

@@ -125,7 +125,9 @@ public class ShopTests
 			Assert.Equal(450, Dt.inst.dCub.g);
 			Confirm("btnBuy1");
 			Assert.Equal(430, Dt.inst.dCub.g);
-			Assert.True(Game.Shows("奖励已发送至邮箱"));
+			//召唤卷寄到邮箱, 不进背包
+			Assert.True(Game.Shows("奖励已发送至邮箱") && Dt.inst.dCub.GetTipNum(4) == 3);
+			Assert.Equal(0, RDBag.GetBagItemNum(20001));
 			TapLabel("queren");
 			Game.Tap("btnTab1");
 			Assert.True(Game.Shows("荣誉 600") && !Game.Can("btnBuyPower"));

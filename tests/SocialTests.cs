@@ -160,11 +160,14 @@ public class SocialTests
 			//按名字找到他, 再申请
 			TapHandler("ChangeFriendMenu", "2");
 			Game.Until(() => Friends().friendadd != null);
+			//推荐的玩家, 还没有发出的申请
+			Assert.True(Friends().friendadd.fs.Count > 0 && Friends().friendadd.ts.Count == 0);
 			Input().value = tName;
 			TapHandler("SerachPlayer");
 			Game.Until(() => Game.Shows("是否添加 " + tName + " 为好友"));
 			Game.Tap("btnSure");
 			Game.Until(() => Game.Shows("申请已发送"));
+			Game.Until(() => Friends().friendadd.ts.Count == 1 && Friends().friendadd.ts[0].name == tName);
 		});
 	}
 

@@ -105,6 +105,25 @@ public class SummonTests
 	}
 
 	[Fact]
+	public void J26_AFullPetBoxRefusesTheSummonAndTakesNothing()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.slot = 1; _p.bag[20003] = 1; });
+			Open("Summon", "home_btn_zhaohuan");
+			Game.Until(() => Game.Shows("300/300"));
+			Row("icon_award_20003");
+			TapWith("bg_5", 1);
+			Engine.RunSeconds(3f);
+			Assert.Equal(1, Pets());
+			//重开召唤阵: 服务器那边的召唤书还在
+			Open("Summon", "home_btn_zhaohuan");
+			Game.Until(() => Game.Shows("300/300") && !Player.Active().Exists(_g => _g.name == "mNetworkCover"));
+			Assert.Equal(1, Dt.inst.dSummon.scroll.First(_b => _b.id == 20003).count);
+		});
+	}
+
+	[Fact]
 	public void J26_WithoutBooksPointsOrGemsNothingIsDrawnAndTooFewGemsOpenThePayWindow()
 	{
 		Game.Run(() =>

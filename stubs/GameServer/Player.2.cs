@@ -485,6 +485,7 @@ namespace GameServer
 		J SummonDraw(int _type, int _times)
 		{
 			int tMin = 3, tMax = 5, tElement = 0;
+			if (pets.Count + _times > slot) return Fail("式神栏位已满");
 			if (_type == 1) { if (!PayGem(_times == 1 ? 300 : 300 * _times * 9 / 10)) return Fail("幻神石不足"); }
 			else if (_type == 2) { tMin = 1; tMax = 3; if (frd < (_times == 1 ? 200 : 200 * _times * 9 / 10)) return Fail("友情点不足"); frd -= _times == 1 ? 200 : 200 * _times * 9 / 10; }
 			else if (_type == 11) { _times = 1; if (mFreeAt > Now) return Fail("免费召唤还在冷却"); mFreeAt = Now + 22 * 3600; }
@@ -499,7 +500,6 @@ namespace GameServer
 				if (_type == 20001) { tMin = 1; tMax = 3; }
 				tElement = sScrollElement[Math.Min(_type - 20001, 7)];
 			}
-			if (pets.Count + _times > slot) return Fail("式神栏位已满");
 			J tReceive = new J();
 			for (int k = 0; k < _times; k++)
 			{
@@ -701,7 +701,7 @@ namespace GameServer
 			mBeaten.Clear();
 			return Ok("pvpuser", PvpUser());
 		}
-		//g8 打NPC (消耗体力), g9/g10 打玩家与复仇 (消耗竞技券)
+		//g8 打NPC (消耗关卡的 consumpPVP 张竞技券), g9/g10 打玩家与复仇 (消耗1张)
 		J PvpStart(string _key, Q _q)
 		{
 			if (_key == "g8")
@@ -709,8 +709,8 @@ namespace GameServer
 				var r = data.Rows("DB", "SELECT * FROM config_pvp WHERE bossId=" + _q.I("a"));
 				var l = data.Level(_q.I("c"));
 				if (r.Count == 0 || l == null || Data.I(r[0], "unlockedLv") > lv) return Fail("对手还没有开启");
-				if (P < Data.I(l, "power")) return Fail("体力不足");
-				P -= Data.I(l, "power");
+				if (PP < Data.I(l, "consumpPVP")) return Fail("挑战券不足");
+				PP -= Data.I(l, "consumpPVP");
 				mFightLevel = _q.I("c");
 				mFightTimes = 1;
 				return Ok();
@@ -770,15 +770,17 @@ namespace GameServer
 		J FriendInvite() { return new J { { "invi", invites.Count }, { "ts", invites.Where(all.ContainsKey).Select(_u => FriendTs(all[_u], 2)).ToList() } }; }
 		J FriendAdd()
 		{
-			List<J> tTs = all.Values.Where(_p => _p != this && !friends.Contains(_p.uid)).OrderBy(_p => rnd.Next()).Take(8).Select(_p => FriendTs(_p, 1)).ToList();
-			return new J { { "ts", tTs }, { "fs", new List<J>() } };
+			//ts: 已发出的申请, fs: 推荐的玩家
+			List<J> tTs = all.Values.Where(_p => _p.invites.Contains(uid)).Select(_p => FriendTs(_p, 2)).ToList();
+			List<J> tFs = all.Values.Where(_p => _p != this && !friends.Contains(_p.uid) && !_p.invites.Contains(uid)).OrderBy(_p => rnd.Next()).Take(8).Select(_p => FriendTs(_p, 1)).ToList();
+			return new J { { "ts", tTs }, { "fs", tFs } };
 		}
 		List<J> FriendPet()
 		{
 			return all.Values.Where(_p => _p != this).OrderBy(_p => friends.Contains(_p.uid) ? 0 : 1).Take(10).Select(f => new J {
 				{ "uid", f.uid }, { "name", f.name }, { "flag", friends.Contains(f.uid) ? 1 : 0 }, { "fs", f.PetJson(f.pets.FirstOrDefault(_p => _p.leader > 0) ?? f.pets[0]) } }).ToList();
 		}
-		//l1 申请, l2 接受, l3 拒绝 (b=uid或all), l4 删除, l5 换一批, l6 送友情点, l7 按名字找
+		//l1 申请, l2 接受, l3 拒绝 (b=uid或all), l4 删除, l5 撤回申请 (fid) 并换一批推荐, l6 送友情点, l7 按名字找
 		J FriendAction(string _key, Q _q)
 		{
 			Player f = Other(_q.S("fid"));
@@ -802,7 +804,9 @@ namespace GameServer
 					if (f == null || !friends.Remove(f.uid)) return Fail("好友不存在");
 					f.friends.Remove(uid);
 					return Ok("friendlist", FriendList());
-				case "l5": return Ok("friendadd", FriendAdd());
+				case "l5":
+					if (f != null) f.invites.Remove(uid);
+					return Ok("friendadd", FriendAdd());
 				case "l6":
 					if (f == null || !friends.Contains(f.uid)) return Fail("好友不存在");
 					if (mGiven.Contains(f.uid + "@" + Now / 86400)) return new J { { "friendlist", FriendList() }, { "stat", "今天已经送过了" } };
@@ -846,7 +850,7 @@ namespace GameServer
 		//_idNum: 附件 "id, 数量, id, 数量..."; 没有附件的是好友的信
 		public void SendMail(string _title, int _headid, params int[] _idNum)
 		{
-			Mail m = new Mail { id = mNextId++, title = _title, headid = _headid, day = DateTime.Now.ToString("yyyy-MM-dd") };
+			Mail m = new Mail { id = sNextId++, title = _title, headid = _headid, day = DateTime.Now.ToString("yyyy-MM-dd") };
 			for (int i = 0; i + 1 < _idNum.Length; i += 2) m.items.Add(new[] { _idNum[i], _idNum[i + 1] });
 			if (m.items.Count > 0) { m.num = m.items[0][1]; m.cid = m.items[0][0] >= 100000 ? m.items[0][0] : 0; }
 			mails.Add(m);

@@ -117,7 +117,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region 商店: 荣誉商品 (j4) 与幻神石商品 (j5), j6 买体力; 巫女之泪每天按VIP限购
+		#region 商店: 荣誉商品 (j4) 与幻神石商品 (j5, 寄到邮箱), j6 买体力; 巫女之泪每天按VIP限购
 		int mTearBuy;
 		long mTearDay;
 		int TearsLeft { get { if (mTearDay != Now / 86400) { mTearDay = Now / 86400; mTearBuy = 0; } return Math.Max(0, Data.I(Vip, "waterBuyNum") - mTearBuy); } }
@@ -141,6 +141,12 @@ namespace GameServer
 			if (_honor ? honor < tPrice : g < tPrice) return Fail(_honor ? "荣誉不足" : "幻神石不足");
 			if (_honor) honor -= tPrice; else PayGem(tPrice);
 			if ((int)tItem["kind"] == TEAR) mTearBuy++;
+			//幻神石商品寄到邮箱 (客户端提示已发送至邮箱), mcid 告诉客户端买到了什么
+			if (!_honor)
+			{
+				SendMail("商店购买的物品", 0, (int)tItem["kind"], (int)tItem["num"]);
+				return Ok("honorshop", HonorShop(), "mcid", tItem["kind"] + "," + tItem["num"]);
+			}
 			J tReceive = new J();
 			Grant((int)tItem["kind"], (int)tItem["num"], tReceive);
 			return Ok("honorshop", HonorShop(), "receive", tReceive);
@@ -377,7 +383,9 @@ namespace GameServer
 		J ShareTake(int _i)
 		{
 			if (_i != 1 || !mShareTaken.Add((int)(Now / 86400))) return Fail("今天已经领过了");
-			return Ok("share", Share(), "receive", GrantAll(SHARE_AWARD));
+			//奖励寄到邮箱, mcid 给客户端显示
+			SendMail("分享送好礼", 0, Data.Ints(SHARE_AWARD, ',').ToArray());
+			return Ok("share", Share(), "mcid", SHARE_AWARD);
 		}
 		#endregion
 

@@ -35,7 +35,8 @@ namespace GameServer
 		long mPAt = Now, mPPAt = Now;
 		public List<Pet> pets = new List<Pet>();
 		public int slot = 50;
-		int mNextId = 1;
+		//式神、御守与邮件的id: 全服唯一
+		static int sNextId = 1;
 		public Dictionary<int, int> builds = new Dictionary<int, int>();
 		public Dictionary<int, int> bag = new Dictionary<int, int>();
 		public Dictionary<int, int> essence = new Dictionary<int, int>();
@@ -48,7 +49,7 @@ namespace GameServer
 		public string guides = "";
 		//新角色的引导步骤 "id;…", 按引导的次序: 小黑屋与藏宝船(1), 两次召唤, 对白, 第一场战斗, 召唤卷召唤, 讨伐珊瑚, 佩戴与强化御守, 聚灵塔与强化式神, 收尾的对白; 到等级时开启竞技场(80)与布置防守, 法术店(81), 酒馆(82)与免费许愿, 地下城(83)与幻之渊, 神秘商店(86), 御神坛(84)与转换, 试炼塔(85)
 		public const string NEW_GUIDES = "1;101;102;2;401;3;4;5;9;6;11;7;80;17;81;18;82;20;83;19;86;84;1701;85;1703;8;802";
-		long mPoolAt = Now, mMineAt = Now;
+		public long poolAt = Now, mineAt = Now;
 		public List<Mail> mails = new List<Mail>();
 		public List<string> friends = new List<string>(), invites = new List<string>();
 		public HashSet<int> kinds = new HashSet<int>();
@@ -145,7 +146,7 @@ namespace GameServer
 
 		public Pet AddPet(int _kind)
 		{
-			Pet tPet = new Pet { i = mNextId++, ki = _kind, star = Data.I(data.Base(_kind), "star") };
+			Pet tPet = new Pet { i = sNextId++, ki = _kind, star = Data.I(data.Base(_kind), "star") };
 			pets.Add(tPet);
 			kinds.Add(_kind);
 			return tPet;
@@ -166,12 +167,18 @@ namespace GameServer
 		}
 
 		static string Two(float _v) { return ((int)Math.Round(_v)) + ",0"; }
+		static readonly float[] sStarRatio = { 0f, 0.15f, 0.20f, 0.24f, 0.30f, 0.36f, 0.54f };
 
 		public J PetJson(Pet _p)
 		{
 			var b = data.Base(_p.ki);
-			int n = _p.lv - 1;
+			int n = _p.lv;
 			Func<string, string> tStat = _c => Two(Data.F(b, _c) + Data.F(b, _c + "Grow") * n);
+			//血攻防同 UWinStrength.CurrentProperty: (基础 + 等级×成长) × (1 + 各星级加成 + 觉醒加成), 取整
+			float tRatio = 0f;
+			for (int k = 0; k < _p.star; k++) tRatio += sStarRatio[k];
+			float tMul = 1 + tRatio + (Data.I(b, "wakeFromId") != 0 ? 0.3f : 0f);
+			Func<string, string> tMain = _c => { float tV = Data.F(b, _c) + n * Data.F(b, _c + "Grow"); float tOut = tV * tMul; return (int)tOut + ",0"; };
 			List<J> tSkills = new List<J>();
 			for (int k = 0; k <= 4; k++)
 			{
@@ -181,7 +188,7 @@ namespace GameServer
 			return new J {
 				{ "i", _p.i }, { "ki", _p.ki }, { "star", _p.star }, { "spoint", _p.spoint + "/" + Data.I(data.Row("DB_Unit", "config_unit_evolve", "star", _p.star), "needPoint") }, { "exp", _p.exp + "/" + PetNeedExp(_p) },
 				{ "skpoint", "" }, { "sklvl", "" }, { "skspend", 0 }, { "lv", _p.lv + "/" + PetMaxLv(_p) },
-				{ "hp", tStat("power") }, { "atk", tStat("atk") }, { "def", tStat("def") }, { "spd", Two(Data.F(b, "atkSpeed")) },
+				{ "hp", tMain("power") }, { "atk", tMain("atk") }, { "def", tMain("def") }, { "spd", Two(Data.F(b, "atkSpeed")) },
 				{ "crt", tStat("crit") }, { "dmg", tStat("critHert") }, { "hit", tStat("hit") }, { "evd", tStat("hitOffset") },
 				{ "res", Data.F(b, "resist").ToString(System.Globalization.CultureInfo.InvariantCulture) + ",0" }, { "blood", "0" },
 				{ "leader", _p.leader }, { "locked", _p.locked }, { "defence", _p.defence }, { "wake", _p.wake }, { "skills", tSkills },
@@ -194,7 +201,7 @@ namespace GameServer
 		#region 符文
 		public Rune AddRune(int _cfg)
 		{
-			Rune tRune = new Rune { id = mNextId++, cfg = _cfg };
+			Rune tRune = new Rune { id = sNextId++, cfg = _cfg };
 			runes.Add(tRune);
 			return tRune;
 		}
@@ -443,7 +450,7 @@ namespace GameServer
 			return (mChapter + 1) + "," + tDone;
 		}
 
-		//幻晶池 (5) 产幻神石, 聚宝箱 (8) 产铜币: 按建筑等级的 "每小时,容量"
+		//幻晶池 (5) 产幻神石, 聚宝箱 (8) 产铜币: 按建筑等级的每小时产量, 容量按VIP (同客户端的信息界面与计数)
 		int[] Mine(int _build, long _at)
 		{
 			var r = data.Row("DB", "config_build", "id", _build);
@@ -452,7 +459,7 @@ namespace GameServer
 			if (tLevel > tLv.Length || tLv[tLevel - 1].Length == 0) return new[] { 0, 0 };
 			List<int> tIds = Data.Ints(tLv[tLevel - 1], ',');
 			int tRate = (int)Data.F(data.Row("DB", "config_build_update_effect", "id", tIds[0]), "changeValue");
-			int tCap = (int)Data.F(data.Row("DB", "config_build_update_effect", "id", tIds[1]), "changeValue");
+			int tCap = Data.I(Vip, _build == 5 ? "gemMax" : "goldMax");
 			if (tRate <= 0) return new[] { 0, 0 };
 			long tSec = Now - _at;
 			int tHave = (int)Math.Min(tCap, tSec * tRate / 3600);
@@ -461,13 +468,15 @@ namespace GameServer
 		}
 		public J Csb()
 		{
-			int[] tPool = Mine(5, mPoolAt), tMine = Mine(8, mMineAt);
+			int[] tPool = Mine(5, poolAt), tMine = Mine(8, mineAt);
 			return new J { { "g", tPool[0] }, { "gt", (double)tPool[1] }, { "s", tMine[0] }, { "st", (double)tMine[1] } };
 		}
 		public int Collect(bool _pool)
 		{
-			int tHave = _pool ? Mine(5, mPoolAt)[0] : Mine(8, mMineAt)[0];
-			if (_pool) { g += tHave; mPoolAt = Now; } else { s += tHave; mMineAt = Now; }
+			int tHave = _pool ? Mine(5, poolAt)[0] : Mine(8, mineAt)[0];
+			//什么也没收到时不重新计时
+			if (tHave == 0) return 0;
+			if (_pool) { g += tHave; poolAt = Now; } else { s += tHave; mineAt = Now; }
 			return tHave;
 		}
 
