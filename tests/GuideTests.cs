@@ -105,7 +105,7 @@ public class GuideTests
 			Talk();
 			//新手引导完了, 只留下等级开启的引导: 没有遮罩, 建筑可点
 			Game.Until(() => Steps()[0] == 80);
-			Assert.Equal(new[] { 80, 17, 81, 18, 82, 20, 83, 19, 86, 84, 1701, 85, 1703, 8, 802 }, Steps());
+			Assert.Equal(new[] { 80, 17, 81, 18, 82, 20, 83, 19, 86, 84, 1701, 85, 1703, 8, 802, 13, 27, 31, 35, 39, 43, 47 }, Steps());
 			Assert.True(Game.Can("home_btn_task"));
 			Assert.DoesNotContain(Player.Active(), _g => _g.name == "guide" || _g.name == "mSubCont");
 			Game.Until(() => UI.instance.uMain.uHomeMenu != null && !UI.instance.uMain.uHomeMenu.isMoving);
