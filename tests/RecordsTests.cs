@@ -19,7 +19,7 @@ public class RecordsTests
 			RDUnit tPet = Dt.inst.dPetTest.unitList.Single();
 			Assert.True(tPet.leader);
 			Assert.Equal(Dt.inst.dCub.img, tPet.kindId);
-			string[] tBase = Row(DbAccessUnit.Instance(), "SELECT b.name, b.element, b.power, e.lvMax FROM config_base b, config_eat_exp e WHERE e.star = b.star AND b.kindId = " + tPet.kindId);
+			string[] tBase = Row(DbAccessUnit.Instance(), "SELECT b.name, b.element, b.power + b.powerGrow, e.lvMax FROM config_base b, config_eat_exp e WHERE e.star = b.star AND b.kindId = " + tPet.kindId);
 			Assert.Equal(tBase, new[] { tPet.name, (int)tPet.element + "", tPet.hp + "", tPet.lvMax + "" });
 			Assert.Equal(1, tPet.lv);
 
