@@ -389,7 +389,7 @@ namespace mivitia.VeldeTor
                 mRightFace = null;
 
                 mCont = RgCreator.CreateContainer(_parent, "Scene" + mId);
-                mCont.SetPanel(false).depth = 10;
+                mCont.SetPanel(false).depth = UIPanel.nextUnusedDepth;
                 mCont.SetPanel(false).sortingOrder = 10;
                 mSubCont = RgCreator.CreateContainer(mCont, "mSubCont");
                 UtilUI.CreateCoverLayer(mSubCont, 0x00000080).GetEventLis(false, false).onClick += ClickNextSay;

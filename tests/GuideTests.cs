@@ -231,11 +231,11 @@ public class GuideTests
 		OpenBar();
 		Game.Until(() => Cf.GUIDE_STEP == _step && Cf.GUIDE_STEP_IDX == 2 && Steps()[0] == _id);
 		Finger(1);
-		Talk();
+		Talk(false);
 		Glance();
 		Glance();
 		Glance();
-		Talk();
+		Talk(false);
 	}
 
 	// J57, step 8 after a lost fight: a team without amulets and no stronger pet left out loses a level; the guide talks of strengthening,
@@ -331,13 +331,16 @@ public class GuideTests
 		return tGo == null ? null : tGo.GetComponent<UIWidget>();
 	}
 
-	//对白: 点遮罩直到这一段说完 (或说完的一句留着, 手指已经出来)
-	static void Talk()
+	//对白: 点遮罩直到这一段说完 (或说完的一句留着, 手指已经出来). 像控制台的 tap bg_white 那样点最上层的那个; 窗口在对白之后才建的
+	//列表 (御神坛、试炼塔) 压在对白上, 同名的点不到遮罩, 那里直接点遮罩
+	static void Talk(bool _topmost = true)
 	{
 		Game.Until(() => Cover() != null);
-		while (Cover() != null && Target() == null)
+		for (int i = 0; Cover() != null && Target() == null; i++)
 		{
-			Cover().SendMessage("OnClick");
+			Assert.True(i < 40, "the words don't go on; on screen:\n" + Player.Look());
+			if (_topmost) Game.Tap("bg_white");
+			else Cover().SendMessage("OnClick");
 			Engine.RunSeconds(1.5f);
 		}
 	}
