@@ -173,12 +173,13 @@ namespace GameServer
 		{
 			var b = data.Base(_p.ki);
 			int n = _p.lv;
-			Func<string, string> tStat = _c => Two(Data.F(b, _c) + Data.F(b, _c + "Grow") * n);
+			Func<string, float> tGrown = _c => Data.F(b, _c) + Data.F(b, _c + "Grow") * n;
+			Func<string, string> tStat = _c => Two(tGrown(_c));
 			//血攻防同 UWinStrength.CurrentProperty: (基础 + 等级×成长) × (1 + 各星级加成 + 觉醒加成), 取整
 			float tRatio = 0f;
 			for (int k = 0; k < _p.star; k++) tRatio += sStarRatio[k];
 			float tMul = 1 + tRatio + (Data.I(b, "wakeFromId") != 0 ? 0.3f : 0f);
-			Func<string, string> tMain = _c => { float tV = Data.F(b, _c) + n * Data.F(b, _c + "Grow"); float tOut = tV * tMul; return (int)tOut + ",0"; };
+			Func<string, string> tMain = _c => { float tOut = tGrown(_c) * tMul; return (int)tOut + ",0"; };
 			List<J> tSkills = new List<J>();
 			for (int k = 0; k <= 4; k++)
 			{
