@@ -2,6 +2,7 @@
 // NAME#N names the Nth (from 0) of that name; a wait runs in real time, which runs on while the game is paused.
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Threading;
 using UnityEngine;
 
@@ -36,7 +37,11 @@ public static class Program
 					if (tKnown) Engine.PressKey(tKey);
 					Console.WriteLine(tKnown ? "> pressed " + tArgs[1] : "> no key of that name");
 					break;
-				case "wait": tWaitUntil = Time.realtimeSinceStartup + (tArgs.Length > 1 ? float.Parse(tArgs[1]) : 1f); break;
+				case "wait":
+					float tSecs = 1f;
+					if (tArgs.Length > 1 && !float.TryParse(tArgs[1], NumberStyles.Float, CultureInfo.InvariantCulture, out tSecs)) { Console.WriteLine("> wait SECONDS"); break; }
+					tWaitUntil = Time.realtimeSinceStartup + tSecs;
+					break;
 				case "look": Console.WriteLine(Player.Look()); break;
 				case "quit": return;
 				default: Console.WriteLine("> tap NAME[#N] | type NAME[#N] TEXT | key NAME | wait SECONDS | look | quit"); break;
