@@ -203,7 +203,7 @@ namespace mivitia.VeldeTor
             }
             tSkillNotUsable.Clear();
             ///----------公共CD
-            if (mCdPublic != null || mCdPublic.stateEnum == CdPublic.StateEnum.CD)
+            if (mCdPublic != null && mCdPublic.stateEnum == CdPublic.StateEnum.CD)
             {
                 mCdPublic.remindingTime = Mathf.Max(0, mCdPublic.remindingTime - (mUnit.effectedByPaused ? Time.deltaTime : Time.unscaledDeltaTime));
                 if (mCdPublic.remindingTime <= 0)
