@@ -260,6 +260,7 @@ namespace mivitia.VeldeTor
 				{
 					//加载线上配置文件,出现异常
 					UtilG.LogWarning("读取线上配置文件异常. error = " + mWWW.error + ", mWWW.url = " + mWWW.url);
+					assetConfig = tClientAssetConfig;
 				}
 				else
 				{
@@ -422,7 +423,7 @@ namespace mivitia.VeldeTor
 				UtilG.LogWarning("警告:线上文件和本地文件都不存在.");
 			}
 
-			StartCoroutine(ToCacheClear());
+			yield return StartCoroutine(ToCacheClear());
 
 			ToDownload();
 		}
