@@ -468,6 +468,7 @@ namespace mivitia.VeldeTor
                      tDe = cameraSceneGo.AddComponent<DesaturateEffect>();
                 }
                 
+                tDe.enabled = true;
                 tDe.shader = Shader.Find("Hidden/Desaturate Effect");
                 tDe.textureRamp = Resources.Load("Effect/Desaturate/Image Based/grayscale ramp", typeof(Texture)) as Texture;
                 tDe.desaturateAmount = 0;
@@ -587,6 +588,7 @@ namespace mivitia.VeldeTor
 			tCameraSceneTfEulerAngles.x -= 10;
 			tCameraSceneTfEulerAngles.y -= 90;
 			cameraSceneTf.eulerAngles = tCameraSceneTfEulerAngles;
+			if (_callback != null) _callback();
 		}
 
 		public void SetRotForBoss(MDele.MCallback _callback = null)
