@@ -1668,7 +1668,11 @@ namespace mivitia.VeldeTor {
 					float tDamage = 0;
 					float baseTmp = 0;
 					
-					if (spShield.rdSkillEvent.isRate)
+					if (spShield == null)
+					{
+						tDamage = damage;
+					}
+					else if (spShield.rdSkillEvent.isRate)
 					{
 						SkillProperty.Kind tkd = spShield.rdSkillEvent.rateBaseKind;
 
