@@ -298,7 +298,7 @@ namespace mivitia.VeldeTor
 
             mParentCont.RegisterDelay(() =>
             {
-                if (this.mCompleteCallback != null)
+                if (!this.isSkip && this.mCompleteCallback != null)
                 {
                     this.mCompleteCallback();
                 }
