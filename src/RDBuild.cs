@@ -129,7 +129,7 @@ namespace mivitia.VeldeTor{
 		
 		static public List<string> GetUpdateText(RDBuildItem _build){
 			List<string> updateTextList = new List<string>();
-			if(dbDic.ContainsKey(_build.idEnum) && !string.IsNullOrEmpty(dbDic[_build.idEnum].changeValue)){
+			if(dbDic.ContainsKey(_build.idEnum) && !string.IsNullOrEmpty(dbDic[_build.idEnum].changeValue) && _build.lv != 0){
 				string[] changeValueSz = dbDic[_build.idEnum].changeValue.Split(new char[]{';'});
 				string[] valueSz = changeValueSz[_build.lv - 1].Split(new char[]{','});
 				for(int i = 0;i < valueSz.Length;i++){
