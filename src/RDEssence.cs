@@ -39,6 +39,9 @@ namespace mivitia.VeldeTor{
 			this.id = tEssence.id;
 			this.num = tEssence.num;
 			RDEssence tDBEssence = RDEssence.GetById(this.id);
+			if (tDBEssence == null) {
+				return;
+			}
 			this.name = tDBEssence.name;
 			this.desc = tDBEssence.desc;
 			this.kind = tDBEssence.kind;
