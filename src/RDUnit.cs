@@ -795,7 +795,9 @@ namespace mivitia.VeldeTor
 								for (int j = 0; j < retList.Count; j++) {
 									RDUnit tData = retList [j];
 									if (tData.id == monsKindId) {
+										tData = (RDUnit)tData.Clone ();
 										tData.lv = monsLv;
+										retList [j] = tData;
 										break;
 									}
 								}
@@ -858,8 +860,9 @@ namespace mivitia.VeldeTor
 							}
 							string lvStr = monsLvStrArr [i];
 							int lvValue = System.Convert.ToInt32 (lvStr);
-							RDUnit tData1 = unitList [i];
+							RDUnit tData1 = (RDUnit)unitList [i].Clone ();
 							tData1.lv = lvValue;
+							unitList [i] = tData1;
 						}
 					}
 
@@ -1275,7 +1278,9 @@ namespace mivitia.VeldeTor
 			string queryText = string.Empty;
 			for (int i1 = 0; i1 < _ids.Count; i1++) {
 				if (dbInstDic.ContainsKey (_ids [i1])) {
-					retList.Add (dbInstDic [_ids [i1]]);
+					if (dbInstDic [_ids [i1]].boss) {
+						retList.Add (dbInstDic [_ids [i1]]);
+					}
 				} else {
 					if (string.IsNullOrEmpty (queryText)) {
 						queryText = _ids [i1].ToString ();
