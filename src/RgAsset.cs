@@ -441,6 +441,13 @@ namespace mivitia.VeldeTor{
                 //由于特别多文件都是从相同 组中加载..所以没有写到 AssetType中, 而是让用户自己传入
                 switch (_group) {
                     case AssetType.UIAtlas:
+                        tBasePackage = AssetConfig.RES_UIATLAS;
+                        break;
+                    case AssetType.SceneTex:
+                        tBasePackage = AssetConfig.RES_SCENE;
+                        break;
+                    case AssetType.Sound:
+                        tBasePackage = AssetConfig.RES_SOUND;
                         break;
                     case AssetType.UITexture:
                         tBasePackage = AssetConfig.RES_UITEXTURE;
