@@ -437,7 +437,7 @@ namespace mivitia.VeldeTor
                     {
                         Dt.inst.dMcid = "";
                     }
-                    if (!string.IsNullOrEmpty(Dt.inst.dMcid))
+                    if (!string.IsNullOrEmpty(Dt.inst.dMcid) && _uMain.uWinSummon != null)
                     {
                         _uMain.uWinSummon.SummonSuccess(null,Dt.inst.dMcid);
                         tIsFront = true;
@@ -1082,7 +1082,7 @@ namespace mivitia.VeldeTor
                     Dt.inst.dCsb = _data.csb;
                 }
             }
-            if (_data != null && _data.cub != null && _data.csb != null) {
+            if (_data != null && _data.cub != null && _data.csb != null && EHomeScene.instance != null) {
                     EHomeScene.instance.GetSilverResult(num);
             }
             if (_uMain != null && _uMain.uHomeMenu != null) {
@@ -2082,7 +2082,7 @@ namespace mivitia.VeldeTor
             if (_actionCode == 0)
             {
                 UtilG.Log("打开酒馆窗体");
-                if (_data != null && _data.pub != null)
+                if (_data != null && _data.pub != null && _uMain.uWinTavern != null)
                 {
                     Dt.inst.dPub = RD.Create<RDPub>(_data.pub);
                     _uMain.uWinTavern.AddMessage();
@@ -2126,7 +2126,7 @@ namespace mivitia.VeldeTor
 
                     if (_data.receive.pet != null)
                     {
-                        _uMain.uWinTavern.mReceiveUnit=RD.Create<RDUnit>(_data.receive.pet[0]);
+                        if (_uMain.uWinTavern != null) _uMain.uWinTavern.mReceiveUnit=RD.Create<RDUnit>(_data.receive.pet[0]);
                         if (Dt.inst.dPetTest == null)
                         {
                             DNetPet _dPet = new DNetPet();
@@ -2243,7 +2243,7 @@ namespace mivitia.VeldeTor
                     Dt.inst.dCub = _data.cub;
                 }
 
-                if (_data.rs != null)
+                if (_data.rs != null && _uMain.uWinZhaocaimao != null)
                 {
                     _uMain.uWinZhaocaimao.hitCount = float.Parse(_data.rs);
                 }
@@ -2291,7 +2291,7 @@ namespace mivitia.VeldeTor
                 }
                 if (_actionCode == 0)
                 {
-                    if (_data.convert != null)
+                    if (_data.convert != null && _uMain.uWinPetResolve != null)
                     {
                         Dt.inst.dConvert = _data.convert;
                         _uMain.uWinPetResolve.AddHuanXing();
@@ -2320,11 +2320,11 @@ namespace mivitia.VeldeTor
                         _uMain.uWinPetResolve.UpdateHxItem();
                         _uMain.uWinPetResolve.UpdateJsUIForR3();
                     }
-                    if (!String.IsNullOrEmpty(_data.stat))
+                    if (_uMain.uWinPetResolve != null && !String.IsNullOrEmpty(_data.stat))
                     {
                         UWinTool.ShowTextPrompt(_uMain.uWinPetResolve.mWinCont, _data.stat, 10, 0);
                     }
-                    else
+                    else if (_uMain.uWinPetResolve != null)
                     {
                         UWinTool.ShowTextPrompt(_uMain.uWinPetResolve.mWinCont, Lang.inst().Get(2, 544), 10, 0);
                     }
@@ -2344,8 +2344,8 @@ namespace mivitia.VeldeTor
                     {
                         _uMain.uWinPetResolve.UpdateHxForR2();
                         _uMain.uWinPetResolve.UpdateJsUIForR3();
+                        UWinTool.ShowTextPrompt(_uMain.uWinPetResolve.mWinCont, _data.stat, 10, 0);
                     }
-                    UWinTool.ShowTextPrompt(_uMain.uWinPetResolve.mWinCont, _data.stat, 10, 0);
                 }
                 else if (_actionCode == 4)
                 {
