@@ -317,7 +317,6 @@ namespace mivitia.VeldeTor
             }
             get
             {
-                mUILabel.alignment = NGUIText.Alignment.Left;
                 return mUILabel.fontStyle;
             }
         }
