@@ -56,7 +56,7 @@ namespace mivitia.VeldeTor
             }
 
             tCuttentCount = mUpdateCallbackList.Count;
-            for (int i = 0; i < tCuttentCount; i++)
+            for (int i = 0; i < tCuttentCount && i < mUpdateCallbackList.Count; i++)
             {
                 MCallback value = mUpdateCallbackList[i];
                 value.mDeltaTime -= Time.unscaledDeltaTime;
