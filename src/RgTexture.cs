@@ -63,6 +63,7 @@ namespace mivitia.VeldeTor
 		public void SetStyle(UIBasicSprite.Type _type, Vector4 _border)
 		{
 			mUITexture.type = _type;
+			mUITexture.border = _border;
 		}
 	}
 }

@@ -4,6 +4,8 @@ using UnityEngine;
 public class UITexture : UIBasicSprite
 {
 	public Texture mainTexture;
+	// Left, bottom, right and top widths of a sliced texture's nine-slice border.
+	public Vector4 border;
 
 	// Simple and filled textures take the size of their texture.
 	public override void MakePixelPerfect()
