@@ -32,7 +32,7 @@ namespace mivitia.VeldeTor
 
 		static float Positive(float _angle)
 		{
-			return _angle - Mathf.Floor(_angle / 360f) * 360f;
+			return _angle >= 0f ? _angle : _angle - Mathf.Floor(_angle / 360f) * 360f;
 		}
 	}
 }
