@@ -101,6 +101,10 @@ namespace mivitia.VeldeTor
 				tBundle.Unload(false);
 				
 			}
+			else
+			{
+				mAssembly = null;
+			}
 			mWWW.Dispose();
 			mWWW = null;
 		}
