@@ -170,7 +170,8 @@ namespace mivitia.VeldeTor
 					&& origUnit.dUnit.additionTimeRateToTargetException != 0) {
 					timeTotal = timeTotal * (1 + origUnit.dUnit.additionTimeRateToTargetException / 100);
 				}
-			} else if (unit != null && timeTotal > 0 && rdSkillEvent.kindBuff == RDSkillEvent.KindBuff.Buff
+			}
+			if (unit != null && timeTotal > 0 && rdSkillEvent.kindBuff == RDSkillEvent.KindBuff.Buff
 				&& unit.dUnit.additionTimeValueToSelfBuff != 0) {
 				timeTotal = timeTotal + unit.dUnit.additionTimeValueToSelfBuff;
 			}
@@ -271,6 +272,7 @@ namespace mivitia.VeldeTor
 				return false;
 			case RDSkillEvent.ConditionValid.ExceptionSelf:
 				List<SkillProperty> exceptionSelfList = unit.dUnit.timedSkillPropertyList;
+				chk = false;
 				foreach (SkillProperty skillProperty in exceptionSelfList) {
 					if (skillProperty.rdSkillEvent.kindBuff == RDSkillEvent.KindBuff.Debuff) {
 						chk = true;
@@ -408,7 +410,7 @@ namespace mivitia.VeldeTor
 					Leave();
 				}
 
-				if (skillEvent.timeUpdateValue > 0) {
+				if (skillEvent.timeUpdateValue > 0 && !_leave) {
 					mDeltaTime += _deltaTime;
 					if (mDeltaTime > skillEvent.timeUpdateValue) {
 						mDeltaTime = mDeltaTime - skillEvent.timeUpdateValue;
@@ -584,7 +586,7 @@ namespace mivitia.VeldeTor
 					}
 					
 					mOffset += value;
-					unit.dUnit.hpBase += mOffset;
+					unit.dUnit.hpBase += rdSkillEvent.addValue ? value : -value;
 					if (rdSkillEvent.addValue) {
 						DUnit.ProcessCure (this, origUnit == null ? null : origUnit.dUnit, unit, value, false, "上限");
 					} else {
