@@ -188,7 +188,7 @@ namespace mivitia.VeldeTor
                     break;
                 case MessageEnum.MoveTowardUnit:
                     SetMoveKind(MoveKindEnum.MoveTowardUnit);
-                    if (_msg.deleParamList.Length > 1)
+                    if (_msg.deleParamList.Length > 0)
                     {
                         mThreshold = (float)_msg.deleParamList[0];
                     }
