@@ -575,10 +575,12 @@ namespace mivitia.VeldeTor {
 
 			RgLabel mBuildName = RgCreator.CreateText (mFightResult, tBuildName, 440, 185+20, 24, 25, UIWidget.Pivot.Right, 0, 4209818623u);
 			mBuildName.FontSize = 20;
-			UtilUI.NumScroll(tGoldNum,0,mReceive.s,Cf.ItemKindEnum.Gold,1f);
-			UtilUI.NumScroll (tGemNum, 0, mReceive.g,Cf.ItemKindEnum.Gem);
-			tPowerNum.Text = string.Empty + mReceive.p;
-			tPvpHNum.Text = string.Empty + mReceive.h;
+			if (mReceive != null) {
+				UtilUI.NumScroll(tGoldNum,0,mReceive.s,Cf.ItemKindEnum.Gold,1f);
+				UtilUI.NumScroll (tGemNum, 0, mReceive.g,Cf.ItemKindEnum.Gem);
+				tPowerNum.Text = string.Empty + mReceive.p;
+				tPvpHNum.Text = string.Empty + mReceive.h;
+			}
 			
 			UnitExpUp ();
 			
@@ -998,6 +1000,10 @@ namespace mivitia.VeldeTor {
 			RegisterDelay (delegate () {
 				if (mReceive != null) {
 					ReceiveItem();
+				} else {
+					isCanClose = true;
+					AddFriends ();
+					InitGuide ();
 				}
 			}, 1);
 
@@ -1552,7 +1558,7 @@ namespace mivitia.VeldeTor {
 						bool _isLe = false;
 
 						RDMap.Block _block = UtilValueClass.GetBlockValue ().vBlock;
-						RDMap.Levels _level = UtilValueClass.GetBlockValue ().vLevel;
+						RDMap.Levels _level = _tlevel;
 						int _fandition = UWorldMap.GetMapBlockStar (_block);
 						if (_fandition == 0) {
 						} else if (_fandition == 1) {
