@@ -297,7 +297,6 @@ namespace mivitia.VeldeTor {
         if (!mDelayFlag.active) {
           mDelayCover.SetAlpha(0.3f);
           mDelayFlag.active = true;
-          UnRegisterUpdate(DelayTime);
         }
         if (mDeltaTime >= DEFAULT_TIME_OUT) {
           UpdateTimeOut(true);
