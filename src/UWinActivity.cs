@@ -1257,9 +1257,9 @@ namespace mivitia.VeldeTor
                                 RgLabel tCount = RgCreator.CreateText(tCont, "NGUI/Font/num", tNum + String.Empty, tIconX + 90, -50, 10, 24, UIWidget.Pivot.Left, 0, 0xfaecbbff);
                             }else if (tId >= 10000 && tId <= 89999)
                             {//消耗品
-                                RgSprite tIcon = RgCreator.CreateSprite(tCont, "internalNGUI/Atlas/IconItem/IconItem", "icon_shop_" + tId, 0, 0, 2, UIWidget.Pivot.Center, 0);
+                                RgSprite tIcon = RgCreator.CreateSprite(tCont, "internalNGUI/Atlas/IconItem/IconItem", "icon_shop_" + tId, tIconX, 0, 2, UIWidget.Pivot.Center, 0);
                                 tIcon.SetScale(0.7f);
-                                RgLabel tCount = RgCreator.CreateText(tCont, "NGUI/Font/num", String.Empty + tNum, 30, -5, 3, 20, UIWidget.Pivot.Left, 0, 0xfaecbbff);
+                                RgLabel tCount = RgCreator.CreateText(tCont, "NGUI/Font/num", String.Empty + tNum, tIconX + 30, -5, 3, 20, UIWidget.Pivot.Left, 0, 0xfaecbbff);
                             }
                             else if (tId >= 90000 && tId <= 99999)
                             {
@@ -1267,13 +1267,13 @@ namespace mivitia.VeldeTor
                                 tRune.runeIdx = (RDRune.RuneIdx)(tId % 100);
                                 tRune.runeSet = (RDRune.RuneSet)((tId / 100) % 100);
                                 tRune.quality = (RDRune.RuneQuality)(tNum);
-                                RgContainer tIconFatherCont = UtilIcon.GetRuneItem1(tCont, tRune, 0, 0, 1);
+                                RgContainer tIconFatherCont = UtilIcon.GetRuneItem1(tCont, tRune, tIconX, 0, 1);
                             }
                             else if (tId >= 100000 && tId <= 999999)
                             {
                                 RDUnit tUnit = RDUnit.GetBaseByKindId(tId);
                                 KeyValuePair<string, string> iconInfo = UtilItem.GetUnitIconInfo(tUnit);
-                                RgSprite texHead = RgCreator.CreateSprite(tCont, iconInfo.Value, iconInfo.Key, 0, 0, 3, UIWidget.Pivot.Center, 0);
+                                RgSprite texHead = RgCreator.CreateSprite(tCont, iconInfo.Value, iconInfo.Key, tIconX, 0, 3, UIWidget.Pivot.Center, 0);
                                 texHead.SetWH(79, 79);
                             }
                             tIconX += 210;
