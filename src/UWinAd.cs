@@ -57,6 +57,10 @@ namespace mivitia.VeldeTor
 		{
 			base.CloseWin(_go);
 			this.mRt.RemoveWinAd();
+			if (this.mCloseCallback != null)
+			{
+				this.mCloseCallback();
+			}
 		}
 	}
 }
