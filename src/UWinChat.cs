@@ -218,14 +218,17 @@ namespace mivitia.VeldeTor
 
 
 
-                        tInputMask = UtilG.Destory(tInputMask);
-                        tInputMask = UtilUI.CreateMask(mWinChat, new Vector3(-78, -257, 0), new Vector4(0, 0, 700, 45), 4, 0);
-                        tInput = RgCreator.CreateInput(tInputMask, "", -343, -22, 1, 25, 25, UIWidget.Pivot.BottomLeft);
-                        tInput.SetDefalutInput(Lang.inst().Get(2, 281));
-                        tInput.SetHotRect(680, 40);
-                        tInput.SetMaxLines(1);
-                        tInput.SetMaxWidth(630);
-                        tInput.SpacingY = 9;
+                        if (mSendBtnMask.active)
+                        {
+                            tInputMask = UtilG.Destory(tInputMask);
+                            tInputMask = UtilUI.CreateMask(mWinChat, new Vector3(-78, -257, 0), new Vector4(0, 0, 700, 45), 4, 0);
+                            tInput = RgCreator.CreateInput(tInputMask, "", -343, -22, 1, 25, 25, UIWidget.Pivot.BottomLeft);
+                            tInput.SetDefalutInput(Lang.inst().Get(2, 281));
+                            tInput.SetHotRect(680, 40);
+                            tInput.SetMaxLines(1);
+                            tInput.SetMaxWidth(630);
+                            tInput.SpacingY = 9;
+                        }
 
                         lastChat = Dt.inst.dScroll.ts[0].i;
                         OpenChatPart(curTag);
