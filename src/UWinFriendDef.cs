@@ -263,6 +263,7 @@ namespace mivitia.VeldeTor
         public void LoadData(List<RDUnit> deUnitList) {
 
             petList = deUnitList;
+            LoadTeam();
             if (petList != null)
             {
 
