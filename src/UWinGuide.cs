@@ -2426,7 +2426,10 @@ public class UWinGuide : UWin {
 
                     uSelect.onClick += delegate(GameObject _go)
                     {
-                        World.instance.policyCenterWe.CallGuidFunc();
+                        if (World.instance != null && World.instance.policyCenterWe != null)
+                        {
+                            World.instance.policyCenterWe.CallGuidFunc();
+                        }
 
                         if (World.instance != null)
                         {
