@@ -1085,7 +1085,7 @@ namespace mivitia.VeldeTor
 					guideParams = UWinTool.LoserGuideCondition (3);
 				}
 			}
-			int gride_num=Dt.inst.dPetTest.unitList.Count;
+			int gride_num=local_num;
 			for (int i = 0; i < gride_num; i++) {
 				if(i+1<=petList.Count){
 					if(petList[i]!=null){
