@@ -1128,7 +1128,7 @@ namespace mivitia.VeldeTor
                     EventDelegate.Add(tTweenScale1.onFinished, delegate
                     {
                         TweenScale tTweenScale2 = tSkillLvBack.SetTweenTowardScale(1f, 0.5f, UITweener.Style.Once);
-                        EventDelegate.Add(tTweenScale1.onFinished, delegate
+                        EventDelegate.Add(tTweenScale2.onFinished, delegate
                         {
                             skillUpdateList.Remove(_skill);
                             mSkillUpdateIconCont.RegisterDelay(delegate()
@@ -1170,9 +1170,17 @@ namespace mivitia.VeldeTor
                 tCont = UtilIcon.GetUnitIconTwo(mSeletPetUnit, tSonCont, tPos.x, tPos.y, 4, 1f, 2, ClickPetIcon);
                 RgSprite tRedHookSprite = RgCreator.CreateSprite(tCont, "internalNGUI/Atlas/Base/Base", "hook_2", -20, 20, 40);
                 tRedHookSprite.active = true;
+                RgSprite tWhiteHookSprite = RgCreator.CreateSprite(tCont, "internalNGUI/Atlas/Base/Base", "hook_1", -20, 20, 40);
+                tWhiteHookSprite.active = false;
+                List<RgSprite> tHookSprite = new List<RgSprite>();
+                tHookSprite.Add(tWhiteHookSprite);
+                tHookSprite.Add(tRedHookSprite);
+                RgSprite tBlackCover = RgCreator.CreateSprite(tCont, "internalNGUI/Atlas/Base/Base", "panel_bg_10", 0f, 0f, 10);
+                tBlackCover.SetColor(0x60u);
+                tBlackCover.active = false;
 
                 mPetEvolutionData.Remove(mSeletPetUnit.id);
-                object[] paramss = new object[] { mSeletPetUnit.id, mSeletPetUnit, tRedHookSprite, tCont, tSonCont };
+                object[] paramss = new object[] { mSeletPetUnit.id, mSeletPetUnit, tHookSprite, tCont, tSonCont, tBlackCover };
 
                 mPetEvolutionData.Add(mSeletPetUnit.id, paramss);
             }
