@@ -45,6 +45,8 @@ namespace mivitia.VeldeTor
 		private Dictionary<int, RgContainer> itemDic = new Dictionary<int, RgContainer>();
 		//记录列表所在的字典
 		private Dictionary<int, RgSprite> itemBlackDic = new Dictionary<int, RgSprite>();
+		//当前乱军列表所用的数据
+		private List<RDPVPSys.RDPVPSysItem> mNpcList;
 		public UWinPk () : base()
 		{
 		}
@@ -585,6 +587,7 @@ namespace mivitia.VeldeTor
 					pvpSys = Dt.inst.dPVPSys;
 				}
 				pvpSysList = pvpSys.list;
+				mNpcList = pvpSysList;
 			
 				if(pvpSysList.Count <= 0)
 				{
@@ -1549,7 +1552,7 @@ namespace mivitia.VeldeTor
 		{
 			
 			int _index = (int)RgView.GetListener( _obj ).parameter;
-			RDPVPSys.RDPVPSysItem data = Dt.inst.dPVP.pvpsys.list[_index];
+			RDPVPSys.RDPVPSysItem data = mNpcList[_index];
 			UtilValueClass.tPVPSys = data;
 			string[] commonHeros = Dt.inst.dCub.pp.Split(new char[] { '/' });
 			
