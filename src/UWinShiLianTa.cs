@@ -335,7 +335,7 @@ namespace mivitia.VeldeTor
             for (int i = 1; i < 11; i++)
             {
                 //生成
-                int _levId = 800000 + this.mNowCeng * 100 + i;
+                int _levId = 800000 + this.mNowShowCeng * 100 + i;
 
                 RDMap.Levels _lvD = RDMap.GetLevelById(_levId);
                 List<RDUnit> _uL = RDUnit.GetTeamUnitByTeamId(_lvD.monsterIDList[0]).monsterList;
@@ -937,7 +937,7 @@ namespace mivitia.VeldeTor
             float[] xx = new float[] { 224, 282, 340, 398, 224 };
             float[] yy = new float[] { 120f, 120f, 120f, 120f, 58f };
 
-            this.mNowShowLevesId = 800000 + this.mNowCeng * 100 + this.mNowShowLeves;
+            this.mNowShowLevesId = 800000 + this.mNowShowCeng * 100 + this.mNowShowLeves;
             _lData = RDMap.GetLevelById(this.mNowShowLevesId);
 
             UtilG.Log("tData.monsterIDList.Count===========" + _lData.monsterIDList.Count);
@@ -962,7 +962,7 @@ namespace mivitia.VeldeTor
             float[] xx = new float[] { 230f, 309f, 388f, 230f, 384f };
             float[] yy = new float[] { -52f, -52f, -52f, -118f, -118f };
 
-            this.mNowShowLevesId = 800000 + this.mNowCeng * 100 + this.mNowShowLeves;
+            this.mNowShowLevesId = 800000 + this.mNowShowCeng * 100 + this.mNowShowLeves;
             _lData = RDMap.GetLevelById(this.mNowShowLevesId);
 
             string[] _itemArrStr = _lData.item.Split(new char[] { ';' });
