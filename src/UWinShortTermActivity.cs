@@ -435,23 +435,13 @@ namespace mivitia.VeldeTor
             }
             else
             {
-                float t1 = 0;
-                if (tMoon != 0)
-                {
-                    t1 = UtilG.Float(UtilG.Float(_Sts.cnt) - UtilG.Float(_Sts.ps[UtilG.Int(tMoon) - 1].n));
-                }
-                else
-                {
-                    t1 = 0;
-                }
-                
-                if (tMoon == 0)
+                if (tB)
                 {
                     tWidth = 60 * (UtilG.Float(_Sts.cnt) / UtilG.Float(_Sts.ps[0].n));
                 }
                 else
                 {
-                    tWidth = 60 + ((tMoon - 1) * 75 + 75 * (t1 / (UtilG.Float(_Sts.ps[UtilG.Int(tMoon)].n) - UtilG.Float(_Sts.ps[UtilG.Int(tMoon - 1)].n))));
+                    tWidth = 60 + (tMoon * 75 + 75 * ((UtilG.Float(_Sts.cnt) - UtilG.Float(_Sts.ps[UtilG.Int(tMoon)].n)) / (UtilG.Float(_Sts.ps[UtilG.Int(tMoon + 1)].n) - UtilG.Float(_Sts.ps[UtilG.Int(tMoon)].n))));
                 }
                 
             }
@@ -704,23 +694,13 @@ namespace mivitia.VeldeTor
             }
             else
             {
-                float t1 = 0;
-                if (tMoon != 0)
-                {
-                    t1 = UtilG.Float(UtilG.Float(_Sts.cnt) - UtilG.Float(_Sts.ps[UtilG.Int(tMoon) - 1].n));
-                }
-                else
-                {
-                    t1 = 0;
-                }
-
-                if (tMoon == 0)
+                if (tB)
                 {
                     tWidth = 60 * (UtilG.Float(_Sts.cnt) / UtilG.Float(_Sts.ps[0].n));
                 }
                 else
                 {
-                    tWidth = 60 + ((tMoon - 1) * 75 + 75 * (t1 / (UtilG.Float(_Sts.ps[UtilG.Int(tMoon)].n) - UtilG.Float(_Sts.ps[UtilG.Int(tMoon - 1)].n))));
+                    tWidth = 60 + (tMoon * 75 + 75 * ((UtilG.Float(_Sts.cnt) - UtilG.Float(_Sts.ps[UtilG.Int(tMoon)].n)) / (UtilG.Float(_Sts.ps[UtilG.Int(tMoon + 1)].n) - UtilG.Float(_Sts.ps[UtilG.Int(tMoon)].n))));
                 }
 
             }
