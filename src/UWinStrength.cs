@@ -949,9 +949,9 @@ namespace mivitia.VeldeTor
 				for (int i = 0; i < strengthUnitList.Count; i++) {
 					if (i > 0) {
 						this.cost = this.cost + RDUnitExp.EatCost (strengthUnitList [0].unit.star, this.strengthUnitList [i].unit.star);
-						this.cost = (int)(this.priceRatio * this.cost);
 					}
 				}
+				this.cost = (int)(this.priceRatio * this.cost);
 			} else {
 				this.cost = 0;
 			}
