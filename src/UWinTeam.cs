@@ -247,7 +247,7 @@ namespace mivitia.VeldeTor
                 case UtilValueClass.ValueEnum.ShiLianTa:
                     Dt.inst.mapOrCity = Cf.MapOrCityEnum.SLT;
                     RDMap.Shilianta m_SLT = UtilValueClass.GetShiliantaValue().vShilianta;
-                    RDMap.Levels m_SLT_Levels = UtilValueClass.GetCityValue().vLevel;
+                    RDMap.Levels m_SLT_Levels = UtilValueClass.GetShiliantaValue().vLevel;
                     int slt_fightType = 6;
                     Dt.inst.fightTeamSid = m_SLT.id + "," + m_SLT_Levels.id;
                     fightSid = slt_fightType + "_" + m_SLT.id + "_" + m_SLT_Levels.id;
@@ -2169,7 +2169,7 @@ namespace mivitia.VeldeTor
                 }
             }
             RDMap.Block _block = UtilValueClass.GetBlockValue().vBlock;
-            if (level != null)
+            if (level != null && mLevelType == UtilValueClass.ValueEnum.Block)
             {
                 string _lvId = level.id.ToString();
                 if (level.dregree == RDMap.LevelsDegress.Normal)
