@@ -214,8 +214,8 @@ namespace mivitia.VeldeTor
 		private void CreateCityRegion(int i, RDMap.City _city, RDMap.City _clickCity = null)
 		{
 			var ahead = UtilItem.GetCityHeadInfo(_city.id, 0);
-			//默认选中第一个城市
-			if (i == 0) {
+			//默认选中第一个城市，有已选城市时选中已选城市
+			if (i == 0 || _clickCity != null) {
 				mThisCity = _city;
 			}
 			
