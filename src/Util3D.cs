@@ -15,6 +15,7 @@ namespace mivitia.VeldeTor
             List<CombineInstance> combineInstanceArrList = new List<CombineInstance>();
             List<Transform> transformList = new List<Transform>();
             List<Material> materialArrList = new List<Material>();
+            List<Matrix4x4> bindposeList = new List<Matrix4x4>();
 
             SkinnedMeshRenderer[] tSubMeshArr = _go.GetComponentsInChildren<SkinnedMeshRenderer>();
             UtilG.Log("tSubMeshArr.Length = " + tSubMeshArr.Length);
@@ -33,17 +34,16 @@ namespace mivitia.VeldeTor
                 }
 
                 transformList.AddRange(skinnedMeshRenderer.bones);
+                bindposeList.AddRange(skinnedMeshRenderer.sharedMesh.bindposes);
 
-                if (!materialArrList.Contains(skinnedMeshRenderer.sharedMaterial))
-                {
-                    materialArrList.Add(skinnedMeshRenderer.sharedMaterial);
-                }
+                materialArrList.AddRange(skinnedMeshRenderer.sharedMaterials);
 
                 GameObject.Destroy(skinnedMeshRenderer.gameObject);
             }
             SkinnedMeshRenderer mesh = _go.AddComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
             mesh.sharedMesh = new Mesh();
-            mesh.sharedMesh.CombineMeshes(combineInstanceArrList.ToArray(), true, false);
+            mesh.sharedMesh.CombineMeshes(combineInstanceArrList.ToArray(), false, false);
+            mesh.sharedMesh.bindposes = bindposeList.ToArray();
             mesh.bones = transformList.ToArray();
             mesh.sharedMaterials = materialArrList.ToArray();
         }
