@@ -37,6 +37,10 @@ namespace mivitia.VeldeTor
 			
 			// Z = during * (1 - (当前亮度 - 源亮度) / 目标亮度 - 源亮度)
 			deltaTime = during * ( 1 - ( brightness - _src) / ( _dest - src ) );
+			// 已在目标亮度: 由下一帧的 Update 结束并回调
+			if( !( deltaTime > 0 ) ) {
+				deltaTime = float.Epsilon;
+			}
 		}
 
 		void Update ()
