@@ -15,7 +15,7 @@ namespace mivitia.VeldeTor
             try
             {
 
-                FileStream file = new FileStream(filePath, FileMode.Open);
+                FileStream file = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                 int byteCount = (int)file.Length;
                 byte[] fileData = new byte[byteCount];
                 file.Read(fileData, 0, byteCount);
