@@ -480,6 +480,7 @@ namespace mivitia.VeldeTor
         public static RgContainer GetUnitIconImage(RDUnit unit, RgContainer parent, float x = 0, float y = 0, int depth = 1, float scale = 1, int drag = 0, MDele.MCallback _delegate = null, UIScrollBar _uiScrollBar = null, bool _click = true)
         {
             RgContainer rCont = RgCreator.CreateContainer(parent, "mItem", x, y, depth);
+            rCont.SetScale(new Vector3(scale, scale, scale));
             RgSprite bg = RgCreator.CreateSprite(rCont, "internalNGUI/Atlas/Base/Base", "head_bg", 0, 0, 0);
             if (drag == 1) // 宠物栏拖动
             {
