@@ -945,7 +945,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region 充值与VIP: p3 建订单, 平台支付成功后 p4/p6 发幻神石 (见 Player.3.cs)
+		#region 充值与VIP: p3 建订单, 平台支付成功后 p4/p6 发幻神石 (见 Player.TowerShopsRewards.cs)
 		static readonly int[] sPacks = { 60, 300, 980, 1980, 3280, 6480 };
 		static readonly double[] sPrices = { 0.99, 4.99, 14.99, 29.99, 49.99, 99.99 };
 		readonly HashSet<int> mVipTaken = new HashSet<int>();
