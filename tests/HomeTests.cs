@@ -106,6 +106,21 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void J10_TheStaminaCountdownEndsAtFullWhileTheTicketsOneRunsOn()
+	{
+		Game.Run(() =>
+		{
+			//体力差1点 (5分钟后回满), 竞技券差1张 (30分钟)
+			Game.Home(_p => { _p.P = _p.MaxP - 1; _p.PP = 9; });
+			CloseNotice();
+			Assert.True(Game.Shows(" 59/60 ") && Game.Shows(" 9/10 "), Player.Look());
+			Game.Until(() => Game.Shows(" 60/60 "), 320f);
+			Engine.RunSeconds(2f);
+			Assert.True(Game.Shows(" 9/10 "), Player.Look());
+		});
+	}
+
+	[Fact]
 	public void J11_CollectingTheMineAddsItsCoinsToTheGoldOnScreenAndAnEmptyPoolSaysSo()
 	{
 		Game.Run(() =>
