@@ -70,6 +70,22 @@ public class PetTests
 	}
 
 	[Fact]
+	public void J16_AHigherTowerLowersTheCostOfAllTheFoodOnce()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => { _p.builds[6] = 2; _p.AddPet(_p.pets[0].ki); _p.AddPet(_p.pets[0].ki); });
+			Open("Strength", "home_btn_shishenqianghua");
+			foreach (RDUnit tPet in Dt.inst.dPetTest.unitList.ToList()) TapPet(tPet.id);
+			//聚灵塔2级: 两个1星式神 (50+50) 的 95%
+			Assert.True(Game.Shows("强化费用 | 95"), Player.Look());
+			Game.Tap("bg_3");
+			Game.Until(() => Dt.inst.dPetTest.unitList.Count == 1);
+			Assert.Equal(10000 - 95, Dt.inst.dCub.s);
+		});
+	}
+
+	[Fact]
 	public void J17_EvolvingAMaxLevelPetWithASameStarMaterialRaisesItsStar()
 	{
 		Game.Run(() =>
