@@ -252,6 +252,22 @@ public class FightTests
 	}
 
 	[Fact]
+	public void J38_TowerSeventhLevelIsFoughtAndWonWithoutAWorldMapBlock()
+	{
+		Game.Run(() =>
+		{
+			//第1层打到第7关 (普通难度, 尾数7); 这次登录没有打开过世界地图的区块
+			Game.Home(_p => { _p.lv = 12; _p.towerH = 800106; _p.towerC = 800107; _p.AddPet(400004).lv = 20; });
+			OpenTower();
+			Game.Tap("bg_4");
+			Game.Until(() => Game.Can("bg_5"));
+			TapBeside("icon_400004", "head_frame");
+			Fight();
+			Assert.Equal(World.Result.Win, Dt.inst.isWinOrLoser);
+		});
+	}
+
+	[Fact]
 	public void J39_TowerStageAwardIsPaidOnceItsFloorIsClearedAndTheRulesShow()
 	{
 		Game.Run(() =>
