@@ -102,6 +102,22 @@ public class FightTests
 	}
 
 	[Fact]
+	public void J29_TheCityTappedOnTheMapIsTheChosenOneAndTheMenuSwitchesToTheFirst()
+	{
+		Game.Run(() =>
+		{
+			Game.Home(_p => _p.lv = 10);
+			Home();
+			Game.Until(() => Game.Can("map_city_2"));
+			Game.Tap("map_city_2");
+			Game.Until(() => Game.Shows("深海宫殿入口"));
+			//城市菜单点第一个城市: 换成它的关卡
+			TapParam(_o => _o is RDMap.City _c && _c.id == 1);
+			Game.Until(() => Game.Shows("水之遗迹入口") && !Game.Shows("深海宫殿入口"));
+		});
+	}
+
+	[Fact]
 	public void J29_CityStageWithNoTriesLeftSaysSoAndOpensNoTeam()
 	{
 		Game.Run(() =>
