@@ -157,6 +157,26 @@ public class FightTests
 	}
 
 	[Fact]
+	public void J30_NextAfterASweepIsCheckedOnTheNextLevel()
+	{
+		Game.Run(() =>
+		{
+			//普通与困难都已打通: 扫荡第6关后, 下一关是可以扫荡的BOSS关
+			Game.Home(_p => _p.progress[1] = 110103);
+			Home();
+			OpenBlock();
+			Game.Tap("btnSweep6");
+			Game.Until(() => Game.Can("bg_5"));
+			TapBeside("icon_" + Dt.inst.dCub.img, "head_frame");
+			Game.Tap("bg_5");
+			Game.Until(() => Game.Can("home_btn_map"), 60f);
+			TapBeside("xiayiguan_1", "bg_3");
+			Game.Until(() => Game.Can("bg_5") && Game.Shows("翠绿森林7"));
+			Assert.Contains("kaishisaodang", Player.Look());
+		});
+	}
+
+	[Fact]
 	public void J32_ResultLeadsToRetryTheNextLevelAndHome()
 	{
 		Game.Run(() =>
