@@ -272,6 +272,23 @@ public class ActivityTests
 	}
 
 	[Fact]
+	public void J54_TheTierBarEndsBetweenTheReachedTierAndTheNext()
+	{
+		Game.Run(() =>
+		{
+			//充值档 60/300/1000, 消费档 500/2000/5000; 第 i 档的点在进度条 60 + 75i 处
+			Home(_p => { _p.paid = 200; _p.cost = 1500; });
+			Game.Tap("home_icon_event");
+			Game.Until(() => UI.instance.uMain.uWinShortTermActivity != null && Dt.inst.dSaleact != null && Idle());
+			Func<int> tBar = () => Player.Active().Single(_g => _g.name == "flag_129").GetComponent<UIWidget>().width;
+			Assert.Equal(103, tBar());
+			TapWith("activity_btn_7", 1);
+			Game.Until(() => Idle() && Player.Active().Count(_g => _g.name == "flag_129") == 1);
+			Assert.Equal(110, tBar());
+		});
+	}
+
+	[Fact]
 	public void J55_SharingOnceADaySendsItsRewardToTheMailbox()
 	{
 		Game.Run(() =>
