@@ -63,6 +63,9 @@ public class BattleTests
 			tWe.dUnit.rdunit.hp = tWe.dUnit.hpLeft = 1000000;
 			Assert.Equal(1, tEnemy.currentCounter);
 			List<DUnit> tNext = Dt.inst.enemyDUnitDic[0];
+			//两波都有 10101: 第一波 (队伍111) 的1级, 第二波 (队伍112) 的2级
+			Assert.Equal(1, tEnemy.unitList.Single(_u => _u.dUnit.rdunit.id == 10101).dUnit.rdunit.lv);
+			Assert.Equal(2, tNext.Single(_d => _d.rdunit.id == 10101).rdunit.lv);
 			Unit tFirst = tEnemy.unitList[0];
 			Kill(tFirst);
 			Assert.Equal(0, tFirst.dUnit.hpLeft);
