@@ -127,6 +127,8 @@ public class SocialTests
 			Game.Until(() => UI.instance.uMain.uWinFriendDef != null);
 			//他的防守式神即是他的队长
 			Assert.Equal(tUser.leader.ToString(), Dt.inst.dFriendDef.defence);
+			//队长的领袖技能
+			Assert.True(Game.Shows("领袖技能：" + RDUnit.GetBaseByKindId(tUser.leader).leaderSkill.desc), Player.Look());
 			Game.Tap("close_btn");
 			Game.Until(() => UI.instance.uMain.uWinFriendDef == null);
 			TapButton("haoyoushenqing_2");
