@@ -58,6 +58,8 @@ public class StartTests
 			Game.Until(() => Has("mNetworkCover"));
 			Engine.RunSeconds(3f);
 			Assert.NotNull(In("mNetworkCover", ":mivitia.VeldeTor.RgAnimation"));
+			//四秒未答: 网络不给力
+			Game.Until(() => Game.Shows("网络不给力~"));
 			tHang.Stop();
 			Game.Until(() => Game.Shows("通讯异常"));
 			Assert.False(Has("mNetworkCover"));
