@@ -112,7 +112,7 @@ namespace mivitia.VeldeTor
 			tModelTf.localScale = Vector3.one;
 			if (mInUI)
 			{
-				UtilG.SetTreeLayer(tf, "Layer_UI");
+				UtilG.SetTreeLayer(tf, UtilG.LAYER_UI);
 			}
 
 			Animator[] tAnimators = mModelGo.GetComponentsInChildren<Animator>(true);

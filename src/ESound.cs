@@ -39,7 +39,7 @@ namespace mivitia.VeldeTor
 			audioSource.clip = null;
 			audioSource.volume = _volume;
 			mRef = RgAsset.instance.GetRef(_path, typeof(AudioClip), AssetType.Sound);
-			mRef.RegisterListener(RgAsset.ListenerType.End, (MDele.MCallbackRef)delegate(RgAsset.Ref _ref)
+			mRef.RegisterListener(RgAsset.ListenerType.End, delegate(RgAsset.Ref _ref)
 				{
 					if (this == null || mRef != _ref)
 					{

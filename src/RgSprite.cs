@@ -31,7 +31,7 @@ namespace mivitia.VeldeTor
 				return;
 			}
 			mAssetRef = RgAsset.instance.GetRef(_path, typeof(GameObject), AssetType.UIAtlas);
-			mAssetRef.RegisterListener(RgAsset.ListenerType.End, (MDele.MCallbackRef)delegate(RgAsset.Ref _ref)
+			mAssetRef.RegisterListener(RgAsset.ListenerType.End, delegate(RgAsset.Ref _ref)
 				{
 					if (go == null || mAssetRef != _ref)
 					{

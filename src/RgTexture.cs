@@ -30,7 +30,7 @@ namespace mivitia.VeldeTor
 				return;
 			}
 			mAssetRef = RgAsset.instance.GetRef(_path, typeof(Texture), AssetType.UITexture);
-			mAssetRef.RegisterListener(RgAsset.ListenerType.End, (MDele.MCallbackRef)delegate(RgAsset.Ref _ref)
+			mAssetRef.RegisterListener(RgAsset.ListenerType.End, delegate(RgAsset.Ref _ref)
 				{
 					if (go == null || mAssetRef != _ref)
 					{

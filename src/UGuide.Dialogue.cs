@@ -1,4 +1,4 @@
-// UGuide 缺失的一份: 按引导步骤取 Lang 的对白场景并逐场播放, 以及 Scene 的搭建、人物动作与特效
+// UGuide 的对白部分: 按引导步骤取 Lang 的对白场景并逐场播放, 以及 Scene 的搭建、人物动作与特效
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -266,7 +266,7 @@ namespace mivitia.VeldeTor
 			{
 				return;
 			}
-			string tDrop = _style == 2 ? tBlock.dropHardStr : _style == 3 ? tBlock.dropHellStr : tBlock.dropNorStr;
+			string tDrop = _style == (int)RDMap.LevelsDegress.Hard ? tBlock.dropHardStr : _style == (int)RDMap.LevelsDegress.Hell ? tBlock.dropHellStr : tBlock.dropNorStr;
 			if (string.IsNullOrEmpty(tDrop))
 			{
 				return;

@@ -58,9 +58,9 @@ namespace mivitia.VeldeTor
 		public static int GetNexByLevels(int _style)
 		{
 			List<int> tIdList = null;
-			if (_style == 1) {
+			if (_style == (int)ValueEnum.City) {
 				tIdList = tCity.levelsIDList;
-			} else if (_style == 2) {
+			} else if (_style == (int)ValueEnum.Block) {
 				switch (tLevel.dregree) {
 				case RDMap.LevelsDegress.Normal:
 					tIdList = tBlock.levelsNorDic;
