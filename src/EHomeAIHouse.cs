@@ -120,7 +120,7 @@ namespace mivitia.VeldeTor
 				if (mCollectCont == null)
 				{
 					mCollectCont = RgCreator.CreateContainer(cont, "mCollectCont", 0, 50, 3);
-					RgSprite tIcon = RgCreator.CreateSprite(mCollectCont, "internalNGUI/Atlas/Base/Base", UtilUI.GetPngByIdSmall(mBuildEnum == Cf.BuildEnum.Pool ? 2001 : 2002), -20, 0, 1, UIWidget.Pivot.Center);
+					RgSprite tIcon = RgCreator.CreateSprite(mCollectCont, "internalNGUI/Atlas/Base/Base", UtilUI.GetPngByIdSmall(mBuildEnum == Cf.BuildEnum.Pool ? (int)Cf.DropInfoTypeEnum.crystal : (int)Cf.DropInfoTypeEnum.gold), -20, 0, 1, UIWidget.Pivot.Center);
 					tIcon.go.name = "collect_" + mBuildEnum;
 					mCollectLabel = RgCreator.CreateText(mCollectCont, "NGUI/Font/num", string.Empty, 0, 0, 2, 22, UIWidget.Pivot.Left, 0, 0xFAECBBFF);
 					tIcon.GetEventLis(true, false).onClick += delegate (GameObject _go)

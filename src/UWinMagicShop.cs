@@ -135,7 +135,7 @@ namespace mivitia.VeldeTor
 			tBuy.go.name = _btnName;
 			tBuy.SetStyle(UIBasicSprite.Type.Sliced);
 			tBuy.SetWH(160, 44);
-			RgCreator.CreateSprite(tCont, Cf.ATLAS_BASE, UtilUI.GetPngByIdSmall(2002), -50, -72, 3).SetScale(0.5f);
+			RgCreator.CreateSprite(tCont, Cf.ATLAS_BASE, UtilUI.GetPngByIdSmall((int)Cf.DropInfoTypeEnum.gold), -50, -72, 3).SetScale(0.5f);
 			RgCreator.CreateText(tCont, Cf.NUM_NUM, _goods.costsilver + string.Empty, 10, -72, 3, 20, UIWidget.Pivot.Center, 0, 0xFAECBBFF);
 			UIEventListener tLis = tBuy.GetEventLis(false, true);
 			tLis.parameter = _goods;
@@ -150,7 +150,7 @@ namespace mivitia.VeldeTor
 			tBg.SetWH(200, 196);
 			RgSprite tLock = RgCreator.CreateSprite(tCont, Cf.ATLAS_BASE, Cf.LOCK_3, 0, 20, 2);
 			bool tGem = _unlock.g > 0;
-			RgCreator.CreateSprite(tCont, Cf.ATLAS_BASE, UtilUI.GetPngByIdSmall(tGem ? 2001 : 2002), -40, -60, 3).SetScale(0.5f);
+			RgCreator.CreateSprite(tCont, Cf.ATLAS_BASE, UtilUI.GetPngByIdSmall(tGem ? (int)Cf.DropInfoTypeEnum.crystal : (int)Cf.DropInfoTypeEnum.gold), -40, -60, 3).SetScale(0.5f);
 			RgCreator.CreateText(tCont, Cf.NUM_NUM, (tGem ? _unlock.g : _unlock.s) + string.Empty, 10, -60, 3, 20, UIWidget.Pivot.Center, 0, 0xFAECBBFF);
 			if (!_next)
 			{

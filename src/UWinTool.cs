@@ -139,11 +139,11 @@ namespace mivitia.VeldeTor
 		{
 			switch (_kind)
 			{
-				case Cf.ItemKindEnum.Gem: return UtilUI.GetPngByIdSmall(2001);
-				case Cf.ItemKindEnum.Power: return UtilUI.GetPngByIdSmall(2003);
+				case Cf.ItemKindEnum.Gem: return UtilUI.GetPngByIdSmall((int)Cf.DropInfoTypeEnum.crystal);
+				case Cf.ItemKindEnum.Power: return UtilUI.GetPngByIdSmall((int)Cf.DropInfoTypeEnum.power);
 				case Cf.ItemKindEnum.PVPPower: return UtilUI.GetPngByIdSmall(2004);
 				case Cf.ItemKindEnum.Honor: return UtilUI.GetPngByIdSmall(2006);
-				default: return UtilUI.GetPngByIdSmall(2002);
+				default: return UtilUI.GetPngByIdSmall((int)Cf.DropInfoTypeEnum.gold);
 			}
 		}
 		#endregion
