@@ -320,7 +320,7 @@ namespace GameServer
 			return Ok("pet", Pets());
 		}
 
-		static Dictionary<string, object> Evolve(int _star) { return data.Row("DB_Unit", "config_unit_evolve", "star", _star); }
+		static Dictionary<string, object> EvolveRow(int _star) { return data.Row("DB_Unit", "config_unit_evolve", "star", _star); }
 
 		J Strengthen(Pet _p, List<Pet> _food)
 		{
@@ -331,17 +331,17 @@ namespace GameServer
 			{
 				var e = data.Row("DB_Unit", "config_eat_exp", "star", f.star);
 				tExp += Data.I(e, "baseExp") + f.lv * Data.I(e, "addExp");
-				tPoint += Data.I(Evolve(f.star), "eatAddPoint");
+				tPoint += Data.I(EvolveRow(f.star), "eatAddPoint");
 				tCost += Data.I(data.Row("DB_Res", "config_eat_cost", "star", _p.star), "star" + f.star);
 			}
-			string[] tRate = Data.S(data.Row("DB", "config_build", "id", 6), "changeValue").Split(';');
+			string[] tPerLevel = Data.S(data.Row("DB", "config_build", "id", 6), "changeValue").Split(';');
 			int tLv = Count(builds, 6);
-			if (tLv > 0 && tLv <= tRate.Length) tCost = tCost * (int)Data.F(data.Row("DB", "config_build_update_effect", "id", int.Parse(tRate[tLv - 1])), "changeValue") / 100;
+			if (tLv > 0 && tLv <= tPerLevel.Length) tCost = tCost * (int)Data.F(data.Row("DB", "config_build_update_effect", "id", int.Parse(tPerLevel[tLv - 1])), "changeValue") / 100;
 			if (!PayCoin(tCost)) return Fail("铜币不足");
 			foreach (Pet f in _food) pets.Remove(f);
 			AddPetExp(_p, tExp);
 			Tick("d:strength");
-			_p.spoint = Math.Min(_p.spoint + tPoint, Data.I(Evolve(_p.star), "needPoint"));
+			_p.spoint = Math.Min(_p.spoint + tPoint, Data.I(EvolveRow(_p.star), "needPoint"));
 			return Ok("pet", Pets(), "receive", new J { { "pet", new List<J> { PetJson(_p) } } });
 		}
 
@@ -349,7 +349,7 @@ namespace GameServer
 		J Evolve(Pet _p, List<Pet> _mats)
 		{
 			_mats.Remove(_p);
-			var e = _p == null ? null : Evolve(_p.star);
+			var e = _p == null ? null : EvolveRow(_p.star);
 			if (e == null || Data.I(e, "needPoint") == 0) return Fail("不能进化");
 			if (_mats.Count > 0 ? _mats.Count != _p.star || _mats.Any(_m => _m.star != _p.star || _m.leader > 0 || _m.locked > 0 || _m.defence > 0) : _p.spoint < Data.I(e, "needPoint"))
 				return Fail("进化材料不足");

@@ -130,7 +130,7 @@ namespace GameServer
 				int tKind = Data.I(r, "bossId");
 				tHonor.Add(new J { { "id", tKind }, { "kind", tKind }, { "num", 1 }, { "price", 200 * Data.I(data.Base(tKind), "star") }, { "cnt", kinds.Contains(tKind) ? 0 : 1 } });
 			}
-			tHonor.AddRange(tGems.Select(_g => new J { { "id", (int)_g["id"] }, { "kind", (int)_g["kind"] }, { "num", 1 }, { "price", (int)_g["price"] * 5 }, { "cnt", _g["cnt"] } }));
+			tHonor.AddRange(tGems.Select(_g => new J { { "id", _g["id"] }, { "kind", _g["kind"] }, { "num", 1 }, { "price", (int)_g["price"] * 5 }, { "cnt", _g["cnt"] } }));
 			return new J { { "ts", tHonor }, { "gs", tGems } };
 		}
 		J ShopBuy(bool _honor, int _id)

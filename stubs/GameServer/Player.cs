@@ -172,14 +172,13 @@ namespace GameServer
 		public J PetJson(Pet _p)
 		{
 			var b = data.Base(_p.ki);
-			int n = _p.lv;
-			Func<string, float> tGrown = _c => Data.F(b, _c) + Data.F(b, _c + "Grow") * n;
+			Func<string, float> tGrown = _c => Data.F(b, _c) + Data.F(b, _c + "Grow") * _p.lv;
 			Func<string, string> tStat = _c => Two(tGrown(_c));
 			//血攻防同 UWinStrength.CurrentProperty: (基础 + 等级×成长) × (1 + 各星级加成 + 觉醒加成), 取整
 			float tRatio = 0f;
 			for (int k = 0; k < _p.star; k++) tRatio += sStarRatio[k];
 			float tMul = 1 + tRatio + (Data.I(b, "wakeFromId") != 0 ? 0.3f : 0f);
-			Func<string, string> tMain = _c => { float tOut = tGrown(_c) * tMul; return (int)tOut + ",0"; };
+			Func<string, string> tMain = _c => (int)(tGrown(_c) * tMul) + ",0";
 			List<J> tSkills = new List<J>();
 			for (int k = 0; k <= 4; k++)
 			{
@@ -455,10 +454,10 @@ namespace GameServer
 		int[] Mine(int _build, long _at)
 		{
 			var r = data.Row("DB", "config_build", "id", _build);
-			string[] tLv = Data.S(r, "changeValue").Split(';');
+			string[] tPerLevel = Data.S(r, "changeValue").Split(';');
 			int tLevel = Math.Max(1, Count(builds, _build));
-			if (tLevel > tLv.Length || tLv[tLevel - 1].Length == 0) return new[] { 0, 0 };
-			List<int> tIds = Data.Ints(tLv[tLevel - 1], ',');
+			if (tLevel > tPerLevel.Length || tPerLevel[tLevel - 1].Length == 0) return new[] { 0, 0 };
+			List<int> tIds = Data.Ints(tPerLevel[tLevel - 1], ',');
 			int tRate = (int)Data.F(data.Row("DB", "config_build_update_effect", "id", tIds[0]), "changeValue");
 			int tCap = Data.I(Vip, _build == 5 ? "gemMax" : "goldMax");
 			if (tRate <= 0) return new[] { 0, 0 };

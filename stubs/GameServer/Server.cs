@@ -123,14 +123,14 @@ namespace GameServer
 			try
 			{
 				string tRaw = _ctx.Request.RawUrl;
-				int tQ = tRaw.IndexOf('?');
-				string tPath = tQ < 0 ? tRaw : tRaw.Substring(0, tQ);
+				int tMark = tRaw.IndexOf('?');
+				string tPath = tMark < 0 ? tRaw : tRaw.Substring(0, tMark);
 				string tFile = tPath.Substring(tPath.LastIndexOf('/') + 1);
 				Q tQuery = new Q();
-				foreach (string tPair in (tQ < 0 ? "" : tRaw.Substring(tQ + 1)).Split('&'))
+				foreach (string tPair in (tMark < 0 ? "" : tRaw.Substring(tMark + 1)).Split('&'))
 				{
 					int tEq = tPair.IndexOf('=');
-					if (tEq > 0) tQuery[Un(tPair.Substring(0, tEq))] = Un(tPair.Substring(tEq + 1));
+					if (tEq > 0) tQuery[Unescape(tPair.Substring(0, tEq))] = Unescape(tPair.Substring(tEq + 1));
 				}
 				if (tFile == "hash.txt") { Send(_ctx, Encoding.UTF8.GetBytes(mHash)); return; }
 				if (tFile == "cf.txt") { Send(_ctx, Encoding.UTF8.GetBytes(mCf)); return; }
@@ -163,7 +163,7 @@ namespace GameServer
 			}
 		}
 
-		static string Un(string _s) { return Uri.UnescapeDataString(_s.Replace('+', ' ')); }
+		static string Unescape(string _s) { return Uri.UnescapeDataString(_s.Replace('+', ' ')); }
 
 		//Uri.EscapeDataString 分段转义, 不切开代理对
 		static string Escape(string _s)

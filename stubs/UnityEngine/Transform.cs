@@ -33,7 +33,7 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return mParent == null ? mLocalScale : Mul(mParent.lossyScale, mLocalScale); } }
 		public Vector3 forward
 		{
-			get { return rotation * new Vector3(0f, 0f, 1f); }
+			get { return rotation * Vector3.forward; }
 			set { rotation = Quaternion.LookRotation(value, Vector3.up); }
 		}
 
