@@ -390,10 +390,10 @@ public class FightTests
 		Game.Until(() => UI.instance.uMain.uFightResult != null, 300f);
 	}
 
-	//点监听参数合 _param 的按钮 (如阵容里某只式神的头像)
-	static void TapParam(System.Func<object, bool> _param)
+	//点监听参数合 _match 的按钮 (如阵容里某只式神的头像)
+	static void TapParam(System.Func<object, bool> _match)
 	{
-		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _param(_g.GetComponent<UIEventListener>().parameter)).SendMessage("OnClick");
+		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _match(_g.GetComponent<UIEventListener>().parameter)).SendMessage("OnClick");
 		Engine.Frame();
 	}
 

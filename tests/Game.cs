@@ -62,15 +62,15 @@ public static class Game
 
 	// A card's delayed effect, ShowCardView's reveal or the fall that SetDestoryCardByDeath tweens, can come in the frame in which its view is
 	// destroyed (a pet's death, the card's use): Destroy waits for the frame's end, and Unity still updates the view's behaviours in that
-	// frame, in an order that it leaves open. The delegate then reads the card's field that is already null. That is the first commit's
+	// frame, in an order that it leaves open. The delegate then reads the card's field that is already null. That is the game's
 	// own timing, as in Unity, so this one logged exception doesn't fail a test; every other does.
 	static bool CardViewGone(string[] _lines, int _at)
 	{
-		string[] tAt = _lines.Skip(_at + 1).Take(3).ToArray();
-		if (!_lines[_at].StartsWith("Exception: System.NullReferenceException") || tAt.Length < 3) return false;
-		return tAt[0].Contains(" mivitia.VeldeTor.UCard") && tAt[0].Contains(".<SetDestoryCardByDeath>")
-			|| tAt[0].Contains(" mivitia.VeldeTor.RgView.SetParent ") && tAt[1].Contains(" mivitia.VeldeTor.RgCreator.CreateContainer ")
-			&& tAt[2].Contains(" mivitia.VeldeTor.UCard.<ShowCardView>");
+		string[] tFrames = _lines.Skip(_at + 1).Take(3).ToArray();
+		if (!_lines[_at].StartsWith("Exception: System.NullReferenceException") || tFrames.Length < 3) return false;
+		return tFrames[0].Contains(" mivitia.VeldeTor.UCard") && tFrames[0].Contains(".<SetDestoryCardByDeath>")
+			|| tFrames[0].Contains(" mivitia.VeldeTor.RgView.SetParent ") && tFrames[1].Contains(" mivitia.VeldeTor.RgCreator.CreateContainer ")
+			&& tFrames[2].Contains(" mivitia.VeldeTor.UCard.<ShowCardView>");
 	}
 
 	// Runs frames until the condition holds; fails after the given game seconds.

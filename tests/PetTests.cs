@@ -8,9 +8,9 @@ using Xunit;
 public class PetTests
 {
 	// Taps what carries this in its listener (a pet's icon carries the pet, a rune's the rune), as a player picks it out of a list.
-	static void TapFor(System.Func<object, bool> _param)
+	static void TapFor(System.Func<object, bool> _match)
 	{
-		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _param(_g.GetComponent<UIEventListener>().parameter))
+		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _match(_g.GetComponent<UIEventListener>().parameter))
 			.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Engine.Frame();
 	}

@@ -8,9 +8,9 @@ using Xunit;
 public class ShopTests
 {
 	// Taps what carries this in its listener (several buttons share a name).
-	static void TapFor(Func<object, bool> _param)
+	static void TapFor(Func<object, bool> _match)
 	{
-		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _param(_g.GetComponent<UIEventListener>().parameter))
+		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _match(_g.GetComponent<UIEventListener>().parameter))
 			.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Engine.Frame();
 	}
