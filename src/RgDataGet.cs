@@ -2319,14 +2319,14 @@ namespace mivitia.VeldeTor
                         _uMain.uWinPetResolve.UpdateHxForR2();
                         _uMain.uWinPetResolve.UpdateHxItem();
                         _uMain.uWinPetResolve.UpdateJsUIForR3();
-                    }
-                    if (_uMain.uWinPetResolve != null && !String.IsNullOrEmpty(_data.stat))
-                    {
-                        UWinTool.ShowTextPrompt(_uMain.uWinPetResolve.mWinCont, _data.stat, 10, 0);
-                    }
-                    else if (_uMain.uWinPetResolve != null)
-                    {
-                        UWinTool.ShowTextPrompt(_uMain.uWinPetResolve.mWinCont, Lang.inst().Get(2, 544), 10, 0);
+                        if (!String.IsNullOrEmpty(_data.stat))
+                        {
+                            UWinTool.ShowTextPrompt(_uMain.uWinPetResolve.mWinCont, _data.stat, 10, 0);
+                        }
+                        else
+                        {
+                            UWinTool.ShowTextPrompt(_uMain.uWinPetResolve.mWinCont, Lang.inst().Get(2, 544), 10, 0);
+                        }
                     }
                 }
                 else if (_actionCode == 3)
