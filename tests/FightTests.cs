@@ -112,7 +112,7 @@ public class FightTests
 			Game.Tap("map_city_2");
 			Game.Until(() => Game.Shows("深海宫殿入口"));
 			//城市菜单点第一个城市: 换成它的关卡
-			TapParam(_o => _o is RDMap.City _c && _c.id == 1);
+			Game.TapFor(_o => _o is RDMap.City _c && _c.id == 1);
 			Game.Until(() => Game.Shows("水之遗迹入口") && !Game.Shows("深海宫殿入口"));
 		});
 	}
@@ -246,8 +246,8 @@ public class FightTests
 			//陌生人的助战 flag 为 0, 阵容界面上标 15 友情点
 			RDFriend.RDFriendpet tHelper = Dt.inst.dFriendPet[0];
 			Assert.Equal(0, tHelper.flag);
-			TapParam(_o => _o is object[] _a && _a[1] == Dt.inst.dPetTest.unitList[0]);
-			TapParam(_o => _o is object[] _a && _a[1] == tHelper.unit);
+			Game.TapFor(_o => _o is object[] _a && _a[1] == Dt.inst.dPetTest.unitList[0]);
+			Game.TapFor(_o => _o is object[] _a && _a[1] == tHelper.unit);
 			Fight();
 			Assert.Equal(World.Result.Win, Dt.inst.isWinOrLoser);
 			Assert.Equal(15, Dt.inst.dCub.frd);
@@ -388,13 +388,6 @@ public class FightTests
 		Game.Until(() => Player.Active().Any(_g => _g.name == "fight_btn_zidong"));
 		if (!Dt.inst.cachedFightAutoState) TapBeside("fight_btn_zidong", "fight_btn_bg_white");
 		Game.Until(() => UI.instance.uMain.uFightResult != null, 300f);
-	}
-
-	//点监听参数合 _match 的按钮 (如阵容里某只式神的头像)
-	static void TapParam(System.Func<object, bool> _match)
-	{
-		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _match(_g.GetComponent<UIEventListener>().parameter)).SendMessage("OnClick");
-		Engine.Frame();
 	}
 
 	//点文字 _text 底下的按钮 _name (同一处的几个按钮同名时)

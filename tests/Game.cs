@@ -85,6 +85,15 @@ public static class Game
 		Engine.Frame();
 	}
 
+	// Taps what carries this in its listener (a pet's icon carries the pet, a rune's the rune), as a player picks it out of a list where
+	// several buttons share a name.
+	public static void TapFor(Func<object, bool> _match)
+	{
+		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _match(_g.GetComponent<UIEventListener>().parameter))
+			.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Engine.Frame();
+	}
+
 	public static bool Shows(string _text) { return Player.Look().Contains(_text); }
 	public static bool Can(string _name) { return Player.Find(_name) != null; }
 

@@ -7,14 +7,7 @@ using Xunit;
 // J16-J25: the pets' jobs from the home screen (feeding, evolving, fusing, exchanging, runes, essences, collection, storehouse, team).
 public class PetTests
 {
-	// Taps what carries this in its listener (a pet's icon carries the pet, a rune's the rune), as a player picks it out of a list.
-	static void TapFor(System.Func<object, bool> _match)
-	{
-		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _match(_g.GetComponent<UIEventListener>().parameter))
-			.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		Engine.Frame();
-	}
-	static void TapPet(int _id) { TapFor(_p => _p is List<object> _l && _l.Count > 2 && _l[2] is RDUnit _u && _u.id == _id); }
+	static void TapPet(int _id) { Game.TapFor(_p => _p is List<object> _l && _l.Count > 2 && _l[2] is RDUnit _u && _u.id == _id); }
 
 	// Taps the button that shows this text sprite (many buttons share the name bg_3).
 	static void TapLabel(string _text)
@@ -147,24 +140,24 @@ public class PetTests
 			Game.Until(() => Game.Can("btnRuneBag"));
 			RDUnit tPet = Dt.inst.dPetTest.unitList.Find(_u => _u.id == UI.instance.uMain.uWinPet.selectUnitID);
 			Game.Tap("btnRuneBag");
-			TapFor(tIsRune);
+			Game.TapFor(tIsRune);
 			Game.Tap("btnMount");
 			Game.Tap("btnSure");
 			Game.Until(() => Dt.inst.dRune == null || Dt.inst.dRune.runeList.Count == 0);
 			System.Func<RDRune> tOn = () => Dt.inst.dPetTest.unitList.Find(_u => _u.id == tPet.id).runeList.Find(_r => _r.id == tRune.id);
 			Assert.NotNull(tOn());
-			TapFor(tIsRune);
+			Game.TapFor(tIsRune);
 			Game.Tap("btnStrength");
 			Game.Until(() => tOn().strenLv == 1);
 			Assert.Equal(0, Dt.inst.dCub.strenstone);
 			int tCoins = Dt.inst.dCub.s;
-			TapFor(tIsRune);
+			Game.TapFor(tIsRune);
 			Game.Tap("btnUnmount");
 			Game.Tap("btnSure");
 			Game.Until(() => Dt.inst.dRune != null && Dt.inst.dRune.runeList.Count == 1);
 			Assert.Null(tOn());
 			Assert.Equal(tCoins - tRune.removePrice, Dt.inst.dCub.s);
-			TapFor(tIsRune);
+			Game.TapFor(tIsRune);
 			Game.Tap("btnSell");
 			Game.Tap("btnSure");
 			Game.Until(() => Dt.inst.dRune == null || Dt.inst.dRune.runeList.Count == 0);
@@ -240,8 +233,8 @@ public class PetTests
 			Game.Tap("btnFight1");
 			Game.Until(() => Dt.inst.dFriendPet != null && Game.Shows("友"));
 			RDUnit tMine = Dt.inst.dPetTest.unitList[0], tHelper = Dt.inst.dFriendPet[0].unit;
-			TapFor(_o => _o is object[] _a && _a[1] == tMine);
-			TapFor(_o => _o is object[] _a && _a[1] == tHelper);
+			Game.TapFor(_o => _o is object[] _a && _a[1] == tMine);
+			Game.TapFor(_o => _o is object[] _a && _a[1] == tHelper);
 			//队长框只在队长身上, 助战的是绿框
 			Assert.Single(Player.Active(), _g => _g.name == "leader_frame");
 			TapLabel("zhenxing_2");

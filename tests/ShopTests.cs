@@ -7,14 +7,6 @@ using Xunit;
 // J40-J44: recharge, VIP, the shop, the magic shop and the lucky cat, from the home screen.
 public class ShopTests
 {
-	// Taps what carries this in its listener (several buttons share a name).
-	static void TapFor(Func<object, bool> _match)
-	{
-		Player.Active().Last(_g => _g.GetComponent<Collider>() != null && _g.GetComponent<UIEventListener>() != null && _match(_g.GetComponent<UIEventListener>().parameter))
-			.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		Engine.Frame();
-	}
-
 	// Taps the active GameObject of that name at that place in its parent (several buttons share a name).
 	static void TapAt(string _name, float _x, float _y)
 	{
@@ -59,7 +51,7 @@ public class ShopTests
 
 	static void BuyPack(string _id)
 	{
-		TapFor(_p => _p is DNetPayradio.Fs _f && _f.i == _id);
+		Game.TapFor(_p => _p is DNetPayradio.Fs _f && _f.i == _id);
 		Game.Tap("btnSure");
 		Game.Until(Idle);
 	}
