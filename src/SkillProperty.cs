@@ -185,18 +185,6 @@ namespace mivitia.VeldeTor
 			if (!chk) {
 				return;
 			}
-			bool valid = true;
-			// 一致属性抵抗（如冻结抗性）
-			if (timeTotal > 0 && rdSkillEvent.kindBuff == RDSkillEvent.KindBuff.Debuff
-				&& origUnit != unit && unit.dUnit.resistanceBadRate >= UnityEngine.Random.Range (0, 101)) {
-				unit.mUnit.ShowFloatWord (Lang.inst ().Get (1, 16), true, uint.MaxValue, 1515145983u, 1515145983u);
-				valid = false;
-			}
-
-			if (!valid) {
-				return;
-			}
-
 			if (timeTotal > 0 && rdSkillEvent.updateType != RDSkillEvent.UpdateType.cumluative 
 				&& rdSkillEvent.property != SkillProperty.Kind.Buring 
 				&& rdSkillEvent.property != SkillProperty.Kind.Sunder 

@@ -47,6 +47,14 @@ public class BattleTests
 			tTarget.dUnit.dodge = 100;
 			int tHits = Enumerable.Range(0, 300).Count(_i => Damage(tAtk, tTarget, 100) > 0);
 			Assert.InRange(tHits, 5, 80);
+			//负面效果抵抗 50%: 400 个持续减益里约一半被抵抗 (只掷一次)
+			tTarget.dUnit.resistanceBadRate = 50;
+			RDSkillEvent tRd = new RDSkillEvent { property = SkillProperty.Kind.Hit, kindBuff = RDSkillEvent.KindBuff.Debuff, updateType = RDSkillEvent.UpdateType.cumluative, timeTotal = 60 };
+			SkillEvent tSE = SkillEvent.Create(null, tRd);
+			tSE.unit = tAtk.unit;
+			int tBefore = tTarget.dUnit.timedSkillPropertyList.Count;
+			for (int i = 0; i < 400; i++) SkillProperty.Create(tSE, tTarget).Enter();
+			Assert.InRange(tTarget.dUnit.timedSkillPropertyList.Count - tBefore, 160, 240);
 		});
 	}
 
