@@ -97,11 +97,11 @@ public class Unit : MonoBehaviour {
 
 		public static Target Create(Unit _self, Unit _unit, Vector3 _normalized, float _distance) {
 			return new Target {
-				mUnit = _unit,
+				mSelfUnit = _self,
+				unit = _unit,
 				distance = _distance,
 				normalized = _normalized,
-				targetPos = _unit.tf.position,
-				mSelfUnit = _self
+				targetPos = _unit.tf.position
 			};
 		}
 		
