@@ -212,6 +212,9 @@ namespace mivitia.VeldeTor
                 case MessageEnum.AttackSkill:
                     stateMachine.SwitchState(StateEnum.STA_ATTACK, _msg);
                     break;
+                case MessageEnum.Dizz:
+                    stateMachine.SwitchState(StateEnum.STA_DIZZ, _msg);
+                    break;
                 default:
                     UtilG.Log(unit + " : 收到了其他的消息 = " + _msg.msgEnum);
                     mCachedMsg = _msg;
