@@ -331,7 +331,7 @@ namespace mivitia.VeldeTor
         {
             World.mLight.transform.localEulerAngles = new Vector3(0, 20, 0);
             base.CloseWin(_go);
-            mRt.RemoveWinDefense();
+            mRt.RemoveWinFriendDef();
         }
     }
 }
