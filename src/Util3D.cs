@@ -74,11 +74,11 @@ namespace mivitia.VeldeTor
 		public static GameObject PlayEffect( Transform _parentTf, string _fullPath, Vector3 _pos )
         {
 			GameObject go = GameObject.Instantiate( Resources.Load( _fullPath, typeof(GameObject) ) ) as GameObject;
-			go.transform.localPosition = NGUIToWorld( _pos );
             if (_parentTf != null)
             {
                 go.transform.parent = _parentTf;
             }
+			go.transform.localPosition = NGUIToWorld( _pos );
 			
 			UtilG.SetTreeLayer( go.transform, "Layer_Scene" );
 			
